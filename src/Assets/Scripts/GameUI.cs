@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameUI : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class TornadoRotate : MonoBehaviour {
+    private Transform ThisTF;
+    private Vector3 InitV3;
+    public Vector3 RotateV3;
+    public bool IsLoop;
+    public LoopType _looptype;
+
+    /// <summary>
+    /// 是否播放时间可变
+    /// </summary>
+    public bool isUnscaled;
+
+    public Ease ease;
+
+    /// <summary>
+    /// 时间
+    /// </summary>
+    public float time = 1f;
+
+    void Awake() {
+        ThisTF = gameObject.transform;
+        InitV3 = ThisTF.localEulerAngles;
+    }
+
+    void OnEnable() {
+        //开始旋转
+        DG.Tweening.Tweener t = ThisTF.DOLocalRotate(InitV3 + RotateV3, time, RotateMode.FastBeyond360).SetEase(ease);
+        if (IsLoop) {
+            t.SetLoops(-1, _looptype);
+        }
+
+        //是否播放时间可变
+        if (isUnscaled) {
+            t.SetUpdate(true);
+        }
+    }
+
+    void OnDisable() {
+        ThisTF.DOKill();
+        ThisTF.localEulerAngles = InitV3;
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+public class DownPigNormal : StateMachineBehaviour
+{
+    private Enemy target;
+
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (target == null)
+            target = animator.transform.parent.GetComponent<Enemy>();
+    }
+
+    public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (target == null)
+        {
+            OnStateEnter(animator, stateInfo, layerIndex);
+            return;
+        }
+
+        if (target.curStateType != Enemy.StateEnum.Down)
+            return;
+
+        if (stateInfo.normalizedTime >= 1.0f)
+        {
+            target.SetState(Enemy.StateEnum.Up);
+        }
+    }
+}

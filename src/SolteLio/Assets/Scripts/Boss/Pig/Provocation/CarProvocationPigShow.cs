@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class CarProvocationPigShow : StateMachineBehaviour
+{
+    private PigShow target;
+
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (target == null)
+        {
+            target = animator.transform.parent.GetComponent<PigShow>();
+        }
+    }
+
+    public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (target == null)
+        {
+            OnStateEnter(animator, stateInfo, layerIndex);
+
+            return;
+        }
+
+        if (target.curShowEnum != PigShow.ShowEnum.CarProvocation)
+        {
+            return;
+        }
+
+        if (stateInfo.normalizedTime >= 1)
+        {
+            target.SetState(PigShow.ShowEnum.Idle);
+        }
+    }
+}
