@@ -383,20 +383,20 @@ public class Data : MonoBehaviour
     {
         if (PanelSelectTank.bePanelActive())
         {
-            PanelSelectTank.self.showDetials();
+            PanelSelectTank.self.showDetials(false);
         }
         if (PanelTankUpdate.bePanelActive())
         {
-            PanelTankUpdate.self.showDetials();
+            PanelTankUpdate.self.showDetials(false);
         }
 
         if(PanelSelectPlane.bePanelActive())
         {
-            PanelSelectPlane.self.showDetials();
+            PanelSelectPlane.self.showDetials(false);
         }
         if(PanelPlaneUpdate.bePanelActive())
         {
-            PanelPlaneUpdate.self.showDetials();
+            PanelPlaneUpdate.self.showDetials(false);
         }
 
         if (PanelUpdate.bePanelActive())

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using ChapterMgr;
+using static ChapterMgr;
 
 public class SettleTarget : MonoBehaviour {
 	
@@ -39,7 +39,7 @@ public class SettleTarget : MonoBehaviour {
 
 	void ShowNomalLevel(bool success)
 	{
-		chapterContrl = ChapterMgr.ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI];
+		chapterContrl = ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI];
 		//第一个目标是默认显示的
 		targetTexts[0].text = "1.";
 		targetTexts[0].color = getColor;
@@ -112,7 +112,7 @@ public class SettleTarget : MonoBehaviour {
 	//返回结算界面的最终星级分数（0到3）
 	public int getSettleTarget(bool success)
 	{
-		chapterContrl = ChapterMgr.ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI];
+		chapterContrl = ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI];
 
 		int starScore = 0;
 

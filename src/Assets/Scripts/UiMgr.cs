@@ -63,6 +63,7 @@ public class UiMgr:MonoBehaviour
 
     public enum NumSpriteEnum
     {
+        None = -1,
         Yellow,
         Red,
         White,

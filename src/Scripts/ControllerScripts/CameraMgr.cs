@@ -233,7 +233,7 @@ public class CameraMgr : MonoBehaviour
     }
 
     #region layer Tween
-    public void SetCameraMove(bool isDeafult, float deepth, float heigh, float Twide, float tm)
+    public void SetCameraMove(bool isDeafult, float deepth, float heigh, float Twide, float tm = 0.5f)
     {
         isCanMove = false;
         if (Player.self.curStateType != Player.StateEnum.ShowTankCome)

@@ -6,6 +6,7 @@ public enum EnemyCreatType
 {
     Freedom = 0,    //自由区域
     Fix,            //绑定区域
+    Monster = Fix,  //Player.cs 的写法：攻击模式，两边来怪
 
 }
 

@@ -197,7 +197,7 @@ public class FlyShootModel : MonoBehaviour
     }
 
     #region 加速模式
-    public void SetAccelerateMode(bool isAccelerate, float accelerateTm)
+    public void SetAccelerateMode(bool isAccelerate, float accelerateTm = 0)
     {
         if (this.isAccelerate)
         {

@@ -5,7 +5,7 @@ public class FlyBullet : MonoBehaviour
 {
     public enum SelfType
     {
-        Player,Enemy,FollowT,FollowC,SupportPlane,
+        Player,Enemy,FollowT,FollowC,SupportPlane,AutoPlayer,
     }
     public SelfType selfType;
 

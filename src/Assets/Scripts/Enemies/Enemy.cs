@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using DG.Tweening;
 using LSDK;
 
 public class Enemy : Biont
@@ -347,7 +348,7 @@ public class Enemy : Biont
         {
             if (Player.self)
             {
-                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType!= ChapterMgr.EnemyCreatType.Normal)
+                if (!Data.self.isAttackMode || ChapterMgr.self.CurEnemyCreatType!= EnemyCreatType.Fix)
                 {
                     Vector3 vector3 = myTF.position;
                     if (vector3.z < Player.self.myTF.position.z)
@@ -756,7 +757,7 @@ public class Enemy : Biont
     }
     public void TurnBody()
     {
-        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == ChapterMgr.EnemyCreatType.Normal)
+        if (Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.Fix)
         {
             if (attackTargetObj == null || isDead)
             {

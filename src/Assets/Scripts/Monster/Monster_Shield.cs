@@ -49,14 +49,14 @@ public class IdleShield : StateMachineBehaviour
             {
                 if (target.attackCD <= 0f)
                 {
-                    target.SetState(ObjectBase.StateEnum.MoveAttack);
+                    target.SetState(Enemy.StateEnum.MoveAttack);
                 }
             }
             else
             {
                 if (Tool.time >= startTm)
                 {
-                    target.SetState(ObjectBase.StateEnum.Walk);
+                    target.SetState(Enemy.StateEnum.Walk);
                 }
             }
         }
@@ -91,14 +91,14 @@ public class WalkShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType!=ObjectBase.StateEnum.Walk)
+        if (target.curStateType!=Enemy.StateEnum.Walk)
         {
             return;
         }
         
         if (target.attackTargetObj == null||target.attackTargetObj.isDead)
         {
-            target.SetState(ObjectBase.StateEnum.Idle);
+            target.SetState(Enemy.StateEnum.Idle);
             return;
         }
         
@@ -111,14 +111,14 @@ public class WalkShield : StateMachineBehaviour
                     Mathf.Abs(Mathf.Abs(target.myTF.position.z - target.attackTargetObj.myTF.position.z) -
                               target.attackTargetObj.myTFWidth) < target.canAttackDis)
                 {
-                    target.SetState(ObjectBase.StateEnum.Idle);
+                    target.SetState(Enemy.StateEnum.Idle);
                 }
                 else
                 {
                     target.myTF.Translate(Vector3.forward * (target.beShieldIng?moveSpeedWithShield:target.MoveSpeed) * Tool.deltaTime);
                     if (Tool.time >= moveStopTm)
                     {
-                        target.SetState(target.moveAttackPercent.GetRandomValue<ObjectBase.StateEnum>());
+                        target.SetState(target.moveAttackPercent.GetRandomValue<Enemy.StateEnum>());
                     }
                 }
             }
@@ -150,7 +150,7 @@ public class MoveAttackShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType!=ObjectBase.StateEnum.MoveAttack)
+        if (target.curStateType!=Enemy.StateEnum.MoveAttack)
         {
             return;
         }
@@ -170,7 +170,7 @@ public class MoveAttackShield : StateMachineBehaviour
                 target.GetAttackI();
                 target.SetHp();
                 target.attackTargetObj.SetReceiveAttack(target.GetDamage(),Vector3.zero,false,moveAttackHurtType);
-                target. SetState(ObjectBase.StateEnum.Idle);
+                target. SetState(Enemy.StateEnum.Idle);
             }
         }
     }
@@ -202,14 +202,14 @@ public class ShieldBreakShield : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType!=ObjectBase.StateEnum.ShieldBreak)
+        if (target.curStateType!=Enemy.StateEnum.ShieldBreak)
         {
             return;
         }
         target.shieldBreakEffect.UpdateAnima(stateInfo);
         if (stateInfo.normalizedTime >= 1f)
         {
-            target.SetState(ObjectBase.StateEnum.ShieldDoublt);
+            target.SetState(Enemy.StateEnum.ShieldDoublt);
         }
     }
 
@@ -236,7 +236,7 @@ public class ShieldDoubltShield : StateMachineBehaviour
             return;
         }
         
-        if (target.curStateType!=ObjectBase.StateEnum.ShieldDoublt)
+        if (target.curStateType!=Enemy.StateEnum.ShieldDoublt)
         {
             return;
         }
@@ -250,14 +250,14 @@ public class ShieldDoubltShield : StateMachineBehaviour
                     Mathf.Abs(Mathf.Abs(target.myTF.position.z - target.attackTargetObj.myTF.position.z) -
                               target.attackTargetObj.myTFWidth) < target.canAttackDis)
                 {
-                    target. SetState(ObjectBase.StateEnum.MoveAttack);
+                    target. SetState(Enemy.StateEnum.MoveAttack);
                 }
                 else
                 {
                     target.beShieldIng = false;
                     target.GetAttackI();
                     target.SetHp();
-                    target.SetState(ObjectBase.StateEnum.Idle);
+                    target.SetState(Enemy.StateEnum.Idle);
                 }
             }
         }
@@ -278,6 +278,7 @@ public class Monster_Shield : Enemy
     public int ShieldAddHpWithLV;
     [CNName("移动攻击特效")]
     public GameObject moveAttackEffect;
+    public RandomPercent moveAttackPercent;
     [CNName("盾牌")]
     public GameObject ShieldObj;
     [CNName("面包")]

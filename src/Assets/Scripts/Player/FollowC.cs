@@ -421,7 +421,7 @@ public class FollowC : Biont
 		if (ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI].chapterType == ChapterTargetType.SmashCage && existShootBiont == null)
 		{
 			dis = FoundMonsterDis;
-			List<Cage> cageList = Data.self.curCages;
+			List<Biont> cageList = Data.self.curCages;
 			for (int i = 0; i < cageList.Count; i++)
 			{
 				if (cageList[i] && cageList[i].GetBeInCamera() && !cageList[i].isDead && !cageList[i].BeInvincible)

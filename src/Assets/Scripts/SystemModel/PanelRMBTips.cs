@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using LPayment;
+using static LPayment;
 using ASL;
 
 public class PanelRMBTips : MonoBehaviour {
@@ -26,7 +26,7 @@ public class PanelRMBTips : MonoBehaviour {
         return true;
     }
 
-    public static void OpenPanel(int itemId, int forItemId, Action<PayResultCode> buyBackResult) {
+    public static void OpenPanel(int itemId, int forItemId, Action<PayResultCode> buyBackResult = null) {
         if (self == null) {
             Transform tran = UiMgr.self.GetPanel(panelName);
             self = tran.GetComponent<PanelRMBTips>();

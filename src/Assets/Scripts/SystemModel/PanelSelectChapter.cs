@@ -123,7 +123,7 @@ public class PanelSelectChapter : MonoBehaviour {
 
 	public void BtnYSQ() {
 		PanelTeach.self.SetEndTeach (TeachEnum.Teach_YSQ);
-		PanelGiftYSQ.OpenPanel (null);
+		PanelGiftYSQ.OpenPanel ();
     }
 
 	public void BtnEndLessGoal() {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using DG.Tweening;
 using ASL;
-using LPayment;
+using static LPayment;
 
 public class PanelSingleBag : MonoBehaviour {
 	public const string panelName = "PanelSingleBag";

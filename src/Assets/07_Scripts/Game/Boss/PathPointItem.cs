@@ -5,7 +5,7 @@ public class ChangeAnimaType
 {
 	public ObjectBase.StateEnum enemyState;
 	public ObjectBase.StateEnum bossState;
-	[KV.VisibilityWithEnum("bossState",true,(int)ObjectBase.StateEnum.kAnimation_Die,(int)ObjectBase.StateEnum.kAnimation_Run,(int)ObjectBase.StateEnum.kAnimation_Attack)]
+	[KV.VisibilityWithEnum("bossState",true,(int)ObjectBase.StateEnum.Dead,(int)ObjectBase.StateEnum.Move,(int)ObjectBase.StateEnum.Attack)]
 	public int index;
 }
 public class PathPointItem : MonoBehaviour

@@ -183,7 +183,7 @@ public class PlaneBtnContrl : MonoBehaviour
 		PanelSelectPlane.self.exitPanel ();
 
 		PanelPlaneUpdate.OpenPanel (PanelSelectPlane.self.showSelectChapter);
-		PanelCarport.self.setCameraMoveChange (CameraMoveType.MOVEIN, 0);
+		PanelCarport.self.setCameraMoveChange (CameraMoveType.MOVEIN, 0, null);
 	}
 
 	void SetMaxLevel ()

@@ -60,7 +60,7 @@ public class BtnYSQ : MonoBehaviour
                 openParticle.gameObject.SetActive(false);
                 background.gameObject.SetActive(false);
                 trans.anchoredPosition = new Vector2(initPos.x, initPos.y);
-                PanelGiftYSQ.OpenPanel(null);
+                PanelGiftYSQ.OpenPanel();
             }
         }
     }

@@ -207,6 +207,7 @@ public class Pool : MonoBehaviour
         }
     }
 
+    public GameObject SetSpawn(GameObject obj, Vector3 position) { return SetSpawn(obj, position, Quaternion.identity); }
     /// <summary>
     /// 生成池
     /// </summary>

@@ -1,0 +1,7 @@
+namespace KV
+{
+    /// <summary>
+    /// PathInterpolator 走完整条路径时的回调
+    /// </summary>
+    public delegate void OnEndCallback();
+}

@@ -1,0 +1,7 @@
+namespace KV
+{
+    /// <summary>
+    /// PathInterpolator 到达带事件（换动画、跟踪、对话动画）的路径点时的回调
+    /// </summary>
+    public delegate void OnPointCallback(PathPointItem pointItem);
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// 关于游戏：版本等信息页（PanelGameOption 的子界面，由它的按钮打开，返回关闭）
+/// </summary>
+public class PanelGameAbout : MonoBehaviour
+{
+    void OnEnable()
+    {
+        UiMgr.self.PanelAction.Add(() => { BtnBack(); });
+        UiDepth.self.SetPanelDepthOrder(this.gameObject);
+    }
+
+    void OnDisable()
+    {
+        if (UiMgr.self.PanelAction.Count >= 1)
+        {
+            UiMgr.self.PanelAction.RemoveAt(UiMgr.self.PanelAction.Count - 1);
+        }
+        UiDepth.self.RemovePanelDepthOrder();
+    }
+
+    public void openPanel()
+    {
+        this.gameObject.SetActive(true);
+    }
+
+    public void exitPanel()
+    {
+        this.gameObject.SetActive(false);
+    }
+
+    public void BtnBack()
+    {
+        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
+        exitPanel();
+    }
+}
