@@ -21,7 +21,7 @@ namespace DG.Tweening
         internal bool active = true;              // 结束（完成或 Kill）后为 false
         internal bool isPlaying = true;
         internal bool startupDone;
-        internal float position;                  // 当前这一圈里已走的时间
+        internal double position;                 // 当前这一圈里已走的时间（double：累加 1/30 s 不丢精度，整秒的 tween 正好在第 30·n 帧结束）
         internal int completedLoops;
         internal TweenCallback onComplete;
         internal TweenCallback<int> onWaypointChange;
@@ -79,7 +79,7 @@ namespace DG.Tweening
                 position -= duration;
                 completedLoops++;
             }
-            ApplyLoopPerc(position / duration, completedLoops);
+            ApplyLoopPerc((float)(position / duration), completedLoops);
         }
 
         // 走到最后一圈的终点，结束并调用 OnComplete

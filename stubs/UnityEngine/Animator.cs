@@ -170,6 +170,7 @@ namespace UnityEngine
 
         void Tick(float dt)
         {
+            Layer(0); // an animator nobody has played runs its (unnamed) default state
             foreach (KeyValuePair<int, LayerState> kv in new List<KeyValuePair<int, LayerState>>(m_Layers))
             {
                 if (m_Destroyed) return;
@@ -185,7 +186,6 @@ namespace UnityEngine
                     if (ls.behaviour != null) Callback(ls.behaviour, "enter", Info(ls), kv.Key);
                     continue;
                 }
-                if (ls.state == null) continue;
                 ls.time += dt * m_Speed;
                 if (ls.behaviour != null) Callback(ls.behaviour, "update", Info(ls), kv.Key);
             }

@@ -32,9 +32,11 @@ namespace UnityEngine
             get { return m_IsDone; }
         }
 
+        // as Unity reports it: 0.9 while the loaded scene waits for its activation, 1 when done
+        // (PanelLoading and Init wait on it in a loop that yields only while the shown bar is behind it)
         public float progress
         {
-            get { return m_IsDone ? 1f : 0f; }
+            get { return m_IsDone ? 1f : 0.9f; }
         }
     }
 
@@ -122,6 +124,7 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                if (m_Done) return; // the routine stopped itself (its object was hidden or destroyed)
                 if (!moved)
                 {
                     m_Stack.Pop();

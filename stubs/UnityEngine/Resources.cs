@@ -94,7 +94,7 @@ namespace UnityEngine
             }
             if (file == null) return null;
             TextAsset ta = new TextAsset();
-            ta.m_Name = last;
+            ta.m_Name = Path.GetFileNameWithoutExtension(file);
             ta.m_Bytes = File.ReadAllBytes(file);
             ta.m_Text = File.ReadAllText(file, Encoding.UTF8);
             return ta;
@@ -125,6 +125,7 @@ namespace UnityEngine
                     {
                         Engine.Report(e);
                     }
+                    foreach (Component c in go.m_Components.ToArray()) Placeholders.Fill(c, 0); // components the builder added
                 }
             }
             finally

@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// 关于游戏：版本等信息页（PanelGameOption 的子界面，由它的按钮打开，返回关闭）
+/// 关于游戏：版本等信息页（PanelGameOption 的子界面，同主菜单里的 CDKeyPanel：由它的按钮打开，返回关闭）
 /// </summary>
 public class PanelGameAbout : MonoBehaviour
 {
     void OnEnable()
     {
-        UiMgr.self.PanelAction.Add(() => { BtnBack(); });
-        UiDepth.self.SetPanelDepthOrder(this.gameObject);
+        UiMgr.self.PanelAction.Add(() => { exitPanel(); });
     }
 
     void OnDisable()
@@ -17,7 +16,6 @@ public class PanelGameAbout : MonoBehaviour
         {
             UiMgr.self.PanelAction.RemoveAt(UiMgr.self.PanelAction.Count - 1);
         }
-        UiDepth.self.RemovePanelDepthOrder();
     }
 
     public void openPanel()
