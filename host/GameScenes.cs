@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class GameScenes
+public static partial class GameScenes
 {
     // the first scene: its name is not in the code
     public const string FirstScene = "Init";
@@ -28,8 +28,20 @@ public static class GameScenes
         {
             Scene(ChapterScene(i), BuildChapterScene);
         }
+        RegisterMenu();
+        RegisterLevel();
+        RegisterModes();
         RegisterPanels();
     }
+
+    // the jobs' own content, each in its file: the menu panels (GameScenes.Menu.cs), the levels (GameScenes.Level.cs),
+    // endless, fly, story, teach and trial (GameScenes.Modes.cs); they add panel setters and replace scene builders
+    static partial void RegisterMenu();
+    static partial void RegisterLevel();
+    static partial void RegisterModes();
+
+    // what a job sets on a panel's prefab, by prefab name (RegisterPanels runs them after the Canvas and the class)
+    static readonly System.Collections.Generic.Dictionary<string, Action<GameObject>> s_PanelSetters = new System.Collections.Generic.Dictionary<string, Action<GameObject>>();
 
     // loads the first scene, as the player starting the app
     public static void Start()
@@ -338,6 +350,8 @@ public static class GameScenes
             if (name == "PanelMainMenu") extra = SetMainMenu;
             else if (name == "PanelSevenLogin") extra = SetSevenLogin;
             else if (name == "PanelheartTips") extra = go => go.GetComponent<PanelHeartTips>().HEART_COST_NUM = 5;
+            Action<GameObject> setter;
+            if (s_PanelSetters.TryGetValue(name, out setter)) extra += setter;
             Frames.RegisterPrefab(name, go =>
             {
                 go.AddComponent<Canvas>();
