@@ -20,6 +20,7 @@ public static partial class GameScenes
     // the scene and prefab builders (Frames.Reset forgets them)
     public static void Register()
     {
+        s_PanelSetters.Clear();   // each start anew (the tests register again after Frames.Reset)
         Scene(FirstScene, BuildFirstScene);
         Scene("UIScene", () => { });
         Scene("Clear", () => { });
@@ -29,6 +30,7 @@ public static partial class GameScenes
             Scene(ChapterScene(i), BuildChapterScene);
         }
         RegisterMenu();
+        RegisterMenu2();
         RegisterLevel();
         RegisterModes();
         RegisterPanels();
@@ -113,6 +115,7 @@ public static partial class GameScenes
         DefaultState(init.animation2, "logo2");
         init.progaressIma.transform.SetParent(init.progress, false);
         init.ProgressText.transform.SetParent(init.progress, false);
+        SetModes();
     }
 
     static void SetData(Data data)
@@ -121,6 +124,9 @@ public static partial class GameScenes
         data.objectPool = Use(data.objectPool, null);
         data.uiPool = Use(data.uiPool, null);
         data.pathPool = Use(data.pathPool, null);
+        // the garage models (prefabs carrying UiRole; their Animator plays the show-off states)
+        data.UiRole_Tank = Transforms(Prefabs("UiRoles/Tanks", "UiTank", Data.MaxPlayer, typeof(UiRole), typeof(Animator)));
+        data.UiRole_Plane = Transforms(Prefabs("UiRoles/Planes", "UiPlane", Data.MaxFollowC, typeof(UiRole), typeof(Animator)));
         data.PlayerPropertys = new Data.PlayerProperty[Data.MaxPlayer];
         data.FollowCPropertys = new Data.PlayerProperty[Data.MaxFollowC];
         for (int i = 0; i < Data.MaxPlayer; i++)
@@ -190,7 +196,13 @@ public static partial class GameScenes
                 c.chapterType = ChapterTargetType.Resuce_Animal;
                 c.resuceAnimalNum = 10 + 2 * i;
             }
-            c.BossHpConfigues = new ChapterMgr.ChapterContrl.BossHPConf[0];
+            // a boss's HP bar: one bar a 400 HP
+            Array bossTypes = Enum.GetValues(typeof(BossType));
+            c.BossHpConfigues = new ChapterMgr.ChapterContrl.BossHPConf[bossTypes.Length];
+            for (int b = 0; b < bossTypes.Length; b++)
+            {
+                c.BossHpConfigues[b] = new ChapterMgr.ChapterContrl.BossHPConf { bossType = (BossType)bossTypes.GetValue(b), BossHpOfOne = 400 };
+            }
             c.levelStarsCondition = new ChapterMgr.LevelStarsCondition[3];
             int[] seconds = { 0, 180, 120 };
             for (int s = 0; s < 3; s++)
@@ -199,23 +211,25 @@ public static partial class GameScenes
             }
             chapters.chaptersCtrl[i] = c;
         }
+        // combo banners at 2, 3, 4 and 5 kills within 2 s of each other, then every 5 more
+        chapters.ComboEnemyConfigues.ComboEnemyIntervalTm = 2f;
+        chapters.ComboEnemyConfigues.MaxComboIntervalAdd = 5;
+        chapters.ComboEnemyConfigues.ComboEnemyConf = new ChapterMgr.ComboEnemyConfs.ComboEnemyConfigue[4];
+        for (int k = 0; k < 4; k++)
+        {
+            chapters.ComboEnemyConfigues.ComboEnemyConf[k] = new ChapterMgr.ComboEnemyConfs.ComboEnemyConfigue { hitAniType = (HitAniType)k, ComboNum = k + 2 };
+        }
         chapters.chapterRewardBaseCoins = 100;
         chapters.minRewardCoinsRange = 20;
         chapters.maxRewardCoinsRange = 40;
         chapters.chapterCoinsAddNum = 10;
     }
 
-    // 6 tanks carrying Player, 6 planes carrying FollowC (placeholder prefabs)
+    // 6 tanks carrying Player, 6 planes carrying FollowC (their prefabs: GameScenes.Level.cs)
     static void SetGamePlayers(GamePlayers players)
     {
-        GameObject[] tanks = Prefabs("GamePlayers/Tanks", "Tank", 6, typeof(Player));
-        GameObject[] planes = Prefabs("GamePlayers/Planes", "Plane", 6, typeof(FollowC));
-        players.players = tanks;
-        players.followCs = new FollowC[planes.Length];
-        for (int i = 0; i < planes.Length; i++)
-        {
-            players.followCs[i] = planes[i].GetComponent<FollowC>();
-        }
+        players.players = Tanks();
+        players.followCs = Planes();
     }
 
     // the garage: the camera rig and the plane carport point back at it
@@ -224,6 +238,27 @@ public static partial class GameScenes
         carport.camerachange.panelCarport = Use(carport.camerachange.panelCarport, carport);
         carport.tankCarport.roleType = RoleType.T_Tank;
         carport.planeCarport.roleType = RoleType.T_Plane;
+        // tank <-> plane swing, zoom in for the upgrade page (seconds)
+        carport.camerachange.quickTime = 0.5f;
+        carport.camerachange.backTime = 0.5f;
+        carport.camerachange.moveTime = 0.5f;
+        carport.camerachange.selfRoundTime = 5f;
+        SetCarportRoles(carport.tankCarport, Data.MaxPlayer);
+        SetCarportRoles(carport.planeCarport, Data.MaxFollowC);
+    }
+
+    // a stand per role: shown for the selected role (uiRoles) and holding its model (rolesItem)
+    static void SetCarportRoles(CarportRoles roles, int count)
+    {
+        roles.MoveOutTime = 0.3f;
+        roles.MoveInTime = 0.3f;
+        roles.uiRoles = new Transform[count];
+        for (int i = 0; i < count; i++)
+        {
+            roles.uiRoles[i] = new GameObject("Role" + (i + 1)).transform;
+            roles.uiRoles[i].SetParent(roles.transform, false);
+        }
+        roles.rolesItem = roles.uiRoles;
     }
 
     static void SetConstant(Constant constant)
@@ -244,7 +279,7 @@ public static partial class GameScenes
         constant.planeDebrisImg = Sprites("planeDebris", Data.MaxFollowC);
     }
 
-    // roles 0 free, 1-2 coins, 3-4 debris, 5 money (single-role items 15/25); up to level 10 with coins; repairs by HP left
+    // roles 0 free, 1-2 coins, 3-4 debris, 5 money (single-role items 15/25); up to level 10 with coins; repairs by HP left, in diamonds (the repair panels spend diamonds)
     static void SetRoleCosts(RoleCostData costs)
     {
         costs.MaxLevel = 10;
@@ -256,8 +291,8 @@ public static partial class GameScenes
         }
         costs.repairCost = new RepairCostData[]
         {
-            new RepairCostData { repairPercent = 75, costType = PayTypeEnum.Coin, costNum = 100 },
-            new RepairCostData { repairPercent = 50, costType = PayTypeEnum.Coin, costNum = 300 },
+            new RepairCostData { repairPercent = 75, costType = PayTypeEnum.Diamond, costNum = 3 },
+            new RepairCostData { repairPercent = 50, costType = PayTypeEnum.Diamond, costNum = 6 },
             new RepairCostData { repairPercent = 0, costType = PayTypeEnum.Diamond, costNum = 10 },
         };
         costs.tankProperty = new RoleProperty[Data.MaxPlayer];
@@ -358,7 +393,7 @@ public static partial class GameScenes
                 if (cls != null)
                 {
                     Type t = Type.GetType(cls + ", Assembly-CSharp");
-                    if (go.GetComponent(t) == null) go.AddComponent(t);
+                    if (go.GetComponent(t) == null) Frames.AddComponent(go, t);   // with its placeholders, before the setters
                 }
                 if (extra != null) extra(go);
             });
@@ -441,7 +476,7 @@ public static partial class GameScenes
     }
 
     // prefab assets for Inspector prefab references: made inside a prefab build, so they are assets, not scene objects
-    static GameObject[] Prefabs(string container, string name, int count, Type component)
+    static GameObject[] Prefabs(string container, string name, int count, params Type[] component)
     {
         GameObject[] list = new GameObject[count];
         Frames.RegisterPrefab(container, root =>
@@ -453,6 +488,11 @@ public static partial class GameScenes
         });
         Resources.Load(container);
         return list;
+    }
+
+    static Transform[] Transforms(GameObject[] list)
+    {
+        return Array.ConvertAll(list, go => go.transform);
     }
 
     static Sprite[] Sprites(string name, int count)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, AnimatorStateInfo and StateMachineBehaviour (the engine is not rebuilt): states entered by Play, stored parameters, a 1 s clip per state; the game's StateMachineBehaviours are bound to states by their names, <State><Owner>.
+// Stand-in for Unity's UnityEngine.Animator, AnimatorStateInfo and StateMachineBehaviour (the engine is not rebuilt): states entered by Play, stored parameters, a 1 s clip per state, back to the default state when enabled again; an int parameter <X>I enters the state its owner's enum <X>Enum names (the transitions are missing); the game's StateMachineBehaviours are bound to states by their names, <State><Owner> (any case; or a class that only names the owner's base), with the Inspector values Frames.RegisterBehaviour gives.
 using System;
 using System.Collections.Generic;
 
@@ -96,9 +96,32 @@ namespace UnityEngine
             return m_Floats.TryGetValue(name, out v) ? v : 0f;
         }
 
+        // the controllers' transitions are missing: an int parameter "<X>I" whose value the owner's nested enum "<X>Enum" names
+        // enters the state of that name (StateI = (int)StateEnum.Walk plays "Walk"), as the transitions from Any State did
         public void SetInteger(string name, int value)
         {
             m_Ints[name] = value;
+            string state = StateNamed(name, value);
+            if (state != null) Play(state);
+        }
+
+        string StateNamed(string parameter, int value)
+        {
+            if (parameter.Length < 2 || !parameter.EndsWith("I", StringComparison.Ordinal)) return null;
+            string enumName = parameter.Substring(0, parameter.Length - 1) + "Enum";
+            for (Transform t = transform; t != null; t = t.m_Parent)
+            {
+                foreach (Component c in t.m_GameObject.m_Components)
+                {
+                    if (!(c is MonoBehaviour) || Object.IsNull(c)) continue;
+                    for (Type ot = c.GetType(); ot != null && ot != typeof(MonoBehaviour); ot = ot.BaseType)
+                    {
+                        Type e = ot.GetNestedType(enumName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                        if (e != null && e.IsEnum) return Enum.GetName(e, value);
+                    }
+                }
+            }
+            return null;
         }
 
         public int GetInteger(string name)
@@ -156,6 +179,18 @@ namespace UnityEngine
             info.m_NormalizedTime = ls.time / ClipLength;
             info.m_Length = ClipLength;
             return info;
+        }
+
+        // enabled again (its object shown again): back to the default state from the clip's start, as Unity's Animator does; a Play
+        // made meanwhile still takes effect
+        internal void Restart()
+        {
+            foreach (LayerState ls in m_Layers.Values)
+            {
+                ls.state = null;
+                ls.time = 0f;
+                ls.behaviour = null;
+            }
         }
 
         // the frame's animator pass: every active and enabled Animator
@@ -217,16 +252,69 @@ namespace UnityEngine
                     if (!(c is MonoBehaviour) || Object.IsNull(c)) continue;
                     for (Type ot = c.GetType(); ot != null && ot != typeof(MonoBehaviour); ot = ot.BaseType)
                     {
-                        Type bt = BehaviourType(state + ot.Name);
+                        Type bt = BehaviourType(state + ot.Name) ?? BehaviourTypeIgnoreCase(state + ot.Name) ?? GenericBehaviourType(state, ot);
                         if (bt == null) continue;
                         b = (StateMachineBehaviour)Activator.CreateInstance(bt, true);
                         b.m_Name = bt.Name;
+                        Action<StateMachineBehaviour> values;
+                        if (s_BehaviourValues.TryGetValue(bt.Name, out values)) values(b); // the controller asset's Inspector values
                         m_Behaviours[state] = b;
                         return b;
                     }
                 }
             }
             return null;
+        }
+
+        // the behaviours' Inspector values (set in the controller assets, which are missing), by class name: Frames.RegisterBehaviour
+        internal static readonly Dictionary<string, Action<StateMachineBehaviour>> s_BehaviourValues = new Dictionary<string, Action<StateMachineBehaviour>>();
+
+        // a behaviour spelled with another case of its owner's name (AttackBoss_lpz for BOSS_lpz)
+        static Type BehaviourTypeIgnoreCase(string name)
+        {
+            foreach (Type t in BehaviourTypes())
+                if (string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)) return t;
+            return null;
+        }
+
+        // a behaviour of a class that only names its base (PigNormal : Enemy {}): the base's behaviour for that state
+        // (DeadPigNormal for any Enemy's "Dead")
+        static Type GenericBehaviourType(string state, Type owner)
+        {
+            foreach (Type t in BehaviourTypes())
+            {
+                if (!t.Name.StartsWith(state, StringComparison.Ordinal)) continue;
+                Type g = Engine.FindType(t.Name.Substring(state.Length), typeof(MonoBehaviour));
+                if (g != null && g.BaseType == owner && g.GetMembers(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+                    | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly).Length <= 1)
+                    return t; // only its constructor
+            }
+            return null;
+        }
+
+        static List<Type> s_BehaviourTypes;
+
+        static List<Type> BehaviourTypes()
+        {
+            if (s_BehaviourTypes != null) return s_BehaviourTypes;
+            List<Type> list = new List<Type>();
+            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (a.IsDynamic) continue;
+                Type[] types;
+                try
+                {
+                    types = a.GetTypes();
+                }
+                catch (System.Reflection.ReflectionTypeLoadException e)
+                {
+                    types = e.Types;
+                }
+                foreach (Type t in types)
+                    if (t != null && !t.IsAbstract && typeof(StateMachineBehaviour).IsAssignableFrom(t)) list.Add(t);
+            }
+            s_BehaviourTypes = list;
+            return list;
         }
 
         static Type BehaviourType(string name)

@@ -41,6 +41,12 @@ namespace UnityEngine
             Engine.s_PrefabBuilders[name] = build;
         }
 
+        // the Inspector values of a StateMachineBehaviour class (the animator controllers are missing), set on each instance an Animator binds
+        public static void RegisterBehaviour(string name, Action<StateMachineBehaviour> values)
+        {
+            Animator.s_BehaviourValues[name] = values;
+        }
+
         // loads a scene now (the first scene): roots not kept by DontDestroyOnLoad go, the builder runs, then Awake/OnEnable
         public static void LoadScene(string name)
         {
@@ -64,6 +70,14 @@ namespace UnityEngine
                 Engine.EndLoading();
             }
             return go;
+        }
+
+        // the builders' helper for a component added to an object already made (a prefab's class): blank placeholders for its null serialized fields
+        public static Component AddComponent(GameObject go, Type type)
+        {
+            Component c = go.AddComponent(type);
+            Placeholders.Fill(c, 0);
+            return c;
         }
 
         // a tap on go, as the EventSystem gives it: its Button's onClick (when interactable) and each IPointerClickHandler
@@ -271,6 +285,8 @@ namespace UnityEngine
         internal static void CallEnable(Component c)
         {
             c.m_EnableCalled = true;
+            Animator animator = c as Animator;
+            if (animator != null) animator.Restart();
             Send(c, "OnEnable");
         }
 
@@ -716,6 +732,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Scenes.Clear();
             s_PrefabBuilders.Clear();
+            Animator.s_BehaviourValues.Clear();
             s_Loads.Clear();
             s_InEndOfFrame = false;
             s_Time = 0;

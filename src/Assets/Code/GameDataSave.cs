@@ -18,7 +18,7 @@ public static class GameDataSave
     }
 
     /// <summary>
-    /// 获得角色：记入物品表，等级 1，满耐久
+    /// 获得角色：记入物品表，等级 1，满耐久；打开着的选角/升级界面随之刷新（解锁按钮换成升级按钮）
     /// </summary>
     public static void BuyRole(RoleType roleType, int roleI)
     {
@@ -32,6 +32,7 @@ public static class GameDataSave
             AddLevel(roleType, roleI);
             Data.self.UpdateLvRoleHp(roleType, roleI, false);
         }
+        Data.self.ShowUpdateUI();
     }
 
     /// <summary>

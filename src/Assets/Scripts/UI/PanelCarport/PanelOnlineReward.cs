@@ -27,11 +27,13 @@ public class PanelOnlineReward : MonoBehaviour {
     void OnEnable()
     {
         UiDepth.self.SetPanelDepthOrder(gameObject);
+        UiMgr.self.PanelAction.Add(() => { BtnBack(); });
     }
 
     void OnDisable()
     {
         UiDepth.self.RemovePanelDepthOrder();
+        if (UiMgr.self.PanelAction.Count >= 1) { UiMgr.self.PanelAction.RemoveAt(UiMgr.self.PanelAction.Count - 1); }
     }
 
     public void openPanel()

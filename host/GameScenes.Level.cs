@@ -1,0 +1,498 @@
+// The levels' content (the Unity editor's chapter scenes, role, enemy and boss prefabs and the animator controllers' values, not in the repository): what the level code finds by name and reads, in its plainest form.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameScenes
+{
+    // the level's prefab assets, made once a world (Frames.Reset forgets them)
+    const string PigPrefab = "Level/Pig";
+    const string BossPrefab = "Level/BlueBear";
+    const string TankBulletPrefab = "Level/TankBullet";
+    const string CoinPrefab = "Level/CoinGold";
+    const string HpBarPrefab = "Level/HpBar";
+    const string HurtNumPrefab = "Level/HurtNum";
+    const string DialoguePrefab = "Level/PlayerDialogue";
+
+    static partial void RegisterLevel()
+    {
+        for (int i = 0; i < ChapterNum; i++)
+        {
+            int chapter = i;
+            Scene(ChapterScene(chapter), () => BuildChapter(chapter));
+        }
+        s_PanelSetters["GamePanel"] = SetGamePanel;
+        s_PanelSetters["PanelSuccess"] = SetSuccess;
+        s_PanelSetters["PanelFail"] = SetFail;
+        s_PanelSetters["PanelGameRelive"] = SetRelive;
+
+        Frames.RegisterPrefab(PigPrefab, BuildPig);
+        Frames.RegisterPrefab(BossPrefab, BuildBoss);
+        Frames.RegisterPrefab(TankBulletPrefab, go => Hit(go, Bullet.SelfType.Player, 100, new Vector3(1f, 1f, 4f), false, 20f, 1.5f));
+        Frames.RegisterPrefab(CoinPrefab, BuildCoin);
+        Frames.RegisterPrefab(HpBarPrefab, go =>
+        {
+            BiontHp hp = go.AddComponent<BiontHp>();
+            hp.HpSprite = Sprites("hp", 3);
+        });
+        Frames.RegisterPrefab(HurtNumPrefab, go => go.AddComponent<UINumber>().showTime = 0.5f);
+        Frames.RegisterPrefab(DialoguePrefab, BuildDialogue);
+
+        // the animator controllers' behaviour values: the plane flies in for 1 s, stands 3 s before its idle pose
+        Frames.RegisterBehaviour("ComeFollowC", b =>
+        {
+            ComeFollowC come = (ComeFollowC)b;
+            come.enterPosZ = 10f;
+            come.enterSpeed = 10f;
+        });
+        Frames.RegisterBehaviour("StandFollowC", b => ((StandFollowC)b).timeChangeToSpecial = 3f);
+    }
+
+    #region 关卡场景
+    // a chapter: the start point, the camera between two end doors, one combat room (the last) just ahead of the start;
+    // boss chapters (ChapterMgr: every fifth) end with a boss wave
+    static void BuildChapter(int chapter)
+    {
+        SetLevelData(Data.self);
+        if (SpriterNumberMgr.self == null)
+        {
+            SetNumbers(Make<SpriterNumberMgr>("SpriterNumberMgr", GameObject.Find("GameUI").transform));
+        }
+        new GameObject("StartPoint");
+
+        CameraMgr cam = Make<CameraMgr>("Main Camera", null);
+        cam.gameObject.AddComponent<Camera>();
+        cam.gameObject.tag = "MainCamera";
+        cam.transform.rotation = Quaternion.Euler(0f, -90f, 0f);   // looks along -x: the level runs along +z, left to right
+        cam.Orideepth = 20f;
+        cam.Oriheigh = 5f;
+        cam.Oriwide = 5f;
+        cam.lookTarget = Use(cam.lookTarget, null);                 // the camera finds Player.self
+        cam.doorS = Use(cam.doorS, new GameObject("DoorS").transform);
+        cam.doorS.position = new Vector3(0f, 0f, -20f);
+        cam.doorE = Use(cam.doorE, new GameObject("DoorE").transform);
+        cam.doorE.position = new Vector3(0f, 0f, 200f);
+
+        EnemyCreat room = Make<EnemyCreat>("EnemyCreat", null);
+        BoxCollider area = room.gameObject.AddComponent<BoxCollider>();
+        area.isTrigger = true;
+        area.center = new Vector3(0f, 1f, 12f);
+        area.size = new Vector3(10f, 10f, 20f);                     // from z 2 on: a few steps right of the start
+        room.DoorTFs = new Transform[] { new GameObject("DoorLeft").transform, new GameObject("DoorRight").transform };
+        room.DoorTFs[0].SetParent(room.transform, false);
+        room.DoorTFs[0].gameObject.SetActive(false);
+        room.DoorTFs[0].localPosition = new Vector3(0f, 0f, -5f);
+        room.DoorTFs[1].SetParent(room.transform, false);
+        room.DoorTFs[1].gameObject.SetActive(false);
+        room.DoorTFs[1].localPosition = new Vector3(0f, 0f, 40f);
+        room.fixPos = new Vector3(0f, 0f, 10f);
+        room.enemyCreateType = EnemyCreatType.Freedom;
+        room.FirstEnemyCreatTm = 1f;
+        room.isEndAttackRoom = true;
+        GameObject pig = (GameObject)Resources.Load(PigPrefab);
+        bool boss = ChapterMgr.self.chaptersCtrl[chapter].chapterType == ChapterTargetType.Resuce_Boss;
+        room.EnemyWaves = new EnemyCreat.Wave[boss ? 2 : 1];
+        room.EnemyWaves[0] = new EnemyCreat.Wave { BossEnemys = new EnemyCreat.BossClass[0], Enemys = new EnemyClass[3] };
+        for (int k = 0; k < 3; k++)
+        {
+            room.EnemyWaves[0].Enemys[k] = new EnemyClass { Obj = pig, CreatPositionOfView = 0.4f, NextTime = 1f };
+        }
+        if (boss)
+        {
+            room.EnemyWaves[1] = new EnemyCreat.Wave
+            {
+                Enemys = new EnemyClass[0],
+                BossEnemys = new[] { new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(BossPrefab), multipleOfCamera = 0.4f } },
+            };
+        }
+    }
+
+    // Data's level prefabs (its Inspector): the HP bar, the hurt numbers, the arrival speech bubble; the level's sounds
+    static void SetLevelData(Data data)
+    {
+        SoundEffectMgr sounds = SoundEffectMgr.self;
+        if (sounds.E_Pass_Level.Length == 0)
+        {
+            sounds.E_Pass_Level = new[] { new AudioClip() };
+        }
+        if (sounds.E_Settle_Star.Length == 0)
+        {
+            sounds.E_Settle_Star = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+        }
+        if (data.BiontHpObj != null && data.BiontHpObj.GetComponent<BiontHp>() != null)
+        {
+            return;
+        }
+        data.BiontHpObj = Use(data.BiontHpObj, (GameObject)Resources.Load(HpBarPrefab));
+        data.uiHurtNumObj = Use(data.uiHurtNumObj, (GameObject)Resources.Load(HurtNumPrefab));
+        data.uiCriticalHurtNumObj = Use(data.uiCriticalHurtNumObj, data.uiHurtNumObj);
+        data.PlayerDialogue = Use(data.PlayerDialogue, (GameObject)Resources.Load(DialoguePrefab));
+    }
+
+    // the image digits 0-9 of each colour (UiMgr.NumSpriteEnum): the hurt numbers, the boss HP, the task numbers
+    static void SetNumbers(SpriterNumberMgr numbers)
+    {
+        string[] colours = Enum.GetNames(typeof(UiMgr.NumSpriteEnum));
+        numbers.numSprites = new SpriterNumberMgr.NumSprites[colours.Length];
+        for (int i = 0; i < colours.Length; i++)
+        {
+            numbers.numSprites[i] = new SpriterNumberMgr.NumSprites { nums = Sprites(colours[i], 10) };
+        }
+    }
+
+    // the speech bubbles of the tank (熊大) and the plane (熊二) when they arrive, one line each, 1 s
+    static void BuildDialogue(GameObject go)
+    {
+        Conversation talk = go.AddComponent<Conversation>();
+        Array kinds = Enum.GetValues(typeof(ChapterTargetType));
+        talk.PlayerDialogues = new Conversation.Dialoue[kinds.Length];
+        for (int i = 0; i < kinds.Length; i++)
+        {
+            talk.PlayerDialogues[i] = new Conversation.Dialoue
+            {
+                kind = (ChapterTargetType)kinds.GetValue(i),
+                typeDias = new[]
+                {
+                    new Conversation.TypeDia { type = RoleType.T_Tank, word = "冲啊！", speakSecond = 1f },
+                    new Conversation.TypeDia { type = RoleType.T_Plane, word = "俺来掩护！", speakSecond = 1f },
+                },
+            };
+        }
+    }
+    #endregion
+
+    #region 角色
+    // 6 tanks: a capsule body on the Player layer, its Animator (states by Player.StateEnum), the garage bear, the gun that
+    // fires pooled bullets while attacking, a skill and a special attack that hit the room's enemies
+    static GameObject[] Tanks()
+    {
+        GameObject[] list = new GameObject[Data.MaxPlayer];
+        Frames.RegisterPrefab("GamePlayers/Tanks", root =>
+        {
+            for (int i = 0; i < list.Length; i++)
+            {
+                list[i] = Tank(i, root.transform);
+            }
+        });
+        Resources.Load("GamePlayers/Tanks");
+        return list;
+    }
+
+    static GameObject Tank(int id, Transform parent)
+    {
+        GameObject go = Frames.Create("Tank" + (id + 1), parent, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Player));
+        go.layer = LayerMask.NameToLayer("Player");
+        Body(go.GetComponent<CapsuleCollider>(), 1f);
+        Player p = go.GetComponent<Player>();
+        p.id = id;
+        p.WalkSpeed = 5f;
+        p.RunSpeed = 20f;
+        p.comePosZ = -10f;
+        p.MaxStayTm = 5f;
+        p.temporaryHpMutiple = 0.5f;
+        p.BiontHpAddHeigh = 1f;
+        p.hurtAcCD = 0.5f;
+        p.GunRAnimator = Use(p.GunRAnimator, null);
+        p.GunLAnimator = Use(p.GunLAnimator, null);
+        p.TransformRobotAni = Use(p.TransformRobotAni, null);
+        p.AutoAttackEnemy = Use(p.AutoAttackEnemy, null);          // found at run time
+        p.HardHurtAudio = new[] { new AudioClip() };
+        p.DeadAudio = new[] { new AudioClip() };
+        p.reviveAC = new[] { new AudioClip() };
+        Frames.Create("CarBear", go.transform, typeof(Animator), typeof(CarBear));
+
+        // the gun: a bullet every 0.25 s while the attack state lasts
+        p.NormalAttackTF.localPosition = new Vector3(0f, 1f, 1.5f);
+        p.NormalAttackTF.gameObject.SetActive(false);
+        SpawnBullet gun = p.NormalAttackTF.gameObject.AddComponent<SpawnBullet>();
+        gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 10000, WaveInterval = 0.25f, SpawnNum = 1 } };
+        gun.SpawnObjs = new[] { (GameObject)Resources.Load(TankBulletPrefab) };
+        gun.isHideByOther = true;
+
+        // skill 1: a blast over the screen ahead; the special attack (Space): a wider one
+        GameObject skill = new GameObject("Skill1");
+        skill.transform.SetParent(go.transform, false);
+        skill.SetActive(false);
+        Hit(skill, Bullet.SelfType.Player, 300, new Vector3(4f, 4f, 30f), true, 0f, 0.5f);
+        p.MySkill = new[] { new Player.TSkill { SkillTF = skill.transform, delay = 0.2f } };
+        p.MySpecialAttack.curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
+        p.MySpecialAttack.SpecialAttackAnima = 0.3f;
+        p.MySpecialAttack.SpecialAttackTF.gameObject.SetActive(false);
+        Hit(p.MySpecialAttack.SpecialAttackTF.gameObject, Bullet.SelfType.Player, 500, new Vector3(4f, 4f, 40f), true, 0f, 0f);
+        return go;
+    }
+
+    // 6 planes: a body, the Animator (states by FollowC.StateEnum), its bear
+    static FollowC[] Planes()
+    {
+        FollowC[] list = new FollowC[Data.MaxFollowC];
+        Frames.RegisterPrefab("GamePlayers/Planes", root =>
+        {
+            for (int i = 0; i < list.Length; i++)
+            {
+                GameObject go = Frames.Create("Plane" + (i + 1), root.transform, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(FollowC));
+                Body(go.GetComponent<CapsuleCollider>(), 0.8f);
+                Frames.Create("PlaneBear", go.transform, typeof(Animator), typeof(PlaneBear));
+                FollowC plane = go.GetComponent<FollowC>();
+                plane.id = i;
+                plane.existShootBiont = Use(plane.existShootBiont, null);   // found at run time
+                plane.distanceWithHero = 4;
+                plane.standHightVal = 4;
+                plane.reviveAC = new[] { new AudioClip() };
+                list[i] = plane;
+            }
+        });
+        Resources.Load("GamePlayers/Planes");
+        return list;
+    }
+
+    static void Body(CapsuleCollider body, float radius)
+    {
+        body.center = new Vector3(0f, 1f, 0f);
+        body.radius = radius;
+        body.height = 2f;
+        body.direction = 1;
+    }
+
+    // a damaging box (Bullet0 on a trigger): who it belongs to, its damage, its size ahead of it, whether it goes through
+    // targets, its speed and when it hides itself (0: never)
+    static Bullet0 Hit(GameObject go, Bullet.SelfType who, int attack, Vector3 size, bool penetrate, float speed, float hideAfter)
+    {
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+        box.center = new Vector3(0f, 0f, speed > 0f ? 0f : size.z / 2f);   // a bullet around itself, a blast ahead
+        if (go.GetComponentInParent<Rigidbody>() == null)
+        {
+            go.AddComponent<Rigidbody>().useGravity = false;
+        }
+        Bullet0 hit = go.AddComponent<Bullet0>();
+        hit.selfType = who;
+        hit.AttackBase = attack;
+        hit.AttackAddWithlevel = attack / 10;
+        hit.MinDamagePercent = 0.9f;
+        hit.MaxDamagePercent = 1.1f;
+        hit.isPenetrateTarget = penetrate;
+        hit.speed = speed;
+        hit.attackMode = Bullet0.AttackMode.Collider;
+        hit.isAutoDestroy = hideAfter > 0f;
+        hit.autoDestroyDelayTime = hideAfter;
+        return hit;
+    }
+    #endregion
+
+    #region 敌人
+    // the pig soldier (PigNormal): its model's Animator first (the states find the pig as the model's parent), a capsule on
+    // the Enemy layer, 300 HP, a bite ahead of it that hurts the tank, 2 coins when it dies
+    static void BuildPig(GameObject go)
+    {
+        Frames.Create("Model", go.transform, typeof(Animator));
+        Enemy pig = EnemyBody(go, typeof(PigNormal), 0.8f);
+        pig.baseBlood = 300;
+        pig.bloodAdd = 30;
+        pig.MoveSpeed = 4f;
+        pig.canAttackDisMin = 2;
+        pig.canAttackDisMax = 4;
+        pig.bodyWidth = 1.6f;
+        pig.attacks = new[] { Bite(go, 80) };
+        pig.addRewardObj = new AddRewardObj { rewardObj = (GameObject)Resources.Load(CoinPrefab), RewardNum = 2 };
+    }
+
+    // the boss of boss chapters: BOSS_lpz (the blue bear), 2000 HP, walks in, then bites
+    static void BuildBoss(GameObject go)
+    {
+        Frames.Create("Model", go.transform, typeof(Animator));
+        BOSS_lpz boss = (BOSS_lpz)EnemyBody(go, typeof(BOSS_lpz), 1.5f);
+        boss.isBoss = true;
+        boss.bossType = BossType.Boss_LPZ;
+        boss.baseBlood = 2000;
+        boss.bloodAdd = 100;
+        boss.MoveSpeed = 3f;
+        boss.canAttackDisMin = 3;
+        boss.canAttackDisMax = 3;
+        boss.bodyWidth = 3f;
+        boss.attacks = new[] { Bite(go, 150) };
+        boss.addRewardObj = new AddRewardObj { rewardObj = (GameObject)Resources.Load(CoinPrefab), RewardNum = 10 };
+    }
+
+    static Enemy EnemyBody(GameObject go, Type cls, float radius)
+    {
+        go.SetActive(false);   // the pool shows it when it spawns
+        go.layer = LayerMask.NameToLayer("Enemy");
+        go.AddComponent<Rigidbody>();
+        Body(go.AddComponent<CapsuleCollider>(), radius);
+        Enemy e = (Enemy)go.AddComponent(cls);
+        e.space = 1;
+        e.attackHurtval = 50;
+        return e;
+    }
+
+    // an enemy's attack: shown by the attack state, it hides itself when the clip ends; its box ahead hits the tank
+    static NormalSkill Bite(GameObject enemy, int attack)
+    {
+        GameObject go = new GameObject("Attack0");
+        go.transform.SetParent(enemy.transform, false);
+        go.SetActive(false);
+        NormalSkill skill = go.AddComponent<NormalSkill>();
+        skill.skillCd = 1.5f;
+        GameObject box = new GameObject("Bite");
+        box.transform.SetParent(go.transform, false);
+        box.transform.localPosition = new Vector3(0f, 1f, 0f);
+        Hit(box, Bullet.SelfType.Enemy, attack, new Vector3(2f, 2f, 5f), true, 0f, 0f);
+        return skill;
+    }
+
+    // a gold coin: flies up when dropped, then to the tank, +3 coins on touch
+    static void BuildCoin(GameObject go)
+    {
+        go.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        go.AddComponent<Rigidbody>();
+        Coin coin = go.AddComponent<Coin>();
+        coin._coinEnum = Coin.CoinEnum.GoldCoin;
+        coin.MoveTm = 0.5f;
+        coin.speed = 30f;
+        coin.attractDis = 30f;
+        coin.ExplodeRadiusMin = 1f;
+        coin.ExplodeRadiusMax = 2f;
+        coin.ExplodeHighMin = 1f;
+        coin.ExplodeHighMax = 2f;
+        go.SetActive(false);
+    }
+    #endregion
+
+    #region 游戏面板
+    // the level's HUD: three skill buttons with their cooldown images, the joystick's arrows, the win animation's clip
+    static void SetGamePanel(GameObject go)
+    {
+        GamePanel panel = go.GetComponent<GamePanel>();
+        panel.playerSkillBtn = new Button[3];
+        panel.playerSkillCDTmImage = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            panel.playerSkillBtn[i] = Frames.Create("BtnSkill" + (i + 1), panel.nomalPanel.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
+            panel.playerSkillCDTmImage[i] = Frames.Create("CD", panel.playerSkillBtn[i].transform, typeof(Image)).GetComponent<Image>();
+        }
+        panel.taskShow.taskStart.taskShow = Use(panel.taskShow.taskStart.taskShow, panel.taskShow);
+        panel.taskShow.resuceBossImg = Sprites("resuceBoss", Enum.GetValues(typeof(ChapterBossEnum)).Length);
+        Joystick stick = panel.joystick;
+        stick.joystickCenter.gameObject.AddComponent<Image>();
+        foreach (Transform flag in new[] { stick.leftFlag, stick.rightFlag })
+        {
+            new GameObject("Flag1").transform.SetParent(flag, false);
+            new GameObject("Flag2").transform.SetParent(flag, false);
+        }
+        panel.stopPanel.gameObject.SetActive(false);
+        panel.backMainMenuTip.gameObject.SetActive(false);
+        panel.BossComePanel.gameObject.SetActive(false);
+        panel.bossHp.gameObject.SetActive(false);
+        panel.gameDoubleHit.hitAni.aniImgs = Sprites("hit", Enum.GetValues(typeof(HitAniType)).Length);
+        panel.bossHp.nameImg = Sprites("bossName", Enum.GetValues(typeof(ChapterBossEnum)).Length);
+        panel.bossHp.hpImgs = Sprites("bossHp", 5);
+        panel.goRightAni.gameObject.SetActive(false);
+        panel.skillTipAni.gameObject.SetActive(false);
+        panel.backMainMenuTip.name = "BackMainMenuTip";
+        BackMainMenuTip quit = panel.backMainMenuTip.gameObject.AddComponent<BackMainMenuTip>();
+        quit.btnOK = Use(quit.btnOK, Frames.Create("QuitOK", quit.transform, typeof(Button)).GetComponent<Button>());
+        quit.btnBack = Use(quit.btnBack, Frames.Create("QuitBack", quit.transform, typeof(Button)).GetComponent<Button>());
+    }
+    #endregion
+
+    #region 结算、复活
+    // success: 3 stars, 3 goals, 3 rewards (coins, debris, diamonds), the suggested role and its buttons; Next is "SuccessNext"
+    static void SetSuccess(GameObject go)
+    {
+        PanelGameSuccess p = go.GetComponent<PanelGameSuccess>();
+        p.settleStars.starsTF = Children(p.settleStars.transform, "Star", 3);
+        p.settleStars.particle_stars = Children(p.settleStars.transform, "StarParticle", 3);
+        SetGoals(p.settleTarget);
+        SettleReward reward = p.settleReward;
+        reward.rewardItems = Children(reward.transform, "Reward", 3);
+        reward.rewardImgs = new Image[3];
+        reward.rewardNums = new Text[3];
+        for (int i = 0; i < 3; i++)
+        {
+            reward.rewardImgs[i] = Make<Image>("Icon", reward.rewardItems[i]);
+            reward.rewardNums[i] = Make<Text>("Num", reward.rewardItems[i]);
+        }
+        reward.particles = Children(reward.transform, "Particle", 3);
+        SetSettleRoles(p.showTanks, p.showPlanes, p.sortCompent, p.settleBtnContrl);
+        BtnControlGameSuccess c = Make<BtnControlGameSuccess>("BtnControl", go.transform);
+        c.panelGameSuccess = Use(c.panelGameSuccess, p);
+        c.btnNext = Use(c.btnNext, p.btnNextTF.gameObject.AddComponent<Button>());
+        c.btnUnLock = Use(c.btnUnLock, p.settleBtnContrl.btnUnLock.gameObject.AddComponent<Button>());
+        c.btnUpLV = Use(c.btnUpLV, p.settleBtnContrl.btnUpLv.gameObject.AddComponent<Button>());
+        c.btnRepair = Use(c.btnRepair, p.settleBtnContrl.btnRepair.gameObject.AddComponent<Button>());
+        p.btnNextTF = c.btnNext.transform;   // a UI component turns the Transform into a RectTransform
+        p.btnNextTF.name = "SuccessNext";
+    }
+
+    // fail: the goals, the suggested role and its buttons; Back (再来一次) is "FailBack"
+    static void SetFail(GameObject go)
+    {
+        PanelGameFail p = go.GetComponent<PanelGameFail>();
+        SetGoals(p.settleTarget);
+        SetSettleRoles(p.showTanks, p.showPlanes, p.sortCompent, p.settleBtnContrl);
+        BtnControlGameFail c = Make<BtnControlGameFail>("BtnControl", go.transform);
+        c.panelGameFail = Use(c.panelGameFail, p);
+        c.btnUnLock = Use(c.btnUnLock, p.settleBtnContrl.btnUnLock.gameObject.AddComponent<Button>());
+        c.btnUpLV = Use(c.btnUpLV, p.settleBtnContrl.btnUpLv.gameObject.AddComponent<Button>());
+        c.btnRepair = Use(c.btnRepair, p.settleBtnContrl.btnRepair.gameObject.AddComponent<Button>());
+        c.btnNext.name = "FailBack";
+        c.btnVip.name = "FailVip";
+    }
+
+    // relive: the dead role shown, the relive price; buttons "Relive", "ReliveBack", "ReliveUpLv"
+    static void SetRelive(GameObject go)
+    {
+        PanelGameRelive p = go.GetComponent<PanelGameRelive>();
+        SetSettleRoles(p.showTanks, p.showPlanes, null, null);
+        p.btnRepair.name = "Relive";
+        p.btnBack.name = "ReliveBack";
+        p.btnUpLv.name = "ReliveUpLv";
+    }
+
+    // the three goal lines of a settlement, each with its tick
+    static void SetGoals(SettleTarget target)
+    {
+        target.targetList = Children(target.transform, "Goal", 3);
+        target.targetTexts = new Text[3];
+        target.targetGet = new Transform[3];
+        for (int i = 0; i < 3; i++)
+        {
+            target.targetTexts[i] = Make<Text>("Text", target.targetList[i]);
+            target.targetGet[i] = new GameObject("Tick").transform;
+            target.targetGet[i].SetParent(target.targetList[i], false);
+        }
+    }
+
+    // the suggested role's stand (a place per tank and plane), its level stars, its unlock/upgrade/repair buttons
+    static void SetSettleRoles(ShowTanks tanks, ShowPlanes planes, SortCompent sort, SettleBtnContrl buttons)
+    {
+        tanks.uiTanks = Children(tanks.transform, "Tank", Data.MaxPlayer);
+        tanks.tanksItem = tanks.uiTanks;
+        planes.uiPlane = Children(planes.transform, "Plane", Data.MaxFollowC);
+        planes.planesItems = planes.uiPlane;
+        if (sort != null)
+        {
+            SetSort(sort);
+        }
+        if (buttons != null)
+        {
+            SetCostButton(buttons.btnUnLock);
+            SetCostButton(buttons.btnUpLv);
+            SetCostButton(buttons.btnRepair);
+        }
+    }
+
+    static Transform[] Children(Transform parent, string name, int count)
+    {
+        Transform[] list = new Transform[count];
+        for (int i = 0; i < count; i++)
+        {
+            list[i] = new GameObject(name + (i + 1)).transform;
+            list[i].SetParent(parent, false);
+        }
+        return list;
+    }
+    #endregion
+}

@@ -1,0 +1,371 @@
+// The start's content for the mode jobs of helper modes (story dialogue, tutorial, trial role, endless, fly): the Inspector data StoryDialogMgr and TeachMgr hold, the teach panel the UI scene holds, and the panels' children the jobs read, in their plainest form.
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static partial class GameScenes
+{
+    const string TrialDropPrefab = "Modes/NewPlayerEffect";
+
+    // the chapter with the flying boss (ChapterBossEnum.Boss_LJT, every fifth a boss): 0-based, as Data.selectChapterI
+    public const int FlyChapter = 9;
+
+    static partial void RegisterModes()
+    {
+        s_PanelSetters["PanelStoryDialog"] = SetStoryDialog;
+        s_PanelSetters["PanelTeach"] = SetTeach;
+        Action<GameObject> chapters;
+        s_PanelSetters.TryGetValue("PanelSelectChapter", out chapters);
+        s_PanelSetters["PanelSelectChapter"] = chapters + SetYSQButton;
+        // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
+        Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
+        Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
+        Frames.RegisterPrefab(TrialDropPrefab, BuildTrialDrop);
+        Scene(BtnEndless.sceneName, BuildEndLessScene);
+        Action<GameObject> game;
+        s_PanelSetters.TryGetValue("GamePanel", out game);
+        s_PanelSetters["GamePanel"] = game + SetGamePanelEndLess;
+        s_PanelSetters["PanelEndLessGetTreasure"] = SetTreasure;
+        Action<GameObject> endless;
+        s_PanelSetters.TryGetValue(PanelLevelGoalEndLess.panelName, out endless);
+        s_PanelSetters[PanelLevelGoalEndLess.panelName] = endless + SetEndLessGoal;
+        Frames.RegisterPrefab(PanelTryUseRole.panelName, go =>
+        {
+            go.AddComponent<Canvas>();
+            PanelTryUseRole panel = go.GetComponent<PanelTryUseRole>();
+            panel.tryWord.name = "TryWord";
+            panel.btnBack.name = "BtnBack";
+            panel.btnTry.name = "BtnTry";
+        });
+    }
+
+    #region 第一个场景：剧情对话与教学的数据
+    // called at the end of BuildFirstScene (before the managers' Awake): the dialogue and teaching tables, and the teach panel under the UI canvas
+    static void SetModes()
+    {
+        SetDialogs(UnityEngine.Object.FindObjectOfType<StoryDialogMgr>());
+        SetTeachSteps(UnityEngine.Object.FindObjectOfType<TeachMgr>());
+        UnityEngine.Object.FindObjectOfType<SoundEffectMgr>().E_EndlessSuccess = new[] { new AudioClip { name = "E_EndlessSuccess" } };
+        ChapterMgr chapters = UnityEngine.Object.FindObjectOfType<ChapterMgr>();
+        chapters.NewPlayerEffect = Use(chapters.NewPlayerEffect, (GameObject)Resources.Load(TrialDropPrefab));
+
+        // the UI scene's PanelTeach: an inactive child of the canvas (InitGame finds it by name)
+        GameObject teach = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PanelTeach"));
+        teach.name = "PanelTeach";
+        teach.SetActive(false);
+        teach.transform.SetParent(UnityEngine.Object.FindObjectOfType<UiMgr>().uiCanvas.transform, false);
+    }
+
+    // chapter numbers are 1-based here (StoryDialogMgr adds 1; the endless start asks for -1, so 0)
+    static void SetDialogs(StoryDialogMgr mgr)
+    {
+        mgr.storyDialog = new StroyDialog[]
+        {
+            Dialog(1, DialogPath.Path_ChapterStart, Line(DialogRole.XiongDa, "熊二，光头强又来砍树了！"), Line(DialogRole.XiongEr, "俺们开上坦克去教训他！")),
+            Dialog(1, DialogPath.Path_ChapterEnd, Line(DialogRole.XiongEr, "大哥，俺们赢了！")),
+            Dialog(0, DialogPath.Path_EndLessStart, Line(DialogRole.XiongDa, "敌人没完没了，能走多远走多远！")),
+            Dialog(FlyChapter + 1, DialogPath.Path_FlySky, Line(DialogRole.Boss, "有本事到天上来抓我！"), Line(DialogRole.XiongEr, "飞机准备，追上去！")),
+        };
+    }
+
+    static StroyDialog Dialog(int chapter, DialogPath path, params DialogDetails[] lines)
+    {
+        return new StroyDialog { chapterI = chapter, dialogPath = path, dialogList = lines };
+    }
+
+    static DialogDetails Line(DialogRole role, string text)
+    {
+        return new DialogDetails { roleType = role, dialogTx = text };
+    }
+
+    // the teaching steps, each shown once (teachMaxTime 1) in its chapter (1-based; -1 any chapter; the red packet from chapter 6 on,
+    // after the first boss)
+    static void SetTeachSteps(TeachMgr mgr)
+    {
+        mgr.teachControl = new TeachControl[]
+        {
+            Step(TeachEnum.Teach_Move, 1, "按住摇杆，左右移动坦克", true, TeachFingerDic.F_RightDown, 0f),
+            Step(TeachEnum.Teach_Attack, 1, "点击攻击按钮开炮", true, TeachFingerDic.F_RightDown, 0f),
+            Step(TeachEnum.Teach_SaveAnimal1, 1, "消灭光头强的手下，就能救出小动物", false, TeachFingerDic.F_LeftDown, 3f),
+            Step(TeachEnum.Teach_SaveAnimal2, 1, "救出全部小动物就能过关", false, TeachFingerDic.F_LeftDown, 3f),
+            Step(TeachEnum.Teach_Tank1_Skill, 5, "能量满了，放技能！", true, TeachFingerDic.F_RightDown, 0f),
+            Step(TeachEnum.Teach_Dead_UP, -1, "坦克太弱了，升级一下吧", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_FreeUp, -1, "这次免费升级", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_UpLV_Back, -1, "升级好了，返回", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_Relive_Free, -1, "这次免费复活", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_YSQ, 6, "点开红包，领取岩石枪", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_FlyModelMove, FlyChapter + 1, "按住屏幕拖动飞机", false, TeachFingerDic.F_LeftDown, 3f),
+            Step(TeachEnum.Teach_FlyModelSkill, FlyChapter + 1, "点击飞机技能", true, TeachFingerDic.F_RightDown, 0f),
+        };
+        mgr.teachControl[2].dialogEnum = TeachDialogEnum.Dialog_Role1;
+        mgr.teachControl[3].dialogEnum = TeachDialogEnum.Dialog_Role2;
+        mgr.teachControl[2].beStopTime = mgr.teachControl[3].beStopTime = true;
+    }
+
+    // a step on a button (beTeachBtn: the button is lifted above the dark cover, the finger points at it) or a timed card
+    static TeachControl Step(TeachEnum teach, int chapter, string word, bool onButton, TeachFingerDic finger, float limitTime)
+    {
+        return new TeachControl
+        {
+            teachEnum = teach,
+            teachChaperI = chapter,
+            teachMaxTime = 1,
+            teachWord = word,
+            beTeachBtn = onButton,
+            beTeachFinger = onButton,
+            fingerDic = finger,
+            limitTime = limitTime,
+            dialogEnum = TeachDialogEnum.Dialog_Nomal_Er,
+        };
+    }
+    #endregion
+
+    #region 关卡：教学终点、试用角色
+    // chapter 1: walking into the first room ends the move lesson and brings the attack lesson (Teach)
+    static void AddMoveTeachEnd()
+    {
+        GameObject end = Frames.Create("Teach", null, typeof(Teach));
+        BoxCollider box = end.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = new Vector3(0f, 1f, 2.5f);
+        box.size = new Vector3(10f, 10f, 1f);
+    }
+
+    // the ground (layer Scene) under the start: what the trial tank's drop lands on
+    static void AddGround()
+    {
+        GameObject ground = new GameObject("Ground");
+        ground.layer = LayerMask.NameToLayer("Scene");
+        BoxCollider box = ground.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, -0.5f, 0f);
+        box.size = new Vector3(10f, 1f, 400f);
+    }
+
+    // ChapterMgr.NewPlayerEffect: the trial tank's drop from the sky (chapter 2 brings tank 5, index 4); it falls 30 units in 1 s
+    static void BuildTrialDrop(GameObject go)
+    {
+        CreatNewPlayer drop = go.AddComponent<CreatNewPlayer>();
+        drop.MoveSpeed = 30f;
+        drop.chapterNewPlayer = new[] { new CreatNewPlayer.ChapterNewPlayer { chapterI = 1, playerI = 4 } };
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(1f, 1f, 1f);
+        go.AddComponent<Rigidbody>().isKinematic = true;   // a trigger meets the ground only with a body
+    }
+    #endregion
+
+    #region 无尽模式
+    // the endless scene: a chapter's start and camera (not its room), and EndLessModeMgr streaming 40-unit roads (each
+    // road's far end starts the next; walking onto one loads another, 4 kept), waves 20-30 units apart, road signs
+    static void BuildEndLessScene()
+    {
+        BuildChapter(0);
+        foreach (EnemyCreat room in UnityEngine.Object.FindObjectsOfType<EnemyCreat>())
+        {
+            UnityEngine.Object.DestroyImmediate(room.gameObject);
+        }
+        EndLessModeMgr mgr = Frames.Create("EndLessModeMgr", null, typeof(EndLessModeMgr)).GetComponent<EndLessModeMgr>();
+        mgr.randomRoad = "Road";
+        mgr.randomEnemy = "Wave";
+        mgr.roadLimit = 4;
+        mgr.levelStep = 1;
+        GameObject road = new GameObject("Road");
+        road.transform.SetParent(mgr.transform, false);
+        SingleRoad single = road.AddComponent<SingleRoad>();
+        single.lastRoad = new GameObject("lastRoad").transform;
+        single.lastRoad.SetParent(road.transform, false);
+        single.lastRoad.localPosition = new Vector3(0f, 0f, 40f);
+        GameObject enter = new GameObject("trigger");
+        enter.transform.SetParent(road.transform, false);
+        single.trigger = enter.AddComponent<RoadCreatTrigger>();
+        BoxCollider box = enter.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = new Vector3(0f, 1f, 20f);
+        box.size = new Vector3(10f, 10f, 1f);
+        GameObject sign = new GameObject("RoadSigns");
+        sign.transform.SetParent(mgr.transform, false);
+        RoadSigns signs = sign.AddComponent<RoadSigns>();
+        signs.icon = new[] { new GameObject("icon") };
+        signs.icon[0].transform.SetParent(sign.transform, false);
+        signs.num = new GameObject("num").AddComponent<TextMesh>();
+        signs.num.transform.SetParent(sign.transform, false);
+        signs.destroyTime = 3f;
+        sign.SetActive(false);
+        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform), sign };
+    }
+
+    // a wave: a combat room (Wave/Room/EnemyCreat, cleared it reports to EndLessModeMgr) placed where the tank stands,
+    // three of the level's pigs
+    static GameObject EndLessWave(Transform parent)
+    {
+        GameObject wave = new GameObject("Wave");
+        wave.transform.SetParent(parent, false);
+        Transform holder = new GameObject("Room").transform;
+        holder.SetParent(wave.transform, false);
+        EnemyCreat room = Frames.Create("EnemyCreat", holder, typeof(EnemyCreat)).GetComponent<EnemyCreat>();
+        BoxCollider area = room.gameObject.AddComponent<BoxCollider>();
+        area.isTrigger = true;
+        area.center = new Vector3(0f, 1f, 5f);
+        area.size = new Vector3(10f, 10f, 10f);
+        room.DoorTFs = new Transform[] { new GameObject("DoorLeft").transform, new GameObject("DoorRight").transform };
+        for (int i = 0; i < 2; i++)
+        {
+            room.DoorTFs[i].SetParent(room.transform, false);
+            room.DoorTFs[i].gameObject.SetActive(false);
+            room.DoorTFs[i].localPosition = new Vector3(0f, 0f, i == 0 ? -5f : 20f);
+        }
+        room.fixPos = new Vector3(0f, 0f, 10f);
+        room.enemyCreateType = EnemyCreatType.Freedom;
+        room.FirstEnemyCreatTm = 1f;
+        room.isEndAttackRoom = true;
+        GameObject pig = (GameObject)Resources.Load("Level/Pig");
+        room.EnemyWaves = new EnemyCreat.Wave[1];
+        room.EnemyWaves[0] = new EnemyCreat.Wave { BossEnemys = new EnemyCreat.BossClass[0], Enemys = new EnemyClass[3] };
+        for (int k = 0; k < 3; k++)
+        {
+            room.EnemyWaves[0].Enemys[k] = new EnemyClass { Obj = pig, CreatPositionOfView = 0.4f, NextTime = 1f };
+        }
+        wave.SetActive(false);
+        return wave;
+    }
+    #endregion
+
+    #region 面板
+    // a speaker each (DialogRole: XiongDa, XiongEr, Boss): the portrait with its line in it (hidden with it), the whole line at once
+    static void SetStoryDialog(GameObject go)
+    {
+        PanelStoryDialog panel = go.GetComponent<PanelStoryDialog>();
+        string[] roles = Enum.GetNames(typeof(DialogRole));
+        panel.dialogDetailsTF = new PanelStoryDialog.DialogTF[roles.Length];
+        for (int i = 0; i < roles.Length; i++)
+        {
+            Transform role = new GameObject(roles[i]).transform;
+            role.SetParent(go.transform, false);
+            DoDialogAni text = Frames.Create(roles[i] + "Say", role, typeof(DoDialogAni)).GetComponent<DoDialogAni>();
+            panel.dialogDetailsTF[i] = new PanelStoryDialog.DialogTF { dialogRole = role, dialogText = text };
+        }
+    }
+
+    // the chapter map's red packet button (its teaching step points at it the first time)
+    static void SetYSQButton(GameObject go)
+    {
+        PanelSelectChapter p = go.GetComponent<PanelSelectChapter>();
+        if (p.btnYSQTF.GetComponent<BtnYSQ>() == null)
+        {
+            GameObject btn = Frames.Create("BtnYSQ", go.transform, typeof(RectTransform), typeof(BtnYSQ));
+            p.btnYSQTF = Use(p.btnYSQTF, btn.transform);
+        }
+    }
+
+    // the game panel's endless parts: the wave tip's two looks (a wave number, the last wave)
+    static void SetGamePanelEndLess(GameObject go)
+    {
+        TaskTip tip = go.GetComponent<GamePanel>().taskShow.taskTip;
+        if (tip.waveType.Length == 0)
+        {
+            tip.waveType = new Texture[] { new Texture(), new Texture() };
+        }
+    }
+
+    // the treasure after a wave: the box shows 1 s and opens; three rewards (coins, debris, diamonds after a boss wave: 10,
+    // the first time for sure, then one in two), shown 2 s; at waves 10 and 20 a role instead (plane 2, tank 4)
+    static void SetTreasure(GameObject go)
+    {
+        PanelEndLessGetTreasure t = go.GetComponent<PanelEndLessGetTreasure>();
+        t.showTreasureTM = 1f;
+        t.delayTreasureOpen = 0.3f;
+        t.getRewardDelay = 0.3f;
+        t.showRewardTM = 2f;
+        t.getRewardAni = new GameObject[3];
+        t.rewardAnis = new Animator[3];
+        t.rewardIMG = new Image[3];
+        t.rewardNumTX = new Text[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject item = Frames.Create("Reward" + (i + 1), t.GetRewardTF.transform, typeof(Animator));
+            t.getRewardAni[i] = item;
+            t.rewardAnis[i] = item.GetComponent<Animator>();
+            t.rewardIMG[i] = Frames.Create("Icon", item.transform, typeof(Image)).GetComponent<Image>();
+            t.rewardNumTX[i] = Frames.Create("Num", item.transform, typeof(Text)).GetComponent<Text>();
+        }
+        t.rewardSuiPians = new PanelEndLessGetTreasure.EndLessRewardSuiPian[0];
+        t.rewardDiamonds = new System.Collections.Generic.List<PanelEndLessGetTreasure.EndLessRewardDiamond>
+        {
+            new PanelEndLessGetTreasure.EndLessRewardDiamond { waveTime = -1, rewardNum = 10, percent = 50 },
+        };
+        t.RewardRoleSPRs = Sprites("rewardRole", 2);
+        t.showTanks.uiTanks = t.showTanks.tanksItem = Stands(t.showTanks.transform, Data.MaxPlayer);
+        t.showPlane.uiPlane = t.showPlane.planesItems = Stands(t.showPlane.transform, Data.MaxFollowC);
+    }
+
+    static Transform[] Stands(Transform parent, int count)
+    {
+        Transform[] list = new Transform[count];
+        for (int i = 0; i < count; i++)
+        {
+            list[i] = new GameObject("Role" + (i + 1)).transform;
+            list[i].SetParent(parent, false);
+        }
+        return list;
+    }
+
+    // the endless goal page: as the level goal opens (1 s), the suggested role is the level goal's (a copy of its part);
+    // its Start button carries BtnEndless and starts (repair check, 1 energy) as the level goal's does
+    static void SetEndLessGoal(GameObject go)
+    {
+        PanelLevelGoalEndLess p = go.GetComponent<PanelLevelGoalEndLess>();
+        DefaultState(p.initAni, "endlessgoal_in");
+        p.rolesAniAppearTM = 0.3f;
+        p.roleBuyBtnAniAppearTM = 0.5f;
+        p.btnStartAniAppearTM = 0.7f;
+        GoalPush push = ((GameObject)Resources.Load("Panellevelgoal")).GetComponent<PanelLevelGoal>().goalPush;
+        GameObject copy = (GameObject)UnityEngine.Object.Instantiate(push.gameObject);
+        copy.transform.SetParent(go.transform, false);
+        p.goalPush = Use(p.goalPush, copy.GetComponent<GoalPush>());
+        p.goalPush.name = "goalPush";
+        GameObject start = p.btnStartTF.gameObject;
+        start.name = "EndLessStart";
+        start.AddComponent<BtnEndless>();
+        start.AddComponent<Host.EndLessGoalButton>().start = true;
+        p.btnExitTF.name = "EndLessBack";
+        p.btnExitTF.gameObject.AddComponent<Host.EndLessGoalButton>();
+    }
+
+    // the teach texts sit in their dialogue boxes, so only the shown box's words are on screen
+    static void SetTeach(GameObject go)
+    {
+        PanelTeach teach = go.GetComponent<PanelTeach>();
+        teach.teachDialogDaTF = teach.teachDialogDaTF.gameObject.AddComponent<RectTransform>();
+        teach.teachDialogErTF = teach.teachDialogErTF.gameObject.AddComponent<RectTransform>();
+        teach.teachFingerTX = teach.teachFingerTX.gameObject.AddComponent<RectTransform>();
+        teach.teachWordDaTX.transform.SetParent(teach.teachDialogDaTF, false);
+        teach.teachWordErTX.transform.SetParent(teach.teachDialogErTF, false);
+        teach.teachDialog1.transform.SetParent(teach.teachRole1TX, false);
+        teach.teachDialog2.transform.SetParent(teach.teachRole2TX, false);
+        teach.teachP.gameObject.AddComponent<Image>();
+    }
+    #endregion
+}
+
+namespace Host
+{
+    // the Inspector's wiring of the endless goal page's Start and Back buttons (Start passes both repair checks on)
+    public class EndLessGoalButton : MonoBehaviour, IPointerClickHandler
+    {
+        public bool start;
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            PanelLevelGoalEndLess panel = GetComponentInParent<PanelLevelGoalEndLess>();
+            if (start)
+            {
+                panel.BtnStart(true, true);
+            }
+            else
+            {
+                panel.BtnBack();
+            }
+        }
+    }
+}

@@ -1,0 +1,165 @@
+using UnityEngine;
+using Xunit;
+
+// Playing a level (jobs.md #8-#13): the start to the main menu, the object pool (scene "Data"), then the chapter as
+// PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel); the tank is driven by the keys a player presses.
+// Chapter 4 (index 3): no tutorial, trial role or gift pop-up on the way.
+public class LevelTests
+{
+    const int Chapter = 3;
+
+    // the start, chapters before it passed, the pool, then the chapter with the first tank and plane, until both have
+    // arrived, spoken and the game has started
+    static void PlayChapter(int chapter)
+    {
+        World.Clean();
+        GameScenes.Register();
+        GameScenes.Start();
+        Frames.Run(8f);
+        LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);   // the chapter map's red-packet hint seen before
+        PanelMainMenu.self.BtnStart();                          // the tank selection, then the pool as its Start loads it
+        UiMgr.self.loadGameData();
+        Frames.Run(5f);
+        Data.self.selectChapterI = chapter;
+        ChapterMgr.self.loadGameLevel(chapter);
+        Frames.Run(8f);
+    }
+
+    // a key held down for that long, or until done
+    static void Hold(KeyCode key, float seconds, System.Func<bool> done = null)
+    {
+        for (float t = 0f; t < seconds && (done == null || !done()); t += Frames.Step)
+        {
+            Frames.KeyDown(key);
+            Frames.Advance();
+        }
+    }
+
+    // D into the room: its doors close and the first wave comes
+    static void EnterRoom()
+    {
+        Hold(KeyCode.D, 0.3f);
+        Frames.Run(2f);
+    }
+
+    // item 2: coins (item 1: diamonds)
+    static int Coins()
+    {
+        return LItemManager.Instance.GetItem(2).Count;
+    }
+
+    [Fact]
+    public void TheChapterLoadsAndTheTankAndPlaneArrive()
+    {
+        PlayChapter(Chapter);
+
+        Assert.NotNull(GameObject.Find("StartPoint"));
+        Assert.True(GamePanel.bePanelActive());
+        Assert.True(ChapterMgr.self.GameStart);
+        Assert.Equal(Player.StateEnum.Move, Player.self.curStateType);
+        Assert.Equal(Vector3.zero, Player.self.MyTFBody.localPosition);   // driven in from comePosZ
+        Assert.NotEqual(FollowC.StateEnum.Come, FollowC.self.curStateType);
+        Assert.False(Data.self.beBtnDisable);
+    }
+
+    [Fact]
+    public void TheGunKillsTheRoomsEnemiesWhoDropCoins()
+    {
+        PlayChapter(Chapter);
+        EnterRoom();
+        Assert.True(Data.self.isAttackMode);
+        Assert.True(Data.self.curAttakEnemyNum > 0);
+
+        Hold(KeyCode.J, 4f);
+
+        Assert.True(ChapterMgr.self.CurResucedEnemyNum > 0);
+        Assert.True(Coins() > 0);
+    }
+
+    // the last room cleared: the win animation, the success panel with coins, stars and the chapter passed; Next goes
+    // back through "Clear" to the tank selection
+    [Fact]
+    public void ClearingTheLastRoomWinsAndSettles()
+    {
+        PlayChapter(Chapter);
+        EnterRoom();
+        Hold(KeyCode.J, 20f, () => Data.self.isGameWin);
+        Assert.True(Data.self.isGameWin);
+        int pickedUp = Coins();
+
+        Frames.Run(8f);
+
+        Assert.True(PanelGameSuccess.bePanelActive());
+        Assert.Equal(Chapter, GameDataSave.GetPassChapterI());
+        Assert.Equal(3, Data.self.chapterStars[Chapter]);
+        Assert.Equal(3, PlayerPrefs.GetInt("chapterStars" + Chapter));
+        Assert.True(Coins() >= pickedUp + ChapterMgr.self.chapterRewardBaseCoins);
+        Assert.Equal(Player.self.curHp, PlayerPrefs.GetInt("TankHp0"));
+
+        Frames.Click(GameObject.Find("SuccessNext"));
+        Frames.Run(4f);
+        Assert.Null(GameObject.Find("StartPoint"));   // "Clear" loaded
+        Assert.True(PanelSelectTank.self.gameObject.activeSelf);
+    }
+
+    // the enemies kill the tank: relive refused when short of diamonds, then paid (HP full); killed again,
+    // Back gives the fail panel, which saves the HP and goes back to the tank selection (the first death's free relive,
+    // a lesson, seen before)
+    [Fact]
+    public void DeathRelivesForDiamondsThenFails()
+    {
+        PlayChapter(Chapter);
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_Dead_UP, -2);
+        EnterRoom();
+        Frames.Run(30f);
+        Assert.True(Player.self.isDead);
+        Assert.True(PanelGameRelive.bePanelActive());
+
+        PanelGameRelive.self.BtnRelive();   // no diamonds: a currency pack is offered (PanelRMBTips buys it at once, unpaid here)
+        Assert.True(Player.self.isDead);
+        Assert.True(PanelGameRelive.bePanelActive());
+        LItemManager.Instance.AddItem(1, 10);
+        PanelGameRelive.self.BtnRelive();
+        Assert.Equal(0, LItemManager.Instance.GetItem(1).Count);
+        Assert.False(Player.self.isDead);
+        Assert.Equal(Player.self.maxHp, Player.self.curHp);
+        Assert.False(PanelGameRelive.bePanelActive());
+
+        Frames.Run(30f);
+        Assert.True(PanelGameRelive.bePanelActive());
+        Frames.Click(GameObject.Find("ReliveBack"));
+        Frames.Run(0.5f);
+        Assert.True(PanelGameFail.bePanelActive());
+        Assert.Equal(0, PlayerPrefs.GetInt("TankHp0"));
+        Frames.Click(GameObject.Find("FailBack"));
+        Frames.Run(4f);
+        Assert.Null(GameObject.Find("StartPoint"));   // "Clear" loaded
+        Assert.True(PanelSelectTank.self.gameObject.activeSelf);
+    }
+
+    // Escape pauses (game time stops), Continue resumes; Quit and its confirmation go back to the tank selection
+    [Fact]
+    public void PauseStopsTimeAndQuitLeavesTheLevel()
+    {
+        PlayChapter(Chapter);
+        Frames.KeyDown(KeyCode.Escape);
+        Frames.Advance();
+        Assert.True(GamePanel.self.stopPanel.gameObject.activeSelf);
+        float t = Time.time;
+        Frames.Run(1f);
+        Assert.Equal(t, Time.time);
+
+        GamePanel.self.continueGame();
+        Frames.Run(1f);
+        Assert.True(Time.time > t);
+
+        GamePanel.self.stopGame();
+        GamePanel.self.reStartGame();
+        Frames.Click(GameObject.Find("QuitOK"));
+        Frames.Run(4f);
+        Assert.Null(GameObject.Find("StartPoint"));   // "Clear" loaded
+        Assert.True(PanelSelectTank.self.gameObject.activeSelf);
+        Assert.False(GamePanel.bePanelActive());
+    }
+}

@@ -1,0 +1,210 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The mode jobs (issue 9) from the start as the host runs it: story dialogue, tutorial, trial role, endless mode.
+public class ModeTests
+{
+    // the start to the main menu (a second call is the next launch: the save stays)
+    static void ToMainMenu(bool clean = true)
+    {
+        if (clean)
+        {
+            World.Clean();
+        }
+        else
+        {
+            Frames.Reset();
+            LGameEventDispatcher.Reset();
+        }
+        GameScenes.Register();
+        GameScenes.Start();
+        Frames.Run(8f);
+    }
+
+    // the start, the object pool (the plane page's Start), then a chapter as the level goal's Start loads it
+    static void ToChapter(int chapter, bool clean = true)
+    {
+        ToMainMenu(clean);
+        UiMgr.self.loadGameData();
+        Frames.Run(4f);
+        Data.self.selectChapterI = chapter;
+        ChapterMgr.self.loadGameLevel(chapter);
+        Frames.Run(4f);
+    }
+
+    // the line the story panel shows (the speaking role's text)
+    static string Said()
+    {
+        foreach (Text t in PanelStoryDialog.self.GetComponentsInChildren<Text>())
+        {
+            if (t.gameObject.activeInHierarchy && t.text.Length > 0)
+            {
+                return t.text;
+            }
+        }
+        return null;
+    }
+
+    // #27: chapter 1's opening dialogue pauses the game and advances on tap; once the chapter is won it is not shown again
+    [Fact]
+    public void ChapterStartDialogueAdvancesOnTapPausesAndIsShownOnce()
+    {
+        ToChapter(0);
+
+        Assert.True(PanelStoryDialog.bePanelActive());   // GamePanel opened it
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("熊二，光头强又来砍树了！", Said());
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Advance();
+        Assert.Equal("俺们开上坦克去教训他！", Said());
+        PanelStoryDialog.self.BtnTouch();
+        Assert.False(PanelStoryDialog.bePanelActive());
+        Assert.Equal(1f, Time.timeScale);
+
+        StoryDialogMgr.self.SetShowDialogFlag(0);   // as PanelGameSuccess records it at the chapter's win
+        Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag0"));
+        ToChapter(0, false);
+        Assert.False(PanelStoryDialog.bePanelActive());
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    // #26: chapter 1 on the first run: the move lesson (the joystick lifted, the finger on it) ends where the path reaches
+    // the first room and brings the attack lesson, which the attack button ends; both are remembered, and the next run
+    // of chapter 1 starts without them
+    [Fact]
+    public void FirstRunMoveAndAttackLessonsAreShownOnceAndRemembered()
+    {
+        ToChapter(0);
+        PanelStoryDialog.self.BtnTouch();
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(6f);   // the tank and the plane arrive and speak
+
+        Assert.True(PanelTeach.bePanelActive());
+        Assert.Equal(TeachEnum.Teach_Move, PanelTeach.self.teachEnum);
+        Assert.Equal("按住摇杆，左右移动坦克", PanelTeach.self.teachWordErTX.text);
+        Assert.Equal(PanelTeach.self.teachParent, GamePanel.self.joystick.transform.parent);
+        for (float t = 0f; t < 0.3f; t += Frames.Step)
+        {
+            Frames.KeyDown(KeyCode.D);
+            Frames.Advance();
+        }
+        Frames.Run(1.5f);
+        Assert.Equal(TeachEnum.Teach_Attack, PanelTeach.self.teachEnum);
+        Assert.Equal(PanelTeach.self.teachParent, GamePanel.self.attackBtn.transform.parent);
+        GamePanel.self.AttackBtnDown();
+        GamePanel.self.AttackBtnUp();
+        Assert.False(PanelTeach.bePanelActive());
+        Assert.Equal(GamePanel.self.transform, GamePanel.self.attackBtn.transform.parent);
+        Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_Move + 1)));
+        Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_Attack + 1)));
+
+        ToChapter(0, false);
+        PanelStoryDialog.self.BtnTouch();   // the opening dialogue stays until the chapter is won
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(6f);
+        Assert.False(PanelTeach.bePanelActive());
+        Assert.True(ChapterMgr.self.GameStart);
+    }
+
+    // #28: chapter 2 offers tank 5 for the level; trying it drops it in, it takes no damage, and quitting brings tank 1 back
+    [Fact]
+    public void TrialTankIsOfferedInChapter2TakesNoDamageAndLeavesAfterTheLevel()
+    {
+        World.Clean();
+        PlayerPrefs.SetInt("LItem_4", 1);                                   // a save with chapter 1 passed
+        PlayerPrefs.SetInt("teachTimes" + ((int)TeachEnum.Teach_YSQ + 1), 1); // and the red packet lesson seen
+        ToMainMenu(false);
+        UiMgr.self.loadGameData();                                          // the plane page's Start: the object pool, then the chapter map
+        Frames.Run(4f);
+        PanelSelectChapter.self.BtnStart();                                 // the next chapter: 2
+        PanelLevelGoal.self.BtnStart(true, true);
+        Frames.Run(12f);
+
+        Assert.True(PanelTryUseRole.bePanelActive());
+        Assert.Equal("坦克5前来助战，\n是否免费试用本关？", PanelTryUseRole.self.tryWord.text);
+        Assert.Equal(0f, Time.timeScale);
+        Frames.Click(PanelTryUseRole.self.btnTry.gameObject);
+        Frames.Run(2f);
+        Assert.Equal(4, Data.self.curPlayerI);
+        Assert.Equal(0, Data.self.tryLastPlayerI);
+        Assert.True(Player.self.IsShiYong);
+        int hp = Player.self.curHp;
+        Player.self.SetReceiveAttack(300, Vector3.zero, false);
+        Assert.Equal(hp, Player.self.curHp);
+
+        GamePanel.self.stopGame();                                          // pause, quit, confirm
+        GamePanel.self.reStartGame();
+        GamePanel.self.GoBackCapter();
+        Frames.Run(4f);
+        Assert.False(GamePanel.bePanelActive());
+        Assert.Equal(0, Data.self.curPlayerI);
+    }
+
+    // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy:
+    // the endless scene, roads streamed ahead, the endless start dialogue
+    [Fact]
+    public void EndlessModeStartsForOneEnergyWithRoadsAndItsDialogue()
+    {
+        ToMainMenu();
+        UiMgr.self.loadGameData();
+        Frames.Run(4f);
+        PanelSelectChapter.self.BtnEndLessGoal();
+        Frames.Run(2f);
+        int energy = PlayerPrefs.GetInt("LItem_3");
+
+        Frames.Click(PanelLevelGoalEndLess.self.btnStartTF.gameObject);
+        Frames.Run(5f);
+
+        Assert.Equal(energy - 1, PlayerPrefs.GetInt("LItem_3"));
+        Assert.True(Data.self.endlessMode);
+        Assert.True(GamePanel.bePanelActive());
+        Assert.Equal(3, EndLessModeMgr.Instance.loadedRoadList.Count);
+        Assert.Equal("敌人没完没了，能走多远走多远！", Said());
+    }
+}
+public class ModeProbe
+{
+    static void Hold(KeyCode key, float seconds) { for (float t = 0f; t < seconds; t += Frames.Step) { Frames.KeyDown(key); Frames.Advance(); } }
+    static void Dump(string tag)
+    {
+        foreach (string s in new System.Collections.Generic.HashSet<string>(Frames.Exceptions.ConvertAll(e => e.GetType().Name + e.Message + e.StackTrace.Split((char)10)[0]))) System.Console.WriteLine("EXC " + tag + " " + s);
+        Frames.Exceptions.Clear();
+        string panels = "";
+        foreach (Transform t in UiMgr.self.uiCanvas.transform) if (t.gameObject.activeSelf) panels += t.name + ",";
+        System.Console.WriteLine("P " + tag + " " + panels + " z " + (Player.self ? Player.self.transform.position.z : -1) + " wave " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.waveNum : -1) + " roads " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.loadedRoadList.Count : -1) + " enemies " + Data.self.curAttakEnemyNum + " ts " + Time.timeScale + " reward " + string.Join("/", Data.self.endLessRewardItemData) + " coins " + PlayerPrefs.GetInt("LItem_2") + " mission " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.isMissionOver : false));
+    }
+    [Fact]
+    public void Probe()
+    {
+        World.Clean();
+        GameScenes.Register();
+        GameScenes.Start();
+        Frames.Run(8f);
+        UiMgr.self.loadGameData();
+        Frames.Run(4f);
+        PanelSelectChapter.self.BtnEndLessGoal();
+        Frames.Run(2f);
+        Frames.Click(PanelLevelGoalEndLess.self.btnStartTF.gameObject);
+        Frames.Run(5f);
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(6f);
+        Dump("start");
+        Hold(KeyCode.D, 8f);
+        Dump("walked");
+        Frames.Run(3f);
+        Dump("wait");
+        for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++) Hold(KeyCode.J, 0.5f);
+        Dump("attacked");
+        for (int i = 0; i < 8; i++) { Frames.Run(1f); Dump("after" + i); }
+        Hold(KeyCode.D, 8f);
+        Dump("walked2");
+        GamePanel.self.stopGame();
+        GamePanel.self.reStartGame();
+        Frames.Click(GamePanel.self.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK.gameObject);
+        for (int i = 0; i < 5; i++) { Frames.Run(1f); Dump("settle" + i); }
+        foreach (Text t in PanelEndLessSettle.self.GetComponentsInChildren<Text>()) if (t.gameObject.activeInHierarchy && t.text.Length > 0) System.Console.WriteLine("P TEXT " + t.name + " " + t.text);
+        PanelEndLessSettle.self.BtnNext();
+        for (int i = 0; i < 5; i++) { Frames.Run(1f); Dump("next" + i); }
+    }
+}
