@@ -338,7 +338,7 @@ public static partial class GameScenes
         GameObject box = new GameObject("Bite");
         box.transform.SetParent(go.transform, false);
         box.transform.localPosition = new Vector3(0f, 1f, 0f);
-        Hit(box, Bullet.SelfType.Enemy, attack, new Vector3(2f, 2f, 5f), true, 0f, 0f);
+        Hit(box, Bullet.SelfType.Enemy, attack, new Vector3(2f, 2f, 5f), true, 0f, 0f).AttackAddWithlevel = 2;   // +2 a chapter
         return skill;
     }
 
@@ -372,6 +372,14 @@ public static partial class GameScenes
             panel.playerSkillBtn[i] = Frames.Create("BtnSkill" + (i + 1), panel.nomalPanel.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
             panel.playerSkillCDTmImage[i] = Frames.Create("CD", panel.playerSkillBtn[i].transform, typeof(Image)).GetComponent<Image>();
         }
+        // the buttons the Inspector wires to the panel: the tank's skill, the plane's skill, the fly skill; pause, continue, quit
+        Wire(panel.playerSkillBtn[0].gameObject, panel, "SetReleaseSkills");
+        Wire(panel.playerSkillBtn[1].gameObject, panel, "SetFollowCReleaseSkills");
+        Wire(panel.playerSkillBtn[2].gameObject, panel, "SetFlySkill");
+        panel.pauseObj.name = "BtnPause";
+        Wire(panel.pauseObj, panel, "stopGame");
+        Wire(Frames.Create("BtnContinue", panel.stopPanel, typeof(Button)), panel, "continueGame");
+        Wire(Frames.Create("BtnQuit", panel.stopPanel, typeof(Button)), panel, "reStartGame");
         panel.taskShow.taskStart.taskShow = Use(panel.taskShow.taskStart.taskShow, panel.taskShow);
         panel.taskShow.resuceBossImg = Sprites("resuceBoss", Enum.GetValues(typeof(ChapterBossEnum)).Length);
         Joystick stick = panel.joystick;
@@ -387,13 +395,41 @@ public static partial class GameScenes
         panel.bossHp.gameObject.SetActive(false);
         panel.gameDoubleHit.hitAni.aniImgs = Sprites("hit", Enum.GetValues(typeof(HitAniType)).Length);
         panel.bossHp.nameImg = Sprites("bossName", Enum.GetValues(typeof(ChapterBossEnum)).Length);
-        panel.bossHp.hpImgs = Sprites("bossHp", 5);
+        panel.bossHp.hpImgs = Sprites("bossHp", 6);   // the bar colours, cycling over the last three
         panel.goRightAni.gameObject.SetActive(false);
         panel.skillTipAni.gameObject.SetActive(false);
         panel.backMainMenuTip.name = "BackMainMenuTip";
         BackMainMenuTip quit = panel.backMainMenuTip.gameObject.AddComponent<BackMainMenuTip>();
         quit.btnOK = Use(quit.btnOK, Frames.Create("QuitOK", quit.transform, typeof(Button)).GetComponent<Button>());
         quit.btnBack = Use(quit.btnBack, Frames.Create("QuitBack", quit.transform, typeof(Button)).GetComponent<Button>());
+    }
+
+    // a button's persistent call (the Inspector's OnClick list): method of target, with the int argument if it takes one
+    static void Wire(GameObject button, MonoBehaviour target, string method, int arg = 0)
+    {
+        if (button.GetComponent<Button>() == null)
+        {
+            button.AddComponent<Button>();
+        }
+        ButtonCall call = button.AddComponent<ButtonCall>();
+        call.target = target;
+        call.method = method;
+        call.arg = arg;
+    }
+
+    // host content, not a game class: the persistent call behind a Button (the scene files that held it are missing); set up on Awake
+    public class ButtonCall : MonoBehaviour
+    {
+        public MonoBehaviour target;
+        public string method;
+        public int arg;
+
+        void Awake()
+        {
+            System.Reflection.MethodInfo m = target.GetType().GetMethod(method);
+            object[] args = m.GetParameters().Length == 1 ? new object[] { arg } : null;
+            GetComponent<Button>().onClick.AddListener(() => m.Invoke(target, args));
+        }
     }
     #endregion
 

@@ -27,6 +27,8 @@ public static partial class GameScenes
         s_PanelSetters.TryGetValue("GamePanel", out game);
         s_PanelSetters["GamePanel"] = game + SetGamePanelEndLess;
         s_PanelSetters["PanelEndLessGetTreasure"] = SetTreasure;
+        s_PanelSetters[PanelEndLessSettle.panelName] = SetEndLessSettle;
+        s_PanelSetters[PanelSupply.panelName] = SetSupply;
         Action<GameObject> endless;
         s_PanelSetters.TryGetValue(PanelLevelGoalEndLess.panelName, out endless);
         s_PanelSetters[PanelLevelGoalEndLess.panelName] = endless + SetEndLessGoal;
@@ -79,8 +81,8 @@ public static partial class GameScenes
         return new DialogDetails { roleType = role, dialogTx = text };
     }
 
-    // the teaching steps, each shown once (teachMaxTime 1) in its chapter (1-based; -1 any chapter; the red packet from chapter 6 on,
-    // after the first boss)
+    // the teaching steps, each shown once (teachMaxTime 1) in its chapter (1-based): chapter 1 teaches moving, attacking and,
+    // at the first death, upgrading and a free relive; the red packet on the chapter map from chapter 6 on (after the first boss)
     static void SetTeachSteps(TeachMgr mgr)
     {
         mgr.teachControl = new TeachControl[]
@@ -90,10 +92,10 @@ public static partial class GameScenes
             Step(TeachEnum.Teach_SaveAnimal1, 1, "消灭光头强的手下，就能救出小动物", false, TeachFingerDic.F_LeftDown, 3f),
             Step(TeachEnum.Teach_SaveAnimal2, 1, "救出全部小动物就能过关", false, TeachFingerDic.F_LeftDown, 3f),
             Step(TeachEnum.Teach_Tank1_Skill, 5, "能量满了，放技能！", true, TeachFingerDic.F_RightDown, 0f),
-            Step(TeachEnum.Teach_Dead_UP, -1, "坦克太弱了，升级一下吧", true, TeachFingerDic.F_LeftDown, 0f),
-            Step(TeachEnum.Teach_FreeUp, -1, "这次免费升级", true, TeachFingerDic.F_LeftDown, 0f),
-            Step(TeachEnum.Teach_UpLV_Back, -1, "升级好了，返回", true, TeachFingerDic.F_LeftDown, 0f),
-            Step(TeachEnum.Teach_Relive_Free, -1, "这次免费复活", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_Dead_UP, 1, "坦克太弱了，升级一下吧", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_FreeUp, 1, "这次免费升级", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_UpLV_Back, 1, "升级好了，返回", true, TeachFingerDic.F_LeftDown, 0f),
+            Step(TeachEnum.Teach_Relive_Free, 1, "这次免费复活", true, TeachFingerDic.F_LeftDown, 0f),
             Step(TeachEnum.Teach_YSQ, 6, "点开红包，领取岩石枪", true, TeachFingerDic.F_LeftDown, 0f),
             Step(TeachEnum.Teach_FlyModelMove, FlyChapter + 1, "按住屏幕拖动飞机", false, TeachFingerDic.F_LeftDown, 3f),
             Step(TeachEnum.Teach_FlyModelSkill, FlyChapter + 1, "点击飞机技能", true, TeachFingerDic.F_RightDown, 0f),
@@ -192,7 +194,16 @@ public static partial class GameScenes
         signs.num.transform.SetParent(sign.transform, false);
         signs.destroyTime = 3f;
         sign.SetActive(false);
-        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform), sign };
+        // a supply station after the first and the second wave: it comes in 10 units on, its panel opens at 15, it goes at 30
+        mgr.stationList = new System.Collections.Generic.List<SupplyStationClass>();
+        for (int w = 1; w <= 2; w++)
+        {
+            mgr.stationList.Add(new SupplyStationClass { waveNum = w, creatMile = 5, animationMile = 10, showPanelMile = 15, destoryMile = 30, creatPos = new Vector2(0.5f, 0.5f), type = StationType.Supply });
+        }
+        mgr.randomStationData = null;
+        GameObject station = Frames.Create("station", mgr.transform, typeof(Animator), typeof(Station), typeof(Host.StationController));
+        station.SetActive(false);
+        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform), sign, station };
     }
 
     // a wave: a combat room (Wave/Room/EnemyCreat, cleared it reports to EndLessModeMgr) placed where the tank stands,
@@ -299,6 +310,58 @@ public static partial class GameScenes
         t.showPlane.uiPlane = t.showPlane.planesItems = Stands(t.showPlane.transform, Data.MaxFollowC);
     }
 
+    // the supply panel: repair (free the first time, then 3000 coins, 5000 below half HP) or, at waves 2 and 6, tank 6 for
+    // money; buttons "SupplyRepair", "SupplyBuy", "SupplyGet", "SupplyBack"; the panel and the repair play 1 s each
+    static void SetSupply(GameObject go)
+    {
+        PanelSupply p = go.GetComponent<PanelSupply>();
+        DefaultState(p.BgAni, "supply_in");
+        DefaultState(p.repairRoleAni, "supply_repair");
+        p.SupplyItemIMGs = Sprites("supplyRole", Data.MaxPlayer + Data.MaxFollowC);
+        p.RewardTipWords = Stands(go.transform, 3);
+        p.RepairTX = new Text[3];
+        for (int i = 0; i < 3; i++)
+        {
+            p.RepairTX[i] = Frames.Create("RepairTX" + i, p.ShowRepairWord.transform, typeof(Text)).GetComponent<Text>();
+        }
+        p.BuyTX = new Text[2];
+        for (int i = 0; i < 2; i++)
+        {
+            p.BuyTX[i] = Frames.Create("BuyTX" + i, p.ShowBuyWord.transform, typeof(Text)).GetComponent<Text>();
+        }
+        p.btnRepair.transform.SetParent(p.BtnRepairTF, false);
+        p.btnBuy.transform.SetParent(p.BtnBuyTF, false);
+        p.btnRepair.name = "SupplyRepair";
+        p.btnBuy.name = "SupplyBuy";
+        p.btnGet.name = "SupplyGet";
+        p.btnBack.name = "SupplyBack";
+        p.supplyRoleList = new[] { new PanelSupply.SupplyRole { itemEnum = (ItemEnum)ItemID.GetRoleItemID(RoleType.T_Tank, 5), waveBaseNum = 2, waveFlag = 1 } };
+    }
+
+    // the endless settlement: the distance counts up over 1 s; goals, rewards, the suggested role and its buttons are the
+    // chapter settlement's (copies of its parts); Next (BtnNext) goes back to the map and the endless goal page
+    static void SetEndLessSettle(GameObject go)
+    {
+        PanelEndLessSettle p = go.GetComponent<PanelEndLessSettle>();
+        p.distanceAniTM = 1f;
+        p.distanceAniDelay = Frames.Step;
+        PanelGameSuccess success = ((GameObject)Resources.Load("PanelSuccess")).GetComponent<PanelGameSuccess>();
+        p.settleTarget = Use(p.settleTarget, CopyPart(success.settleTarget, go));
+        p.settleReward = Use(p.settleReward, CopyPart(success.settleReward, go));
+        p.sortCompent = Use(p.sortCompent, CopyPart(success.sortCompent, go));
+        p.settleBtnContrl = Use(p.settleBtnContrl, CopyPart(success.settleBtnContrl, go));
+        p.showTanks = Use(p.showTanks, CopyPart(success.showTanks, p.roleShowTF.gameObject));
+        p.showPlanes = Use(p.showPlanes, CopyPart(success.showPlanes, p.roleShowTF.gameObject));
+    }
+
+    static T CopyPart<T>(T part, GameObject parent) where T : Component
+    {
+        GameObject copy = (GameObject)UnityEngine.Object.Instantiate(part.gameObject);
+        copy.name = part.name;
+        copy.transform.SetParent(parent.transform, false);
+        return copy.GetComponent<T>();
+    }
+
     static Transform[] Stands(Transform parent, int count)
     {
         Transform[] list = new Transform[count];
@@ -365,6 +428,45 @@ namespace Host
             else
             {
                 panel.BtnBack();
+            }
+        }
+    }
+}
+
+namespace Host
+{
+    // the supply station's animator controller (missing): the station stands still ("Null") until it is called in, then
+    // "Transform" (1 s) and "Idle1", whose StationAni lets the tank move on
+    public class StationController : MonoBehaviour
+    {
+        Animator animator;
+        readonly StationAni behaviour = new StationAni();
+        bool idle;
+
+        void Awake()
+        {
+            animator = GetComponent<Animator>();
+        }
+
+        void Update()
+        {
+            AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
+            if (state.IsName("Null"))
+            {
+                idle = false;
+                if (EndLessModeMgr.Instance.GetIsStationAni())
+                {
+                    animator.Play("Transform", 0, 0f);
+                }
+            }
+            else if (state.IsName("Transform") && state.normalizedTime >= 1f)
+            {
+                animator.Play("Idle1", 0, 0f);
+            }
+            else if (state.IsName("Idle1") && !idle)
+            {
+                idle = true;
+                behaviour.OnStateEnter(animator, state, 0);
             }
         }
     }

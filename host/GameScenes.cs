@@ -31,6 +31,7 @@ public static partial class GameScenes
         }
         RegisterMenu();
         RegisterMenu2();
+        RegisterMonth();
         RegisterLevel();
         RegisterModes();
         RegisterPanels();

@@ -1,4 +1,4 @@
-// Stand-in for the maker's SDK month-card manager (LMonthGiftManager; the SDK can't be had): no month card is on sale or ever bought; a buy answers unpaid.
+// Stand-in for the maker's SDK month-card manager (LMonthGiftManager; the SDK can't be had): the card the game registers is on sale and never bought; a buy answers unpaid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -64,9 +64,10 @@ public static class LMonthGiftManager
         LMonthGiftManager.onGiftButton = onGiftButton;
     }
 
+    // 游戏登记了月卡计费点（InitSet.Start）就有月卡
     public static bool GetHasMonthGift()
     {
-        return false;
+        return chargeIds.Count > 0;
     }
 
     public static bool GetIsMonthGiftHasBuy()

@@ -138,7 +138,31 @@ public class LevelTests
         Assert.True(PanelSelectTank.self.gameObject.activeSelf);
     }
 
-    // Escape pauses (game time stops), Continue resumes; Quit and its confirmation go back to the tank selection
+    // the last chapter (ChapterBossEnum.Boss_LPZ): after the pigs the boss wave brings BOSS_lpz; its states run through its
+    // Animator (Enter, Idle, Attack), its HP shows on GamePanel, and its death wins the chapter
+    [Fact]
+    public void TheBossComesItsStatesRunAndItsDeathWins()
+    {
+        PlayChapter(24);
+        EnterRoom();
+        Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
+        BOSS_lpz boss = (BOSS_lpz)Data.self.curGroundEnemyBionts.Find(b => b is BOSS_lpz);
+        Assert.Equal(Enemy.StateEnum.Enter, boss.curStateType);
+        Assert.True(GamePanel.self.BossComePanel.gameObject.activeSelf);
+        Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+
+        Hold(KeyCode.J, 10f, () => boss.curStateType == Enemy.StateEnum.Attack);
+        Assert.Equal(Enemy.StateEnum.Attack, boss.curStateType);
+        Hold(KeyCode.J, 2f);
+        Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
+        Assert.True(boss.curHp < boss.maxHp);
+
+        Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
+        Assert.True(Data.self.isGameWin);
+        Assert.False(boss.gameObject.activeSelf);
+    }
+
+    // Escape pauses (game time stops), Continue resumes; the pause button, Quit and its confirmation go back to the tank selection
     [Fact]
     public void PauseStopsTimeAndQuitLeavesTheLevel()
     {
@@ -150,12 +174,13 @@ public class LevelTests
         Frames.Run(1f);
         Assert.Equal(t, Time.time);
 
-        GamePanel.self.continueGame();
+        Frames.Click(GameObject.Find("BtnContinue"));
         Frames.Run(1f);
         Assert.True(Time.time > t);
 
-        GamePanel.self.stopGame();
-        GamePanel.self.reStartGame();
+        Frames.Click(GameObject.Find("BtnPause"));
+        Frames.Click(GameObject.Find("BtnQuit"));
+        Frames.Advance();
         Frames.Click(GameObject.Find("QuitOK"));
         Frames.Run(4f);
         Assert.Null(GameObject.Find("StartPoint"));   // "Clear" loaded

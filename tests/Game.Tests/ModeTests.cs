@@ -33,6 +33,16 @@ public class ModeTests
         Frames.Run(4f);
     }
 
+    // a key held down for that long
+    static void Hold(KeyCode key, float seconds)
+    {
+        for (float t = 0f; t < seconds; t += Frames.Step)
+        {
+            Frames.KeyDown(key);
+            Frames.Advance();
+        }
+    }
+
     // the line the story panel shows (the speaking role's text)
     static string Said()
     {
@@ -84,11 +94,7 @@ public class ModeTests
         Assert.Equal(TeachEnum.Teach_Move, PanelTeach.self.teachEnum);
         Assert.Equal("按住摇杆，左右移动坦克", PanelTeach.self.teachWordErTX.text);
         Assert.Equal(PanelTeach.self.teachParent, GamePanel.self.joystick.transform.parent);
-        for (float t = 0f; t < 0.3f; t += Frames.Step)
-        {
-            Frames.KeyDown(KeyCode.D);
-            Frames.Advance();
-        }
+        Hold(KeyCode.D, 0.3f);
         Frames.Run(1.5f);
         Assert.Equal(TeachEnum.Teach_Attack, PanelTeach.self.teachEnum);
         Assert.Equal(PanelTeach.self.teachParent, GamePanel.self.attackBtn.transform.parent);
@@ -141,10 +147,11 @@ public class ModeTests
         Assert.Equal(0, Data.self.curPlayerI);
     }
 
-    // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy:
-    // the endless scene, roads streamed ahead, the endless start dialogue
+    // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy;
+    // walking on streams roads and brings a wave; cleared, its treasure gives coins; quitting settles with the distance,
+    // the waves and the rewards, and Next goes back to the endless goal page
     [Fact]
-    public void EndlessModeStartsForOneEnergyWithRoadsAndItsDialogue()
+    public void EndlessModeRunsWavesTreasureAndSettlement()
     {
         ToMainMenu();
         UiMgr.self.loadGameData();
@@ -152,15 +159,40 @@ public class ModeTests
         PanelSelectChapter.self.BtnEndLessGoal();
         Frames.Run(2f);
         int energy = PlayerPrefs.GetInt("LItem_3");
-
         Frames.Click(PanelLevelGoalEndLess.self.btnStartTF.gameObject);
         Frames.Run(5f);
-
         Assert.Equal(energy - 1, PlayerPrefs.GetInt("LItem_3"));
         Assert.True(Data.self.endlessMode);
-        Assert.True(GamePanel.bePanelActive());
-        Assert.Equal(3, EndLessModeMgr.Instance.loadedRoadList.Count);
         Assert.Equal("敌人没完没了，能走多远走多远！", Said());
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(6f);
+
+        Hold(KeyCode.D, 8f);
+        Assert.Equal(1, EndLessModeMgr.Instance.waveNum);
+        Assert.True(EndLessModeMgr.Instance.loadedRoadList.Count > 3);   // 3 at the start
+        Assert.True(Data.self.curAttakEnemyNum > 0);
+        for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++)
+        {
+            Hold(KeyCode.J, 0.5f);
+        }
+        int coins = PlayerPrefs.GetInt("LItem_2");
+        Frames.Run(3f);
+        Assert.True(PanelEndLessGetTreasure.bePanelActive());
+        int reward = Data.self.endLessRewardItemData[0];
+        Assert.True(reward > 0);
+        Assert.Equal(coins + reward, PlayerPrefs.GetInt("LItem_2"));
+
+        GamePanel.self.stopGame();   // pause, quit, confirm
+        GamePanel.self.reStartGame();
+        Frames.Click(GamePanel.self.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK.gameObject);
+        Frames.Run(4f);
+        Assert.True(PanelEndLessSettle.bePanelActive());
+        Assert.Equal("2.通过第1站", PanelEndLessSettle.self.settleTarget.targetTexts[1].text);
+        Assert.Equal("x" + reward, PanelEndLessSettle.self.settleReward.rewardNums[0].text);
+        PanelEndLessSettle.self.BtnNext();
+        Frames.Run(4f);
+        Assert.True(PanelLevelGoalEndLess.bePanelActive());
+        Assert.False(Data.self.endlessMode);
     }
 }
 public class ModeProbe
@@ -172,7 +204,15 @@ public class ModeProbe
         Frames.Exceptions.Clear();
         string panels = "";
         foreach (Transform t in UiMgr.self.uiCanvas.transform) if (t.gameObject.activeSelf) panels += t.name + ",";
-        System.Console.WriteLine("P " + tag + " " + panels + " z " + (Player.self ? Player.self.transform.position.z : -1) + " wave " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.waveNum : -1) + " roads " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.loadedRoadList.Count : -1) + " enemies " + Data.self.curAttakEnemyNum + " ts " + Time.timeScale + " reward " + string.Join("/", Data.self.endLessRewardItemData) + " coins " + PlayerPrefs.GetInt("LItem_2") + " mission " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.isMissionOver : false));
+        System.Console.WriteLine("P " + tag + " " + panels + " z " + (Player.self ? Player.self.transform.position.z : -1) + " wave " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.waveNum : -1) + " hp " + (Player.self ? Player.self.curHp : -1) + " dis " + (Player.self ? Player.self.IsDisControl : false) + " coins " + PlayerPrefs.GetInt("LItem_2") + " ts " + Time.timeScale + " free " + PlayerPrefs.GetInt("BeHasRepairFree") + St());
+    }
+    static string St()
+    {
+        Station st = Object.FindObjectOfType<Station>();
+        if (st == null) return " nostation";
+        Animator a = st.GetComponent<Animator>();
+        AnimatorStateInfo i = a.GetCurrentAnimatorStateInfo(0);
+        return " st null=" + i.IsName("Null") + " tr=" + i.IsName("Transform") + " idle=" + i.IsName("Idle1") + " t=" + i.normalizedTime + " ani=" + EndLessModeMgr.Instance.GetIsStationAni() + " ctl=" + (st.GetComponent<Host.StationController>() != null) + " en=" + a.enabled;
     }
     [Fact]
     public void Probe()
@@ -189,22 +229,15 @@ public class ModeProbe
         Frames.Run(5f);
         PanelStoryDialog.self.BtnTouch();
         Frames.Run(6f);
-        Dump("start");
         Hold(KeyCode.D, 8f);
-        Dump("walked");
-        Frames.Run(3f);
-        Dump("wait");
         for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++) Hold(KeyCode.J, 0.5f);
-        Dump("attacked");
-        for (int i = 0; i < 8; i++) { Frames.Run(1f); Dump("after" + i); }
-        Hold(KeyCode.D, 8f);
-        Dump("walked2");
-        GamePanel.self.stopGame();
-        GamePanel.self.reStartGame();
-        Frames.Click(GamePanel.self.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK.gameObject);
-        for (int i = 0; i < 5; i++) { Frames.Run(1f); Dump("settle" + i); }
-        foreach (Text t in PanelEndLessSettle.self.GetComponentsInChildren<Text>()) if (t.gameObject.activeInHierarchy && t.text.Length > 0) System.Console.WriteLine("P TEXT " + t.name + " " + t.text);
-        PanelEndLessSettle.self.BtnNext();
-        for (int i = 0; i < 5; i++) { Frames.Run(1f); Dump("next" + i); }
+        Frames.Run(5f);
+        Dump("cleared");
+        Player.self.curHp -= 100;
+        for (int i = 0; i < 8; i++) { Hold(KeyCode.D, 1f); Dump("walk" + i); }
+        if (PanelSupply.bePanelActive()) { foreach (Text t in PanelSupply.self.GetComponentsInChildren<Text>()) if (t.gameObject.activeInHierarchy && t.text.Length > 0) System.Console.WriteLine("P TEXT " + t.name + " " + t.text);
+          Frames.Run(1f); Frames.Click(PanelSupply.self.btnRepair.gameObject); }
+        for (int i = 0; i < 3; i++) { Frames.Run(1f); Dump("rep" + i); }
+        for (int i = 0; i < 8; i++) { Hold(KeyCode.D, 1f); Dump("walkb" + i); }
     }
 }
