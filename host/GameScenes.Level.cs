@@ -9,6 +9,7 @@ public static partial class GameScenes
     const string PigPrefab = "Level/Pig";
     const string BossPrefab = "Level/BlueBear";
     const string TankBulletPrefab = "Level/TankBullet";
+    const string PlaneBulletPrefab = "Level/PlaneBullet";
     const string CoinPrefab = "Level/CoinGold";
     const string HpBarPrefab = "Level/HpBar";
     const string HurtNumPrefab = "Level/HurtNum";
@@ -28,7 +29,8 @@ public static partial class GameScenes
 
         Frames.RegisterPrefab(PigPrefab, BuildPig);
         Frames.RegisterPrefab(BossPrefab, BuildBoss);
-        Frames.RegisterPrefab(TankBulletPrefab, go => Hit(go, Bullet.SelfType.Player, 100, new Vector3(1f, 1f, 4f), false, 20f, 1.5f));
+        Frames.RegisterPrefab(TankBulletPrefab, go => Hit(go, Bullet.SelfType.Player, 100, new Vector3(1f, 1f, 4f), false, 20f, 1.5f).hurtType = HurtType.Red);
+        Frames.RegisterPrefab(PlaneBulletPrefab, go => go.AddComponent<FollowCBullet>().attackspeed = 30f);
         Frames.RegisterPrefab(CoinPrefab, BuildCoin);
         Frames.RegisterPrefab(HpBarPrefab, go =>
         {
@@ -38,7 +40,7 @@ public static partial class GameScenes
         Frames.RegisterPrefab(HurtNumPrefab, go => go.AddComponent<UINumber>().showTime = 0.5f);
         Frames.RegisterPrefab(DialoguePrefab, BuildDialogue);
 
-        // the animator controllers' behaviour values: the plane flies in for 1 s, stands 3 s before its idle pose
+        // the animator controllers' behaviour values: the plane flies in for 1 s, stands 3 s before its idle pose, moves at 10
         Frames.RegisterBehaviour("ComeFollowC", b =>
         {
             ComeFollowC come = (ComeFollowC)b;
@@ -46,6 +48,11 @@ public static partial class GameScenes
             come.enterSpeed = 10f;
         });
         Frames.RegisterBehaviour("StandFollowC", b => ((StandFollowC)b).timeChangeToSpecial = 3f);
+        Frames.RegisterBehaviour("MoveToPlayerFollowC", b => ((MoveToPlayerFollowC)b).moveSpeed = 10f);
+        Frames.RegisterBehaviour("MoveToAttackFollowC", b => ((MoveToAttackFollowC)b).toAttackSpeed = 10f);
+        Frames.RegisterBehaviour("MoveToAnotherSideFollowC", b => ((MoveToAnotherSideFollowC)b).moveSpeed = 10f);
+        Frames.RegisterBehaviour("AwayEnemyFollowC", b => ((AwayEnemyFollowC)b).awaySpeed = 10f);
+        Frames.RegisterBehaviour("RotateFollowC", b => ((RotateFollowC)b).rotateSpeed = 10f);
     }
 
     #region 关卡场景
@@ -114,6 +121,10 @@ public static partial class GameScenes
         if (sounds.E_Pass_Level.Length == 0)
         {
             sounds.E_Pass_Level = new[] { new AudioClip() };
+        }
+        if (UiMgr.self.playerSkillAudios.Length == 0)
+        {
+            UiMgr.self.playerSkillAudios = new[] { new UiMgr.SkillAudio { audioClips = new[] { new AudioClip(), new AudioClip() } } };   // the skill buttons' sounds
         }
         if (sounds.E_Settle_Star.Length == 0)
         {
@@ -213,12 +224,12 @@ public static partial class GameScenes
         GameObject skill = new GameObject("Skill1");
         skill.transform.SetParent(go.transform, false);
         skill.SetActive(false);
-        Hit(skill, Bullet.SelfType.Player, 300, new Vector3(4f, 4f, 30f), true, 0f, 0.5f);
+        Hit(skill, Bullet.SelfType.Player, 300, new Vector3(4f, 4f, 30f), true, 0f, 0.5f).hurtType = HurtType.HardHurt;   // knocks them into their hurt state
         p.MySkill = new[] { new Player.TSkill { SkillTF = skill.transform, delay = 0.2f } };
         p.MySpecialAttack.curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
         p.MySpecialAttack.SpecialAttackAnima = 0.3f;
         p.MySpecialAttack.SpecialAttackTF.gameObject.SetActive(false);
-        Hit(p.MySpecialAttack.SpecialAttackTF.gameObject, Bullet.SelfType.Player, 500, new Vector3(4f, 4f, 40f), true, 0f, 0f);
+        Hit(p.MySpecialAttack.SpecialAttackTF.gameObject, Bullet.SelfType.Player, 500, new Vector3(4f, 4f, 40f), true, 0f, 0f).hurtType = HurtType.HardHurt;
         return go;
     }
 
@@ -239,6 +250,16 @@ public static partial class GameScenes
                 plane.distanceWithHero = 4;
                 plane.standHightVal = 4;
                 plane.reviveAC = new[] { new AudioClip() };
+                // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, once a second
+                plane.EnterPosZ = -10f;
+                plane.FoundMonsterDis = 20f;
+                plane.CanAttackDis = 12f;
+                plane.LockSceneDis = 15f;
+                plane.perShootTime = 1f;
+                plane.shootpoint = new[] { go };
+                plane.normalAttack.gameObject.SetActive(false);
+                plane.normalAttack.bullet = (GameObject)Resources.Load(PlaneBulletPrefab);
+                plane.normalAttack.shootNum = 1;
                 list[i] = plane;
             }
         });
@@ -428,7 +449,17 @@ public static partial class GameScenes
         {
             System.Reflection.MethodInfo m = target.GetType().GetMethod(method);
             object[] args = m.GetParameters().Length == 1 ? new object[] { arg } : null;
-            GetComponent<Button>().onClick.AddListener(() => m.Invoke(target, args));
+            GetComponent<Button>().onClick.AddListener(() =>
+            {
+                try
+                {
+                    m.Invoke(target, args);
+                }
+                catch (System.Reflection.TargetInvocationException e)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();   // the game's own exception
+                }
+            });
         }
     }
     #endregion

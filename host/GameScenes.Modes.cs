@@ -7,8 +7,9 @@ using UnityEngine.UI;
 public static partial class GameScenes
 {
     const string TrialDropPrefab = "Modes/NewPlayerEffect";
+    const string FlyCloudPrefab = "Modes/FlyModelChangeAni";
 
-    // the chapter with the flying boss (ChapterBossEnum.Boss_LJT, every fifth a boss): 0-based, as Data.selectChapterI
+    // the fly chapter (chapter 10, the flying boss's in the chapter table): 0-based, as Data.selectChapterI
     public const int FlyChapter = 9;
 
     static partial void RegisterModes()
@@ -21,11 +22,13 @@ public static partial class GameScenes
         // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
+        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); });
+        Frames.RegisterPrefab(FlyCloudPrefab, go => DefaultState(go.AddComponent<Animator>(), "fly_cloud"));
         Frames.RegisterPrefab(TrialDropPrefab, BuildTrialDrop);
         Scene(BtnEndless.sceneName, BuildEndLessScene);
         Action<GameObject> game;
         s_PanelSetters.TryGetValue("GamePanel", out game);
-        s_PanelSetters["GamePanel"] = game + SetGamePanelEndLess;
+        s_PanelSetters["GamePanel"] = game + SetGamePanelModes;
         s_PanelSetters["PanelEndLessGetTreasure"] = SetTreasure;
         s_PanelSetters[PanelEndLessSettle.panelName] = SetEndLessSettle;
         s_PanelSetters[PanelSupply.panelName] = SetSupply;
@@ -49,6 +52,12 @@ public static partial class GameScenes
         SetDialogs(UnityEngine.Object.FindObjectOfType<StoryDialogMgr>());
         SetTeachSteps(UnityEngine.Object.FindObjectOfType<TeachMgr>());
         UnityEngine.Object.FindObjectOfType<SoundEffectMgr>().E_EndlessSuccess = new[] { new AudioClip { name = "E_EndlessSuccess" } };
+        foreach (FollowC plane in UnityEngine.Object.FindObjectOfType<GamePlayers>().followCs)
+        {
+            plane.flyMoveASpeed = 60f;   // fly mode: the dragged plane speeds up 60 units/s each second
+        }
+        Data data = UnityEngine.Object.FindObjectOfType<Data>();
+        data.FlyModelChangeAni = Use(data.FlyModelChangeAni, (GameObject)Resources.Load(FlyCloudPrefab));
         ChapterMgr chapters = UnityEngine.Object.FindObjectOfType<ChapterMgr>();
         chapters.NewPlayerEffect = Use(chapters.NewPlayerEffect, (GameObject)Resources.Load(TrialDropPrefab));
 
@@ -67,7 +76,6 @@ public static partial class GameScenes
             Dialog(1, DialogPath.Path_ChapterStart, Line(DialogRole.XiongDa, "熊二，光头强又来砍树了！"), Line(DialogRole.XiongEr, "俺们开上坦克去教训他！")),
             Dialog(1, DialogPath.Path_ChapterEnd, Line(DialogRole.XiongEr, "大哥，俺们赢了！")),
             Dialog(0, DialogPath.Path_EndLessStart, Line(DialogRole.XiongDa, "敌人没完没了，能走多远走多远！")),
-            Dialog(FlyChapter + 1, DialogPath.Path_FlySky, Line(DialogRole.Boss, "有本事到天上来抓我！"), Line(DialogRole.XiongEr, "飞机准备，追上去！")),
         };
     }
 
@@ -97,8 +105,6 @@ public static partial class GameScenes
             Step(TeachEnum.Teach_UpLV_Back, 1, "升级好了，返回", true, TeachFingerDic.F_LeftDown, 0f),
             Step(TeachEnum.Teach_Relive_Free, 1, "这次免费复活", true, TeachFingerDic.F_LeftDown, 0f),
             Step(TeachEnum.Teach_YSQ, 6, "点开红包，领取岩石枪", true, TeachFingerDic.F_LeftDown, 0f),
-            Step(TeachEnum.Teach_FlyModelMove, FlyChapter + 1, "按住屏幕拖动飞机", false, TeachFingerDic.F_LeftDown, 3f),
-            Step(TeachEnum.Teach_FlyModelSkill, FlyChapter + 1, "点击飞机技能", true, TeachFingerDic.F_RightDown, 0f),
         };
         mgr.teachControl[2].dialogEnum = TeachDialogEnum.Dialog_Role1;
         mgr.teachControl[3].dialogEnum = TeachDialogEnum.Dialog_Role2;
@@ -154,6 +160,35 @@ public static partial class GameScenes
         box.isTrigger = true;
         box.size = new Vector3(1f, 1f, 1f);
         go.AddComponent<Rigidbody>().isKinematic = true;   // a trigger meets the ground only with a body
+    }
+    #endregion
+
+    #region 飞行模式
+    // the fly chapter: its room gives way to a take-off point (StartFly) a few steps on; FlyShootModel (found by name) with
+    // the sky camera ahead of the plane and one wave
+    static void AddFlyMode()
+    {
+        foreach (EnemyCreat room in UnityEngine.Object.FindObjectsOfType<EnemyCreat>())
+        {
+            UnityEngine.Object.DestroyImmediate(room.gameObject);
+        }
+        GameObject take = Frames.Create("StartFly", null, typeof(StartFly));
+        BoxCollider box = take.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = new Vector3(0f, 1f, 2.5f);
+        box.size = new Vector3(10f, 10f, 1f);
+
+        FlyShootModel fly = Frames.Create("FlyShootModel", null, typeof(FlyShootModel)).GetComponent<FlyShootModel>();
+        fly.targetPos.position = new Vector3(0f, 10f, 0f);
+        fly.thisCamera.transform.position = new Vector3(20f, 10f, 0f);
+        fly.thisCamera.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+        fly.BrackGroundCamera.name = "BrackGroundCamera";
+        FlyEnemyWave waves = fly.flyEnemyWave.AddComponent<FlyEnemyWave>();
+        FlyEnemyWaveCreat wave = Frames.Create("Wave1", fly.flyEnemyWave.transform, typeof(FlyEnemyWaveCreat)).GetComponent<FlyEnemyWaveCreat>();
+        wave.waitTime = 4f;
+        wave.enemyCreats = new EnemyInitial[0];
+        wave.gameObject.SetActive(false);
+        waves.enemyCreatWaves = new[] { wave };
     }
     #endregion
 
@@ -269,10 +304,18 @@ public static partial class GameScenes
         }
     }
 
-    // the game panel's endless parts: the wave tip's two looks (a wave number, the last wave)
-    static void SetGamePanelEndLess(GameObject go)
+    // the game panel's endless and fly parts: the wave tip's two looks (a wave number, the last wave); the fly panel with
+    // its "start" banner (1 s)
+    static void SetGamePanelModes(GameObject go)
     {
-        TaskTip tip = go.GetComponent<GamePanel>().taskShow.taskTip;
+        GamePanel game = go.GetComponent<GamePanel>();
+        if (game.flyShootPanel.GetComponent<FlyRunPanel>() == null)
+        {
+            FlyRunPanel fly = Frames.Create("flyShootPanel", go.transform, typeof(FlyRunPanel)).GetComponent<FlyRunPanel>();
+            game.flyShootPanel = Use(game.flyShootPanel, fly.gameObject);
+            DefaultState(fly.flyStartAni, "fly_start");
+        }
+        TaskTip tip = game.taskShow.taskTip;
         if (tip.waveType.Length == 0)
         {
             tip.waveType = new Texture[] { new Texture(), new Texture() };
@@ -315,8 +358,8 @@ public static partial class GameScenes
     static void SetSupply(GameObject go)
     {
         PanelSupply p = go.GetComponent<PanelSupply>();
-        DefaultState(p.BgAni, "supply_in");
-        DefaultState(p.repairRoleAni, "supply_repair");
+        UnscaledState(p.BgAni, "supply_in");
+        UnscaledState(p.repairRoleAni, "supply_repair");
         p.SupplyItemIMGs = Sprites("supplyRole", Data.MaxPlayer + Data.MaxFollowC);
         p.RewardTipWords = Stands(go.transform, 3);
         p.RepairTX = new Text[3];
@@ -336,6 +379,13 @@ public static partial class GameScenes
         p.btnGet.name = "SupplyGet";
         p.btnBack.name = "SupplyBack";
         p.supplyRoleList = new[] { new PanelSupply.SupplyRole { itemEnum = (ItemEnum)ItemID.GetRoleItemID(RoleType.T_Tank, 5), waveBaseNum = 2, waveFlag = 1 } };
+    }
+
+    // an Animator whose Inspector Update Mode is Unscaled Time: its entry state plays on while the panel pauses the game
+    static void UnscaledState(Animator animator, string state)
+    {
+        DefaultState(animator, state);
+        animator.gameObject.AddComponent<Host.UnscaledState>().state = state;
     }
 
     // the endless settlement: the distance counts up over 1 s; goals, rewards, the suggested role and its buttons are the
@@ -431,10 +481,29 @@ namespace Host
             }
         }
     }
-}
 
-namespace Host
-{
+    // an Animator's Update Mode "Unscaled Time" (the Inspector's, not the code's): while the game is paused its state
+    // goes on in real time
+    public class UnscaledState : MonoBehaviour
+    {
+        public string state;
+        float time;
+
+        void OnEnable()
+        {
+            time = 0f;
+        }
+
+        void Update()
+        {
+            time += Time.unscaledDeltaTime;
+            if (Time.timeScale == 0f)
+            {
+                GetComponent<Animator>().Play(state, 0, time);
+            }
+        }
+    }
+
     // the supply station's animator controller (missing): the station stands still ("Null") until it is called in, then
     // "Transform" (1 s) and "Idle1", whose StationAni lets the tank move on
     public class StationController : MonoBehaviour

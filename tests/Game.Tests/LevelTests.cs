@@ -64,15 +64,24 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheGunKillsTheRoomsEnemiesWhoDropCoins()
+    public void TheGunSkillAndSpecialHitTheRoomsEnemiesWhoDropCoins()
     {
         PlayChapter(Chapter);
         EnterRoom();
         Assert.True(Data.self.isAttackMode);
         Assert.True(Data.self.curAttakEnemyNum > 0);
 
-        Hold(KeyCode.J, 4f);
+        // 1: the skill's blast; the plane's skill button starts its cooldown; Space: the special attack
+        Frames.KeyDown(KeyCode.Alpha1);
+        Frames.Run(0.5f);
+        Assert.True(Player.self.MySkill[0].SkillTF.gameObject.activeSelf);
+        Frames.Click(GameObject.Find("BtnSkill2"));
+        Assert.True(GamePanel.self.followCSkillIsInCD[0] > 0f);
+        Frames.KeyDown(KeyCode.Space);
+        Frames.Run(0.5f);
+        Assert.Equal(Player.StateEnum.SpecialAttack, Player.self.curStateType);
 
+        Hold(KeyCode.J, 4f);
         Assert.True(ChapterMgr.self.CurResucedEnemyNum > 0);
         Assert.True(Coins() > 0);
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The mode jobs (issue 9) from the start as the host runs it: story dialogue, tutorial, trial role, endless mode.
+// The mode jobs (issue 9) from the start as the host runs it: story dialogue, tutorial, trial role, endless and fly mode.
 public class ModeTests
 {
     // the start to the main menu (a second call is the next launch: the save stays)
@@ -80,8 +80,7 @@ public class ModeTests
     }
 
     // #26: chapter 1 on the first run: the move lesson (the joystick lifted, the finger on it) ends where the path reaches
-    // the first room and brings the attack lesson, which the attack button ends; both are remembered, and the next run
-    // of chapter 1 starts without them
+    // the first room and brings the attack lesson, which the attack button ends; both are remembered
     [Fact]
     public void FirstRunMoveAndAttackLessonsAreShownOnceAndRemembered()
     {
@@ -104,13 +103,36 @@ public class ModeTests
         Assert.Equal(GamePanel.self.transform, GamePanel.self.attackBtn.transform.parent);
         Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_Move + 1)));
         Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_Attack + 1)));
+        Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_Move));
+    }
 
+    // #26, the first death in chapter 1: the upgrade lesson (free level), back, then the free relive, whose end closes the
+    // lessons (PanelTeach.SetEndTeach left the last one on screen over the game)
+    [Fact]
+    public void FirstDeathLessonsUpgradeAndReliveForFreeThenClose()
+    {
+        World.Clean();
+        PlayerPrefs.SetInt("teachTimes" + ((int)TeachEnum.Teach_Move + 1), 1);
+        PlayerPrefs.SetInt("teachTimes" + ((int)TeachEnum.Teach_Attack + 1), 1);
         ToChapter(0, false);
-        PanelStoryDialog.self.BtnTouch();   // the opening dialogue stays until the chapter is won
+        PanelStoryDialog.self.BtnTouch();
         PanelStoryDialog.self.BtnTouch();
         Frames.Run(6f);
+        Player.self.SetReceiveAttack(100000, Vector3.zero, false);
+        Frames.Run(3f);
+        Assert.Equal(TeachEnum.Teach_Dead_UP, PanelTeach.self.teachEnum);
+
+        PanelGameRelive.self.BtnUpdate();
+        PanelUpdate.self.BtnUpLv();
+        Assert.Equal(2, GameDataSave.GetLevel(RoleType.T_Tank, 0));
+        PanelUpdate.self.BtnBack();
+        Assert.Equal(TeachEnum.Teach_Relive_Free, PanelTeach.self.teachEnum);
+        PanelGameRelive.self.BtnRelive();   // no diamonds needed
+        Frames.Run(1f);
+        Assert.False(Player.self.isDead);
         Assert.False(PanelTeach.bePanelActive());
-        Assert.True(ChapterMgr.self.GameStart);
+        Assert.Equal(PanelGameRelive.self.transform, PanelGameRelive.self.btnRepair.transform.parent);
+        Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_Relive_Free + 1)));
     }
 
     // #28: chapter 2 offers tank 5 for the level; trying it drops it in, it takes no damage, and quitting brings tank 1 back
@@ -148,8 +170,8 @@ public class ModeTests
     }
 
     // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy;
-    // walking on streams roads and brings a wave; cleared, its treasure gives coins; quitting settles with the distance,
-    // the waves and the rewards, and Next goes back to the endless goal page
+    // walking on streams roads and brings a wave; cleared, its treasure gives coins; the supply station then repairs for
+    // free the first time; quitting settles with the distance, the waves and the rewards; Next goes back to the goal page
     [Fact]
     public void EndlessModeRunsWavesTreasureAndSettlement()
     {
@@ -181,6 +203,21 @@ public class ModeTests
         int reward = Data.self.endLessRewardItemData[0];
         Assert.True(reward > 0);
         Assert.Equal(coins + reward, PlayerPrefs.GetInt("LItem_2"));
+        Frames.Run(3f);
+
+        Player.self.curHp -= 300;   // the wave's hits
+        for (int i = 0; i < 8 && !PanelSupply.bePanelActive(); i++)
+        {
+            Hold(KeyCode.D, 1f);    // on to the supply station: it comes in, its panel opens and pauses the game
+        }
+        Assert.Equal("装备破损，全部修复至满耐久？", PanelSupply.self.RepairTX[0].text);
+        Assert.Equal(0f, Time.timeScale);
+        Frames.Run(1.2f);
+        Frames.Click(PanelSupply.self.btnRepair.gameObject);   // free, the first time
+        Assert.Equal((int)Data.self._savePlayers[Data.self.curPlayerI].MaxHp, Player.self.curHp);
+        Assert.Equal(1, PlayerPrefs.GetInt("BeHasRepairFree"));
+        Frames.Run(2f);
+        Assert.False(PanelSupply.bePanelActive());
 
         GamePanel.self.stopGame();   // pause, quit, confirm
         GamePanel.self.reStartGame();
@@ -194,50 +231,36 @@ public class ModeTests
         Assert.True(PanelLevelGoalEndLess.bePanelActive());
         Assert.False(Data.self.endlessMode);
     }
-}
-public class ModeProbe
-{
-    static void Hold(KeyCode key, float seconds) { for (float t = 0f; t < seconds; t += Frames.Step) { Frames.KeyDown(key); Frames.Advance(); } }
-    static void Dump(string tag)
-    {
-        foreach (string s in new System.Collections.Generic.HashSet<string>(Frames.Exceptions.ConvertAll(e => e.GetType().Name + e.Message + e.StackTrace.Split((char)10)[0]))) System.Console.WriteLine("EXC " + tag + " " + s);
-        Frames.Exceptions.Clear();
-        string panels = "";
-        foreach (Transform t in UiMgr.self.uiCanvas.transform) if (t.gameObject.activeSelf) panels += t.name + ",";
-        System.Console.WriteLine("P " + tag + " " + panels + " z " + (Player.self ? Player.self.transform.position.z : -1) + " wave " + (EndLessModeMgr.Instance ? EndLessModeMgr.Instance.waveNum : -1) + " hp " + (Player.self ? Player.self.curHp : -1) + " dis " + (Player.self ? Player.self.IsDisControl : false) + " coins " + PlayerPrefs.GetInt("LItem_2") + " ts " + Time.timeScale + " free " + PlayerPrefs.GetInt("BeHasRepairFree") + St());
-    }
-    static string St()
-    {
-        Station st = Object.FindObjectOfType<Station>();
-        if (st == null) return " nostation";
-        Animator a = st.GetComponent<Animator>();
-        AnimatorStateInfo i = a.GetCurrentAnimatorStateInfo(0);
-        return " st null=" + i.IsName("Null") + " tr=" + i.IsName("Transform") + " idle=" + i.IsName("Idle1") + " t=" + i.normalizedTime + " ani=" + EndLessModeMgr.Instance.GetIsStationAni() + " ctl=" + (st.GetComponent<Host.StationController>() != null) + " en=" + a.enabled;
-    }
+
+    // fly mode: chapter 10's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag, and when
+    // its waves are over the chapter is won
     [Fact]
-    public void Probe()
+    public void FlyChapterTakesOffFollowsTheDragAndIsWonWhenItsWavesEnd()
     {
-        World.Clean();
-        GameScenes.Register();
-        GameScenes.Start();
-        Frames.Run(8f);
-        UiMgr.self.loadGameData();
-        Frames.Run(4f);
-        PanelSelectChapter.self.BtnEndLessGoal();
-        Frames.Run(2f);
-        Frames.Click(PanelLevelGoalEndLess.self.btnStartTF.gameObject);
-        Frames.Run(5f);
-        PanelStoryDialog.self.BtnTouch();
+        ToChapter(GameScenes.FlyChapter);
+        Frames.Run(6f);            // the tank and the plane arrive
+        Hold(KeyCode.D, 0.3f);     // onto the take-off point
+        for (int i = 0; i < 8 && (FlyShootModel.self == null || FlyShootModel.self.curFlyModelState != FlyModelState.Fly_Run); i++)
+        {
+            Frames.Run(1f);
+        }
+        Assert.True(Data.self.beFlyModel);
+        Assert.Equal(FlyModelState.Fly_Run, FlyShootModel.self.curFlyModelState);
+        Assert.True(GamePanel.self.flyShootPanel.activeSelf);
+
+        Vector3 before = FollowC.self.transform.position;
+        for (int k = 0; k <= 10; k++)
+        {
+            Frames.SetMouse(true, new Vector3(400 + 20 * k, 300 + 10 * k, 0));   // a drag up and right
+            Frames.Advance(k == 0 ? 2 : 1);
+        }
+        Frames.SetMouse(false, new Vector3(600, 400, 0));
+        Frames.Run(0.5f);
+        Assert.True(FollowC.self.transform.position.z > before.z);
+        Assert.True(FollowC.self.transform.position.y > before.y);
+
         Frames.Run(6f);
-        Hold(KeyCode.D, 8f);
-        for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++) Hold(KeyCode.J, 0.5f);
-        Frames.Run(5f);
-        Dump("cleared");
-        Player.self.curHp -= 100;
-        for (int i = 0; i < 8; i++) { Hold(KeyCode.D, 1f); Dump("walk" + i); }
-        if (PanelSupply.bePanelActive()) { foreach (Text t in PanelSupply.self.GetComponentsInChildren<Text>()) if (t.gameObject.activeInHierarchy && t.text.Length > 0) System.Console.WriteLine("P TEXT " + t.name + " " + t.text);
-          Frames.Run(1f); Frames.Click(PanelSupply.self.btnRepair.gameObject); }
-        for (int i = 0; i < 3; i++) { Frames.Run(1f); Dump("rep" + i); }
-        for (int i = 0; i < 8; i++) { Hold(KeyCode.D, 1f); Dump("walkb" + i); }
+        Assert.True(Data.self.isGameWin);
+        Assert.True(PanelGameSuccess.bePanelActive());
     }
 }

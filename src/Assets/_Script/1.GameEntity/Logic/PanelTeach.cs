@@ -310,6 +310,7 @@ public class PanelTeach : MonoBehaviour {
             case TeachEnum.Teach_UpLV_Back:
                 break;
             case TeachEnum.Teach_Relive_Free:
+                setHideTeach();
                 break;
             case TeachEnum.Teach_FlyModelMove:
                 setHideTeach();
