@@ -56,7 +56,8 @@ public class ModeTests
         return null;
     }
 
-    // #27: chapter 1's opening dialogue pauses the game and advances on tap; once the chapter is won it is not shown again
+    // #27: chapter 1's opening dialogue pauses the game and advances on tap; the closing one comes before the settlement;
+    // once the chapter is won the opening one is not shown again
     [Fact]
     public void ChapterStartDialogueAdvancesOnTapPausesAndIsShownOnce()
     {
@@ -72,7 +73,19 @@ public class ModeTests
         Assert.False(PanelStoryDialog.bePanelActive());
         Assert.Equal(1f, Time.timeScale);
 
-        StoryDialogMgr.self.SetShowDialogFlag(0);   // as PanelGameSuccess records it at the chapter's win
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_Move, -2);   // no lessons on the way (seen before)
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_Attack, -2);
+        Frames.Run(6f);
+        Hold(KeyCode.D, 0.3f);    // into the room, fire until it is cleared: the win
+        Hold(KeyCode.J, 12f);
+        Assert.True(Data.self.isGameWin);
+        Frames.Run(8f);           // the win animation
+        PanelGiftRole1CJ.self.BtnBack();   // chapter 1's gift offer
+        Frames.Run(1f);
+        Assert.Equal("大哥，俺们赢了！", Said());   // the closing dialogue, then the settlement
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(1f);
+        Assert.True(PanelGameSuccess.bePanelActive());
         Assert.Equal(1, PlayerPrefs.GetInt("beShowDialogFlag0"));
         ToChapter(0, false);
         Assert.False(PanelStoryDialog.bePanelActive());
