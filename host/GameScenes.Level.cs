@@ -60,11 +60,6 @@ public static partial class GameScenes
     // boss chapters (ChapterMgr: every fifth) end with a boss wave
     static void BuildChapter(int chapter)
     {
-        SetLevelData(Data.self);
-        if (SpriterNumberMgr.self == null)
-        {
-            SetNumbers(Make<SpriterNumberMgr>("SpriterNumberMgr", GameObject.Find("GameUI").transform));
-        }
         new GameObject("StartPoint");
 
         CameraMgr cam = Make<CameraMgr>("Main Camera", null);
@@ -114,26 +109,12 @@ public static partial class GameScenes
         }
     }
 
-    // Data's level prefabs (its Inspector): the HP bar, the hurt numbers, the arrival speech bubble; the level's sounds
-    static void SetLevelData(Data data)
+    // the first scene's level content (its Inspector): Data's HP bar, hurt numbers and arrival speech bubble; the level's sounds
+    static void SetLevelData(UiMgr ui, SoundEffectMgr sounds, Data data)
     {
-        SoundEffectMgr sounds = SoundEffectMgr.self;
-        if (sounds.E_Pass_Level.Length == 0)
-        {
-            sounds.E_Pass_Level = new[] { new AudioClip() };
-        }
-        if (UiMgr.self.playerSkillAudios.Length == 0)
-        {
-            UiMgr.self.playerSkillAudios = new[] { new UiMgr.SkillAudio { audioClips = new[] { new AudioClip(), new AudioClip() } } };   // the skill buttons' sounds
-        }
-        if (sounds.E_Settle_Star.Length == 0)
-        {
-            sounds.E_Settle_Star = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
-        }
-        if (data.BiontHpObj != null && data.BiontHpObj.GetComponent<BiontHp>() != null)
-        {
-            return;
-        }
+        sounds.E_Pass_Level = new[] { new AudioClip() };
+        sounds.E_Settle_Star = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+        ui.playerSkillAudios = new[] { new UiMgr.SkillAudio { audioClips = new[] { new AudioClip(), new AudioClip() } } };   // the skill buttons' sounds
         data.BiontHpObj = Use(data.BiontHpObj, (GameObject)Resources.Load(HpBarPrefab));
         data.uiHurtNumObj = Use(data.uiHurtNumObj, (GameObject)Resources.Load(HurtNumPrefab));
         data.uiCriticalHurtNumObj = Use(data.uiCriticalHurtNumObj, data.uiHurtNumObj);

@@ -78,9 +78,11 @@ public static partial class GameScenes
         ui.panelShowTips.showWordTips = Use(ui.panelShowTips.showWordTips, (GameObject)Resources.Load("ShowWordTips"));
         ui.panelShowTips.showRoleUpLvAni = Use(ui.panelShowTips.showRoleUpLvAni, (GameObject)Resources.Load("ShowTips"));
 
-        Make<SoundEffectMgr>("SoundEffectMgr", null);
+        SoundEffectMgr sounds = Make<SoundEffectMgr>("SoundEffectMgr", null);
         Make<StepLoggerManager>("StepLoggerManager", null);
-        SetData(Make<Data>("Data", null));
+        Data data = Make<Data>("Data", null);
+        SetData(data);
+        SetLevelData(ui, sounds, data);
         SetInitSet(Make<InitSet>("InitSet", null));
         EnargyMgr enargy = Make<EnargyMgr>("EnargyMgr", null);
         enargy.MAX_NUM = 10;
@@ -103,6 +105,7 @@ public static partial class GameScenes
         Make<LoadPrefabs>("LoadPrefabs", managers);
         Make<GameRunData>("GameRunData", managers);
         Make<ShowGiftBox>("ShowGiftBox", managers);
+        SetNumbers(Make<SpriterNumberMgr>("SpriterNumberMgr", managers));
 
         // pools found by name after the "Clear" load
         Frames.Create("UiPool", null, typeof(RectTransform), typeof(Pool)).GetComponent<Pool>().isDontDestroyOnLoad = true;
