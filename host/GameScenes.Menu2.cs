@@ -10,14 +10,14 @@ public static partial class GameScenes
 
     static partial void RegisterMenu2()
     {
-        AddSetter("Shop", SetShop);
-        AddSetter("PanelSelectTank", SetTopBar);
-        AddSetter("PanelGifYSQ_20", SetGiftYSQ);
-        AddSetter("PanelGiftQGLW_0.1", go => go.GetComponent<PanelGiftQGLW>().costImgItems = Sprites("costImg", 2));   // [0] other builds, [1] UUC
-        AddSetter("Lucky", SetLucky);
-        AddSetter("PanelGameOption", SetOption);
-        AddSetter("PanelBanHao", go => Label(go.transform, "版号信息"));
-        AddSetter("PanelMainMenu", go =>
+        Setter("Shop", SetShop);
+        Setter("PanelSelectTank", SetTopBar);
+        Setter("PanelGifYSQ_20", SetGiftYSQ);
+        Setter("PanelGiftQGLW_0.1", go => go.GetComponent<PanelGiftQGLW>().costImgItems = Sprites("costImg", 2));   // [0] other builds, [1] UUC
+        Setter("Lucky", SetLucky);
+        Setter("PanelGameOption", SetOption);
+        Setter("PanelBanHao", go => Label(go.transform, "版号信息"));
+        Setter("PanelMainMenu", go =>
         {
             CDKeyPanel cdKey = go.GetComponent<PanelMainMenu>().cdKeyPanel;
             if (cdKey.GetComponentInChildren<Text>(true) == null)
@@ -26,7 +26,7 @@ public static partial class GameScenes
             }
         });
         // the treasure hunt's result (PanelLuckyGet is one of the game's added classes, not in the panel list)
-        AddSetter(PanelLuckyGet.panelName, SetLuckyGet);
+        Setter(PanelLuckyGet.panelName, SetLuckyGet);
         Frames.RegisterPrefab(PanelLuckyGet.panelName, go =>
         {
             go.AddComponent<Canvas>();
@@ -45,14 +45,6 @@ public static partial class GameScenes
             get.rewardIMGs[i] = Frames.Create("Reward" + (i + 1), go.transform, typeof(Image)).GetComponent<Image>();
             get.rewardNumTXs[i] = Frames.Create("Num", get.rewardIMGs[i].transform, typeof(Text)).GetComponent<Text>();
         }
-    }
-
-    // a setter joined to one another job may have put there (once, however often Register runs)
-    static void AddSetter(string panel, Action<GameObject> setter)
-    {
-        Action<GameObject> before;
-        s_PanelSetters.TryGetValue(panel, out before);
-        s_PanelSetters[panel] = (before - setter) + setter;
     }
 
     // the coin / diamond / energy bar at the top of the role selection (its coin and diamond buttons open the shop)
