@@ -9,6 +9,7 @@ static class World
         Frames.Reset();
         PlayerPrefs.DeleteAll();
         LGameEventDispatcher.Reset();
+        UnityEngine.Random.InitState(1);   // the game's random spawns and drops the same every run
     }
 
     // The managers the jobs reach through their `self`, with the plainest Inspector values the paths read,
