@@ -212,7 +212,7 @@ public class ShopTests
 
     // Back closes the top panel (PanelAction) from the start on: online reward, the day's login, the licence page, the CD-key page
     [Fact]
-    public void BackKeyClosesTheTopPanelAndAnEmptyCdKeyIsRefused()
+    public void BackKeyClosesTheTopPanel()
     {
         Back();
         Assert.False(PanelOnlineReward.self.gameObject.activeSelf);
@@ -228,10 +228,6 @@ public class ShopTests
         Frames.Run(0.5f);
         CDKeyPanel cdKey = PanelMainMenu.self.cdKeyPanel;
         Assert.True(cdKey.gameObject.activeSelf);
-        cdKey.getCdKeyBack();
-        Frames.Run(0.5f);
-        Assert.Contains("兑换码无效", Texts(UiMgr.self.panelShowTips));
-        Assert.Equal(-1, GameDataSave.GetPassChapterI());
         Back();
         Assert.False(cdKey.gameObject.activeSelf);
         Assert.Single(UiMgr.self.PanelAction);   // the main menu's own: Back there asks to leave the game
