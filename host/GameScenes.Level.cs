@@ -22,10 +22,10 @@ public static partial class GameScenes
             int chapter = i;
             Scene(ChapterScene(chapter), () => BuildChapter(chapter));
         }
-        s_PanelSetters["GamePanel"] = SetGamePanel;
-        s_PanelSetters["PanelSuccess"] = SetSuccess;
-        s_PanelSetters["PanelFail"] = SetFail;
-        s_PanelSetters["PanelGameRelive"] = SetRelive;
+        Setter("GamePanel", SetGamePanel);
+        Setter("PanelSuccess", SetSuccess);
+        Setter("PanelFail", SetFail);
+        Setter("PanelGameRelive", SetRelive);
 
         Frames.RegisterPrefab(PigPrefab, BuildPig);
         Frames.RegisterPrefab(BossPrefab, BuildBoss);
@@ -154,22 +154,8 @@ public static partial class GameScenes
     #endregion
 
     #region 角色
-    // 6 tanks: a capsule body on the Player layer, its Animator (states by Player.StateEnum), the garage bear, the gun that
+    // a tank: a capsule body on the Player layer, its Animator (states by Player.StateEnum), the garage bear, the gun that
     // fires pooled bullets while attacking, a skill and a special attack that hit the room's enemies
-    static GameObject[] Tanks()
-    {
-        GameObject[] list = new GameObject[Data.MaxPlayer];
-        Frames.RegisterPrefab("GamePlayers/Tanks", root =>
-        {
-            for (int i = 0; i < list.Length; i++)
-            {
-                list[i] = Tank(i, root.transform);
-            }
-        });
-        Resources.Load("GamePlayers/Tanks");
-        return list;
-    }
-
     static GameObject Tank(int id, Transform parent)
     {
         GameObject go = Frames.Create("Tank" + (id + 1), parent, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(Player));
@@ -214,38 +200,29 @@ public static partial class GameScenes
         return go;
     }
 
-    // 6 planes: a body, the Animator (states by FollowC.StateEnum), its bear
-    static FollowC[] Planes()
+    // a plane: a body, the Animator (states by FollowC.StateEnum), its bear
+    static GameObject Plane(int id, Transform parent)
     {
-        FollowC[] list = new FollowC[Data.MaxFollowC];
-        Frames.RegisterPrefab("GamePlayers/Planes", root =>
-        {
-            for (int i = 0; i < list.Length; i++)
-            {
-                GameObject go = Frames.Create("Plane" + (i + 1), root.transform, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(FollowC));
-                Body(go.GetComponent<CapsuleCollider>(), 0.8f);
-                Frames.Create("PlaneBear", go.transform, typeof(Animator), typeof(PlaneBear));
-                FollowC plane = go.GetComponent<FollowC>();
-                plane.id = i;
-                plane.existShootBiont = Use(plane.existShootBiont, null);   // found at run time
-                plane.distanceWithHero = 4;
-                plane.standHightVal = 4;
-                plane.reviveAC = new[] { new AudioClip() };
-                // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, once a second
-                plane.EnterPosZ = -10f;
-                plane.FoundMonsterDis = 20f;
-                plane.CanAttackDis = 12f;
-                plane.LockSceneDis = 15f;
-                plane.perShootTime = 1f;
-                plane.shootpoint = new[] { go };
-                plane.normalAttack.gameObject.SetActive(false);
-                plane.normalAttack.bullet = (GameObject)Resources.Load(PlaneBulletPrefab);
-                plane.normalAttack.shootNum = 1;
-                list[i] = plane;
-            }
-        });
-        Resources.Load("GamePlayers/Planes");
-        return list;
+        GameObject go = Frames.Create("Plane" + (id + 1), parent, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(FollowC));
+        Body(go.GetComponent<CapsuleCollider>(), 0.8f);
+        Frames.Create("PlaneBear", go.transform, typeof(Animator), typeof(PlaneBear));
+        FollowC plane = go.GetComponent<FollowC>();
+        plane.id = id;
+        plane.existShootBiont = Use(plane.existShootBiont, null);   // found at run time
+        plane.distanceWithHero = 4;
+        plane.standHightVal = 4;
+        plane.reviveAC = new[] { new AudioClip() };
+        // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, once a second
+        plane.EnterPosZ = -10f;
+        plane.FoundMonsterDis = 20f;
+        plane.CanAttackDis = 12f;
+        plane.LockSceneDis = 15f;
+        plane.perShootTime = 1f;
+        plane.shootpoint = new[] { go };
+        plane.normalAttack.gameObject.SetActive(false);
+        plane.normalAttack.bullet = (GameObject)Resources.Load(PlaneBulletPrefab);
+        plane.normalAttack.shootNum = 1;
+        return go;
     }
 
     static void Body(CapsuleCollider body, float radius)
@@ -372,7 +349,7 @@ public static partial class GameScenes
         for (int i = 0; i < 3; i++)
         {
             panel.playerSkillBtn[i] = Frames.Create("BtnSkill" + (i + 1), panel.nomalPanel.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-            panel.playerSkillCDTmImage[i] = Frames.Create("CD", panel.playerSkillBtn[i].transform, typeof(Image)).GetComponent<Image>();
+            panel.playerSkillCDTmImage[i] = Make<Image>("CD", panel.playerSkillBtn[i].transform);
         }
         // the buttons the Inspector wires to the panel: the tank's skill, the plane's skill, the fly skill; pause, continue, quit
         Wire(panel.playerSkillBtn[0].gameObject, panel, "SetReleaseSkills");
@@ -402,8 +379,8 @@ public static partial class GameScenes
         panel.skillTipAni.gameObject.SetActive(false);
         panel.backMainMenuTip.name = "BackMainMenuTip";
         BackMainMenuTip quit = panel.backMainMenuTip.gameObject.AddComponent<BackMainMenuTip>();
-        quit.btnOK = Use(quit.btnOK, Frames.Create("QuitOK", quit.transform, typeof(Button)).GetComponent<Button>());
-        quit.btnBack = Use(quit.btnBack, Frames.Create("QuitBack", quit.transform, typeof(Button)).GetComponent<Button>());
+        quit.btnOK = Use(quit.btnOK, Make<Button>("QuitOK", quit.transform));
+        quit.btnBack = Use(quit.btnBack, Make<Button>("QuitBack", quit.transform));
     }
 
     // a button's persistent call (the Inspector's OnClick list): method of target, with the int argument if it takes one

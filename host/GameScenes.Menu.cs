@@ -1,5 +1,4 @@
 // The start's prefabs for the menu jobs of helper menu1 (select tank and plane, upgrade, chapter select, level goal, repair, energy): the Inspector content those panels read, in its plainest form.
-using System;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,14 +19,6 @@ public static partial class GameScenes
         Setter("PanelrepairTips", SetRepairTips);
         Setter("PanelheartTips", go => NameButtons(go.GetComponent<PanelHeartTips>(), "Heart"));
         Setter("PanelRMBTips", go => NameButtons(go.GetComponent<PanelRMBTips>(), "RMB"));
-    }
-
-    // joined to what another job may set on the same prefab
-    static void Setter(string panel, Action<GameObject> setter)
-    {
-        Action<GameObject> before;
-        s_PanelSetters.TryGetValue(panel, out before);
-        s_PanelSetters[panel] = before + setter;
     }
 
     #region 主菜单
@@ -90,14 +81,11 @@ public static partial class GameScenes
     // a point per role: child 0 the normal dot, child 1 the selected one
     static void SetPoints(SelectPoint points, int count)
     {
-        points.pointsTF = new Transform[count];
-        for (int i = 0; i < count; i++)
+        points.pointsTF = Children(points.transform, "Point", count);
+        foreach (Transform point in points.pointsTF)
         {
-            Transform point = new GameObject("Point" + (i + 1)).transform;
-            point.SetParent(points.transform, false);
             new GameObject("Normal").transform.SetParent(point, false);
             new GameObject("Selected").transform.SetParent(point, false);
-            points.pointsTF[i] = point;
         }
     }
     #endregion
@@ -230,12 +218,7 @@ public static partial class GameScenes
 
     static void SetShowRoles(Component show, int count, out Transform[] stands, out Transform[] items)
     {
-        stands = new Transform[count];
-        for (int i = 0; i < count; i++)
-        {
-            stands[i] = new GameObject("Role" + (i + 1)).transform;
-            stands[i].SetParent(show.transform, false);
-        }
+        stands = Children(show.transform, "Role", count);
         items = stands;
     }
     #endregion

@@ -25,13 +25,7 @@ public static partial class GameScenes
                 Label(cdKey.transform, "兑换码");
             }
         });
-        // the treasure hunt's result (PanelLuckyGet is one of the game's added classes, not in the panel list)
-        Setter(PanelLuckyGet.panelName, SetLuckyGet);
-        Frames.RegisterPrefab(PanelLuckyGet.panelName, go =>
-        {
-            go.AddComponent<Canvas>();
-            SetLuckyGet(go);
-        });
+        Setter(PanelLuckyGet.panelName, SetLuckyGet);   // the treasure hunt's result
     }
 
     // six reward cells: icon and count
@@ -42,8 +36,8 @@ public static partial class GameScenes
         get.rewardNumTXs = new Text[6];
         for (int i = 0; i < 6; i++)
         {
-            get.rewardIMGs[i] = Frames.Create("Reward" + (i + 1), go.transform, typeof(Image)).GetComponent<Image>();
-            get.rewardNumTXs[i] = Frames.Create("Num", get.rewardIMGs[i].transform, typeof(Text)).GetComponent<Text>();
+            get.rewardIMGs[i] = Make<Image>("Reward" + (i + 1), go.transform);
+            get.rewardNumTXs[i] = Make<Text>("Num", get.rewardIMGs[i].transform);
         }
     }
 
@@ -72,11 +66,11 @@ public static partial class GameScenes
         gold.showTF = new GoldScrollView.ShowCompentTF[gold.goldBuyDatas.Length];
         for (int i = 0; i < gold.btnBuyTF.Length; i++)
         {
-            gold.btnBuyTF[i] = Frames.Create("BtnBuyGold" + (i + 1), gold.transform, typeof(Button)).GetComponent<Button>();
+            gold.btnBuyTF[i] = Make<Button>("BtnBuyGold" + (i + 1), gold.transform);
             gold.showTF[i] = new GoldScrollView.ShowCompentTF { costType = gold.goldBuyDatas[i].costType };
             if (gold.goldBuyDatas[i].costType != PayTypeEnum.RMB)
             {
-                gold.showTF[i].costNumTX = Frames.Create("Cost", gold.btnBuyTF[i].transform, typeof(Text)).GetComponent<Text>();
+                gold.showTF[i].costNumTX = Make<Text>("Cost", gold.btnBuyTF[i].transform);
             }
         }
 
@@ -90,7 +84,7 @@ public static partial class GameScenes
         diamond.showTF = new DiamondScrollView.ShowCompentTF[diamond.diamondBuyDatas.Length];
         for (int i = 0; i < diamond.btnBuyTF.Length; i++)
         {
-            diamond.btnBuyTF[i] = Frames.Create("BtnBuyDiamond" + (i + 1), diamond.transform, typeof(Button)).GetComponent<Button>();
+            diamond.btnBuyTF[i] = Make<Button>("BtnBuyDiamond" + (i + 1), diamond.transform);
             diamond.showTF[i] = new DiamondScrollView.ShowCompentTF();
         }
 
@@ -109,9 +103,9 @@ public static partial class GameScenes
             GameObject column = new GameObject("Gift" + (i + 1));
             column.transform.SetParent(gift.transform, false);
             gift.columns[i] = column;
-            gift.itemImgs[i] = Frames.Create("Image", column.transform, typeof(RawImage)).GetComponent<RawImage>();
-            gift.btnBuyTF[i] = Frames.Create("BtnBuyGift" + (i + 1), column.transform, typeof(Button)).GetComponent<Button>();
-            gift.priceNum[i] = Frames.Create("Price", gift.btnBuyTF[i].transform, typeof(SpriteNumber)).GetComponent<SpriteNumber>();
+            gift.itemImgs[i] = Make<RawImage>("Image", column.transform);
+            gift.btnBuyTF[i] = Make<Button>("BtnBuyGift" + (i + 1), column.transform);
+            gift.priceNum[i] = Make<SpriteNumber>("Price", gift.btnBuyTF[i].transform);
             gift.alreadyBuyTF[i] = new GameObject("Already").transform;
             gift.alreadyBuyTF[i].SetParent(column.transform, false);
         }
@@ -141,7 +135,7 @@ public static partial class GameScenes
             GameObject item = Frames.Create("Item" + (i + 1), ysq.itemsParentTF, typeof(RectTransform), typeof(Image));
             ysq.itemsTF[i] = (RectTransform)item.transform;
             ysq.itemImgs[i] = item.GetComponent<Image>();
-            ysq.itemNums[i] = Frames.Create("Num", item.transform, typeof(Text)).GetComponent<Text>();
+            ysq.itemNums[i] = Make<Text>("Num", item.transform);
             ysq.itemPartical[i] = new GameObject("Partical").transform;
             ysq.itemPartical[i].SetParent(item.transform, false);
         }
@@ -190,6 +184,6 @@ public static partial class GameScenes
     // the words a page shows (its art in the game), so that the host's screen names it
     static void Label(Transform parent, string words)
     {
-        Frames.Create("Text", parent, typeof(Text)).GetComponent<Text>().text = words;
+        Make<Text>("Text", parent).text = words;
     }
 }

@@ -8,9 +8,14 @@ public static partial class GameScenes
 {
     const string TrialDropPrefab = "Modes/NewPlayerEffect";
     const string FlyCloudPrefab = "Modes/FlyModelChangeAni";
+    const string FlyCoinsPrefab = "Modes/FlyCoinSpawn";
+    const string FlyGemPrefab = "Modes/FlyGem";
 
     // the fly chapter (chapter 10, the flying boss's in the chapter table): 0-based, as Data.selectChapterI
     public const int FlyChapter = 9;
+    // a fly chapter whose goal is the distance (ChapterTargetType.FlyDistance): chapter 9, 0-based
+    public const int FlyDistanceChapter = 8;
+    const int FlyDistance = 100;
 
     static partial void RegisterModes()
     {
@@ -23,7 +28,10 @@ public static partial class GameScenes
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
         Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); });
+        Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); });
         Frames.RegisterPrefab(FlyCloudPrefab, go => DefaultState(go.AddComponent<Animator>(), "fly_cloud"));
+        Frames.RegisterPrefab(FlyCoinsPrefab, BuildFlyCoins);
+        Frames.RegisterPrefab(FlyGemPrefab, BuildFlyGem);
         Frames.RegisterPrefab(TrialDropPrefab, BuildTrialDrop);
         Scene(BtnEndless.sceneName, BuildEndLessScene);
         Action<GameObject> game;
@@ -55,10 +63,14 @@ public static partial class GameScenes
         foreach (FollowC plane in UnityEngine.Object.FindObjectOfType<GamePlayers>().followCs)
         {
             plane.flyMoveASpeed = 60f;   // fly mode: the dragged plane speeds up 60 units/s each second
+            plane.gameObject.layer = LayerMask.NameToLayer("Player");   // in the sky the plane is the one that picks up coins and props
+            plane.gameObject.tag = "Player";
         }
         Data data = UnityEngine.Object.FindObjectOfType<Data>();
         data.FlyModelChangeAni = Use(data.FlyModelChangeAni, (GameObject)Resources.Load(FlyCloudPrefab));
         ChapterMgr chapters = UnityEngine.Object.FindObjectOfType<ChapterMgr>();
+        chapters.chaptersCtrl[FlyDistanceChapter].chapterType = ChapterTargetType.FlyDistance;
+        chapters.chaptersCtrl[FlyDistanceChapter].targetDis = FlyDistance;
         chapters.NewPlayerEffect = Use(chapters.NewPlayerEffect, (GameObject)Resources.Load(TrialDropPrefab));
 
         // the UI scene's PanelTeach: an inactive child of the canvas (InitGame finds it by name)
@@ -165,7 +177,8 @@ public static partial class GameScenes
 
     #region 飞行模式
     // the fly chapter: its room gives way to a take-off point (StartFly) a few steps on; FlyShootModel (found by name) with
-    // the sky camera ahead of the plane and one wave
+    // the sky camera ahead of the plane (the main camera while it flies) and two waves: 2 s after the start a line of coins
+    // (up right of the plane, drifting towards it) and a gem (up right, where it stays); 10 s after them the sky is clear
     static void AddFlyMode()
     {
         foreach (EnemyCreat room in UnityEngine.Object.FindObjectsOfType<EnemyCreat>())
@@ -182,13 +195,70 @@ public static partial class GameScenes
         fly.targetPos.position = new Vector3(0f, 10f, 0f);
         fly.thisCamera.transform.position = new Vector3(20f, 10f, 0f);
         fly.thisCamera.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+        fly.thisCamera.gameObject.tag = "MainCamera";
         fly.BrackGroundCamera.name = "BrackGroundCamera";
         FlyEnemyWave waves = fly.flyEnemyWave.AddComponent<FlyEnemyWave>();
-        FlyEnemyWaveCreat wave = Frames.Create("Wave1", fly.flyEnemyWave.transform, typeof(FlyEnemyWaveCreat)).GetComponent<FlyEnemyWaveCreat>();
-        wave.waitTime = 4f;
-        wave.enemyCreats = new EnemyInitial[0];
+        waves.enemyCreatWaves = new[]
+        {
+            FlyWave(fly, "Wave1", 2f, FlyItem(FlyCoinsPrefab, 0.9f, 0.75f), FlyItem(FlyGemPrefab, 0.75f, 0.75f)),
+            FlyWave(fly, "Wave2", 10f),
+        };
+    }
+
+    // the distance chapter: ReachEndFlyMode on the waves counts 5 units a second (15 while sped up) and wins at the chapter's
+    // target distance (20 s), long before its last wave (60 s after the first)
+    static void AddFlyDistance()
+    {
+        FlyShootModel fly = UnityEngine.Object.FindObjectOfType<FlyShootModel>();
+        fly.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves[1].waitTime = 60f;
+        fly.flyEnemyWave.AddComponent<ReachEndFlyMode>().speed = 5f;
+    }
+
+    static FlyEnemyWaveCreat FlyWave(FlyShootModel fly, string name, float waitTime, params EnemyInitial[] items)
+    {
+        FlyEnemyWaveCreat wave = Frames.Create(name, fly.flyEnemyWave.transform, typeof(FlyEnemyWaveCreat)).GetComponent<FlyEnemyWaveCreat>();
+        wave.waitTime = waitTime;
+        wave.enemyCreats = items;
         wave.gameObject.SetActive(false);
-        waves.enemyCreatWaves = new[] { wave };
+        return wave;
+    }
+
+    // an item of a wave at that point of the sky camera's view (0..1 from its left and its bottom)
+    static EnemyInitial FlyItem(string prefab, float viewX, float viewY)
+    {
+        return new EnemyInitial { enemyObj = (GameObject)Resources.Load(prefab), CreatPositionOfViewX = viewX, CreatPositionOfViewY = viewY };
+    }
+
+    // a coin spawner: drops a gold coin every 0.4 s along 8 units towards the plane (2 s), then drifts on at 3 units/s, 12 s
+    static void BuildFlyCoins(GameObject go)
+    {
+        CoinSpawn spawn = go.AddComponent<CoinSpawn>();
+        spawn.pathPointTFs = new Transform[2];
+        for (int i = 0; i < 2; i++)
+        {
+            spawn.pathPointTFs[i] = new GameObject("Point" + i).transform;
+            spawn.pathPointTFs[i].SetParent(go.transform, false);
+            spawn.pathPointTFs[i].localPosition = new Vector3(0f, 0f, -8f * i);
+        }
+        spawn.pathType = DG.Tweening.PathType.Linear;
+        spawn.duation = 2f;
+        spawn.CoinObj = (GameObject)Resources.Load("Level/CoinGold");
+        spawn.CoinSpawnCd = 0.4f;
+        spawn.moveSpeed = 3f;
+        spawn.lifeTm = 12f;
+    }
+
+    // a gem: +1 diamond to the plane that touches it
+    static void BuildFlyGem(GameObject go)
+    {
+        CapsuleCollider body = go.AddComponent<CapsuleCollider>();
+        body.isTrigger = true;
+        body.radius = 0.5f;
+        go.AddComponent<Rigidbody>().isKinematic = true;
+        Props gem = go.AddComponent<Props>();
+        gem.objEnum = ObjectEnum.OBJ_Goods;
+        gem.propType = Props.PropType.Gem;
+        gem.attractSpeed = 20f;
     }
     #endregion
 
@@ -300,6 +370,8 @@ public static partial class GameScenes
         if (p.btnYSQTF.GetComponent<BtnYSQ>() == null)
         {
             GameObject btn = Frames.Create("BtnYSQ", go.transform, typeof(RectTransform), typeof(BtnYSQ));
+            BtnYSQ ysq = btn.GetComponent<BtnYSQ>();
+            ysq.myAnimator.gameObject.AddComponent<Host.RedPacketController>();
             p.btnYSQTF = Use(p.btnYSQTF, btn.transform);
         }
     }
@@ -500,6 +572,27 @@ namespace Host
             if (Time.timeScale == 0f)
             {
                 GetComponent<Animator>().Play(state, 0, time);
+            }
+        }
+    }
+
+    // the red packet's animator controller (missing): "RedParket_Idle" until the parameter Open is set, then
+    // "RedParket_Open" (1 s), after which BtnYSQ opens its gift panel
+    public class RedPacketController : MonoBehaviour
+    {
+        Animator animator;
+
+        void Awake()
+        {
+            animator = GetComponent<Animator>();
+        }
+
+        void Update()
+        {
+            bool open = animator.GetCurrentAnimatorStateInfo(0).IsName("RedParket_Open");
+            if (animator.GetBool("Open") != open)
+            {
+                animator.Play(open ? "RedParket_Idle" : "RedParket_Open", 0, 0f);
             }
         }
     }

@@ -19,7 +19,7 @@ public static partial class GameScenes
         BtnControlSelectTank c = go.GetComponentInChildren<BtnControlSelectTank>(true);
         c.btnMonth = Use(c.btnMonth, AddButton(p.monthBtn));
         p.monthBtn.name = "TankMonth";
-        Frames.Create("Text", p.monthBtn.transform, typeof(Text)).GetComponent<Text>().text = "月卡";
+        Label(p.monthBtn.transform, "月卡");
     }
 
     // the card's page: the half-month card's first-day and daily rewards (dscFormat), both backgrounds, the buttons by name;

@@ -25,10 +25,9 @@ public static partial class GameScenes
         Scene("UIScene", () => { });
         Scene("Clear", () => { });
         Scene("Data", BuildDataScene);
-        for (int i = 0; i < ChapterNum; i++)
-        {
-            Scene(ChapterScene(i), BuildChapterScene);
-        }
+        Setter("PanelMainMenu", SetMainMenu);   // first: the other jobs' setters use its button bar
+        Setter("PanelSevenLogin", SetSevenLogin);
+        Setter("PanelheartTips", go => go.GetComponent<PanelHeartTips>().HEART_COST_NUM = 5);
         RegisterMenu();
         RegisterMenu2();
         RegisterMonth();
@@ -37,14 +36,22 @@ public static partial class GameScenes
         RegisterPanels();
     }
 
-    // the jobs' own content, each in its file: the menu panels (GameScenes.Menu.cs), the levels (GameScenes.Level.cs),
-    // endless, fly, story, teach and trial (GameScenes.Modes.cs); they add panel setters and replace scene builders
+    // the jobs' own content, each in its file: the menu panels (GameScenes.Menu.cs), the levels and their chapter scenes
+    // (GameScenes.Level.cs), endless, fly, story, teach and trial (GameScenes.Modes.cs); they add panel setters and scene builders
     static partial void RegisterMenu();
     static partial void RegisterLevel();
     static partial void RegisterModes();
 
     // what a job sets on a panel's prefab, by prefab name (RegisterPanels runs them after the Canvas and the class)
     static readonly System.Collections.Generic.Dictionary<string, Action<GameObject>> s_PanelSetters = new System.Collections.Generic.Dictionary<string, Action<GameObject>>();
+
+    // joined to what another job may set on the same prefab
+    static void Setter(string panel, Action<GameObject> setter)
+    {
+        Action<GameObject> before;
+        s_PanelSetters.TryGetValue(panel, out before);
+        s_PanelSetters[panel] = before + setter;
+    }
 
     // loads the first scene, as the player starting the app
     public static void Start()
@@ -129,8 +136,8 @@ public static partial class GameScenes
         data.uiPool = Use(data.uiPool, null);
         data.pathPool = Use(data.pathPool, null);
         // the garage models (prefabs carrying UiRole; their Animator plays the show-off states)
-        data.UiRole_Tank = Transforms(Prefabs("UiRoles/Tanks", "UiTank", Data.MaxPlayer, typeof(UiRole), typeof(Animator)));
-        data.UiRole_Plane = Transforms(Prefabs("UiRoles/Planes", "UiPlane", Data.MaxFollowC, typeof(UiRole), typeof(Animator)));
+        data.UiRole_Tank = Transforms(Prefabs("UiRoles/Tanks", Data.MaxPlayer, (i, root) => Frames.Create("UiTank" + (i + 1), root, typeof(UiRole), typeof(Animator))));
+        data.UiRole_Plane = Transforms(Prefabs("UiRoles/Planes", Data.MaxFollowC, (i, root) => Frames.Create("UiPlane" + (i + 1), root, typeof(UiRole), typeof(Animator))));
         data.PlayerPropertys = new Data.PlayerProperty[Data.MaxPlayer];
         data.FollowCPropertys = new Data.PlayerProperty[Data.MaxFollowC];
         for (int i = 0; i < Data.MaxPlayer; i++)
@@ -181,7 +188,7 @@ public static partial class GameScenes
         set.yuanjiasForCU = new int[] { 30 };
     }
 
-    // 25 chapters (Data.ChapterMaxNum): every fifth a boss, the others "defeat n virus monsters"; stars at 180 s and 120 s
+    // 25 chapters (Data.ChapterMaxNum): every fifth a boss, the others "defeat n virus monsters" (chapter 9 flies to a distance: GameScenes.Modes.cs); stars at 180 s and 120 s
     static void SetChapters(ChapterMgr chapters)
     {
         chapters.chaptersCtrl = new ChapterMgr.ChapterContrl[ChapterNum];
@@ -232,8 +239,8 @@ public static partial class GameScenes
     // 6 tanks carrying Player, 6 planes carrying FollowC (their prefabs: GameScenes.Level.cs)
     static void SetGamePlayers(GamePlayers players)
     {
-        players.players = Tanks();
-        players.followCs = Planes();
+        players.players = Prefabs("GamePlayers/Tanks", Data.MaxPlayer, Tank);
+        players.followCs = Array.ConvertAll(Prefabs("GamePlayers/Planes", Data.MaxFollowC, Plane), go => go.GetComponent<FollowC>());
     }
 
     // the garage: the camera rig and the plane carport point back at it
@@ -256,12 +263,7 @@ public static partial class GameScenes
     {
         roles.MoveOutTime = 0.3f;
         roles.MoveInTime = 0.3f;
-        roles.uiRoles = new Transform[count];
-        for (int i = 0; i < count; i++)
-        {
-            roles.uiRoles[i] = new GameObject("Role" + (i + 1)).transform;
-            roles.uiRoles[i].SetParent(roles.transform, false);
-        }
+        roles.uiRoles = Children(roles.transform, "Role", count);
         roles.rolesItem = roles.uiRoles;
     }
 
@@ -352,12 +354,6 @@ public static partial class GameScenes
     {
         Make<Pool>("ObjectPool", null).isDontDestroyOnLoad = true;
     }
-
-    // a chapter: where the tank and the plane come in
-    static void BuildChapterScene()
-    {
-        new GameObject("StartPoint");
-    }
     #endregion
 
     #region 面板预制体
@@ -377,6 +373,7 @@ public static partial class GameScenes
         new[] { "PanelGiftRole2WD_new" }, new[] { "PanelGifYSQ_20", "PanelGiftYSQ" }, new[] { "PanelGiftLHQ_0.01", "PanelGiftLHQ" },
         new[] { "PanelGiftQGLW_0.1", "PanelGiftQGLW" }, new[] { "PanelBuyRoleTips" }, new[] { "PanelLotteryModule" },
         new[] { "PanelLotteryGet" }, new[] { "Lucky", "PanelLucky" }, new[] { "PanelGameOption" }, new[] { "PanelOnlineReward" },
+        new[] { "PanelLuckyGet" },
     };
 
     static void RegisterPanels()
@@ -385,12 +382,8 @@ public static partial class GameScenes
         {
             string name = p[0];
             string cls = p.Length > 1 ? p[1] : null;
-            Action<GameObject> extra = null;
-            if (name == "PanelMainMenu") extra = SetMainMenu;
-            else if (name == "PanelSevenLogin") extra = SetSevenLogin;
-            else if (name == "PanelheartTips") extra = go => go.GetComponent<PanelHeartTips>().HEART_COST_NUM = 5;
-            Action<GameObject> setter;
-            if (s_PanelSetters.TryGetValue(name, out setter)) extra += setter;
+            Action<GameObject> extra;
+            s_PanelSetters.TryGetValue(name, out extra);
             Frames.RegisterPrefab(name, go =>
             {
                 go.AddComponent<Canvas>();
@@ -420,7 +413,7 @@ public static partial class GameScenes
         PanelMainMenu menu = go.GetComponent<PanelMainMenu>();
         menu.initAni.panelManiMenu = Use(menu.initAni.panelManiMenu, menu);
         DefaultState(menu.initAni.logoAni, "mainmenu_start");
-        MainMenuBtnControl buttons = Frames.Create("BtnControl", go.transform, typeof(MainMenuBtnControl)).GetComponent<MainMenuBtnControl>();
+        MainMenuBtnControl buttons = Make<MainMenuBtnControl>("BtnControl", go.transform);
         buttons.panelMainMenu = Use(buttons.panelMainMenu, menu);
         menu.cdKeyPanel.gameObject.SetActive(false);
     }
@@ -444,7 +437,7 @@ public static partial class GameScenes
             login.rewardDatas[i] = new PanelSevenLogin.RewardDatas { rewardType = types[i], rewardNums = nums[i] };
             Transform day = new GameObject("Day" + (i + 1)).transform;
             day.SetParent(reward.transform, false);
-            reward.rewardNumsTX[i] = Frames.Create("Reward", day, typeof(Text)).GetComponent<Text>();
+            reward.rewardNumsTX[i] = Make<Text>("Reward", day);
             new GameObject("Normal").transform.SetParent(day, false);
             new GameObject("Today").transform.SetParent(day, false);
             reward.gousTF[i] = new GameObject("Gou").transform;
@@ -479,15 +472,16 @@ public static partial class GameScenes
         animator.gameObject.AddComponent<Host.AnimatorEntry>().state = state;
     }
 
-    // prefab assets for Inspector prefab references: made inside a prefab build, so they are assets, not scene objects
-    static GameObject[] Prefabs(string container, string name, int count, params Type[] component)
+    // prefab assets for Inspector prefab references: made inside a prefab build, so they are assets, not scene objects;
+    // make(i, root) makes the i-th under the container
+    static GameObject[] Prefabs(string container, int count, Func<int, Transform, GameObject> make)
     {
         GameObject[] list = new GameObject[count];
         Frames.RegisterPrefab(container, root =>
         {
             for (int i = 0; i < count; i++)
             {
-                list[i] = Frames.Create(name + (i + 1), root.transform, component);
+                list[i] = make(i, root.transform);
             }
         });
         Resources.Load(container);

@@ -12,6 +12,7 @@ public static class Program
     const float AfterCommand = 0.5f;   // seconds run after each command so its results show
 
     static string s_LastScreen;
+    static Vector3 s_Pointer = new Vector3(Screen.width / 2, Screen.height / 2, 0f);   // the mouse, for drag
 
     public static int Main(string[] args)
     {
@@ -120,6 +121,21 @@ public static class Program
                 }
                 input.text = parts.Length > 2 ? parts[2] : "";
                 break;
+            case "drag":
+                string[] xy = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                float x, y;
+                if (xy.Length != 3 || !float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                    || !float.TryParse(xy[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                {
+                    Help();
+                    return true;
+                }
+                Drag(new Vector3(x, y, 0f));
+                PrintScreen(true);
+                return true;
+            case "release":
+                Frames.SetMouse(false, s_Pointer);
+                break;
             default:
                 Help();
                 return true;
@@ -131,7 +147,22 @@ public static class Program
 
     static void Help()
     {
-        Console.WriteLine("commands: click NAME | press CLASS.METHOD | key NAME | type NAME TEXT | wait SECONDS | quit");
+        Console.WriteLine("commands: click NAME | press CLASS.METHOD | key NAME | type NAME TEXT | wait SECONDS | drag X Y | release | quit");
+        Console.WriteLine("  drag X Y: the mouse button held, the pointer moves in a straight line from where it is to screen point X,Y");
+        Console.WriteLine("  (0,0 bottom left) over 0.5 s and stays held there until release");
+    }
+
+    // the mouse held and moved to that screen point over the command's time, a step each frame
+    static void Drag(Vector3 to)
+    {
+        Vector3 from = s_Pointer;
+        int frames = (int)Math.Ceiling(AfterCommand / Frames.Step - 1e-3);
+        for (int i = 0; i <= frames; i++)
+        {
+            s_Pointer = Vector3.Lerp(from, to, (float)i / frames);
+            Frames.SetMouse(true, s_Pointer);
+            Run(Frames.Step);
+        }
     }
 
     // frames for that long; the screen is shown each second it changed (the loading bar moving, panels opening)

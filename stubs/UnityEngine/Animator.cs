@@ -124,12 +124,6 @@ namespace UnityEngine
             return null;
         }
 
-        public int GetInteger(string name)
-        {
-            int v;
-            return m_Ints.TryGetValue(name, out v) ? v : 0;
-        }
-
         public void SetTrigger(string name)
         {
             m_Triggers.Add(name);

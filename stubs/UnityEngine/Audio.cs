@@ -21,7 +21,6 @@ namespace UnityEngine
         private AudioClip m_Clip;
         private float m_Volume = 1f;
         private bool m_Loop;
-        private bool m_Mute;
         private bool m_IsPlaying;
 
         public AudioClip clip
@@ -40,12 +39,6 @@ namespace UnityEngine
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
         }
 
         // Play 之后为 true，直到 Stop（不计时）

@@ -1,14 +1,11 @@
-// Stand-in for Unity's UnityEngine.Camera (the engine is not rebuilt): no image, but a real perspective/orthographic projection from the camera's transform, the Screen size and fieldOfView.
+// Stand-in for Unity's UnityEngine.Camera (the engine is not rebuilt): no image, but a real perspective projection from the camera's transform, the Screen size and fieldOfView.
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
         private float m_FieldOfView = 60f;
         private float m_Aspect = -1f;   // < 0: Screen.width / Screen.height
-        private bool m_Orthographic;
-        private float m_OrthographicSize = 5f;
-        private float m_NearClipPlane = 0.3f;
-        private float m_FarClipPlane = 1000f;
+        private const float k_NearClipPlane = 0.3f;
 
         // 第一个激活的、标记为 MainCamera 的相机；没有则取第一个相机
         public static Camera main
@@ -54,40 +51,12 @@ namespace UnityEngine
             set { m_Aspect = value; }
         }
 
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
-
-        public float nearClipPlane
-        {
-            get { return m_NearClipPlane; }
-            set { m_NearClipPlane = value; }
-        }
-
-        public float farClipPlane
-        {
-            get { return m_FarClipPlane; }
-            set { m_FarClipPlane = value; }
-        }
-
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 
         // 在深度 depth 处视口半高
         private float HalfHeight(float depth)
         {
-            if (m_Orthographic)
-            {
-                return m_OrthographicSize;
-            }
             return depth * Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
         }
 
@@ -132,11 +101,7 @@ namespace UnityEngine
         // 起点在近裁剪面上
         public Ray ScreenPointToRay(Vector3 position)
         {
-            Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, m_NearClipPlane));
-            if (m_Orthographic)
-            {
-                return new Ray(origin, transform.forward);
-            }
+            Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, k_NearClipPlane));
             return new Ray(origin, origin - transform.position);
         }
     }

@@ -20,11 +20,6 @@ namespace UnityEngine
             Console.WriteLine("[ERROR] " + (message == null ? "Null" : message.ToString()));
         }
 
-        public static void LogException(Exception exception)
-        {
-            Console.WriteLine("[EXCEPTION] " + exception);
-        }
-
         // 画线只在编辑器里可见，这里什么都不做
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
         {

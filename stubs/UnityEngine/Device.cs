@@ -7,20 +7,13 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        private static int s_Width = 1920;
-        private static int s_Height = 1080;
+        private const int s_Width = 1920;
+        private const int s_Height = 1080;
 
         public static int width { get { return s_Width; } }
         public static int height { get { return s_Height; } }
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        // 宿主/测试可改分辨率
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            s_Width = width;
-            s_Height = height;
-        }
     }
 
     public static class SystemInfo

@@ -18,16 +18,6 @@ namespace UnityEngine.Events
             Calls().Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Calls().Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls().Clear();
-        }
-
         public void Invoke()
         {
             // 复制一份：监听里增删不影响本次调用

@@ -80,7 +80,7 @@ namespace UnityEngine
             return c;
         }
 
-        // a tap on go, as the EventSystem gives it: its Button's onClick (when interactable) and each IPointerClickHandler
+        // a tap on go, as the EventSystem gives it: its Button's onClick and each IPointerClickHandler
         public static void Click(GameObject go)
         {
             if (Object.IsNull(go) || !go.activeInHierarchy)
@@ -97,7 +97,7 @@ namespace UnityEngine
                 if (button == null && h == null) continue;
                 try
                 {
-                    if (button != null && button.interactable) button.onClick.Invoke();
+                    if (button != null) button.onClick.Invoke();
                     if (h != null) h.OnPointerClick(new PointerEventData());
                 }
                 catch (Exception e)

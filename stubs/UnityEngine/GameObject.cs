@@ -81,11 +81,6 @@ namespace UnityEngine
             get { return !m_IsAsset && !m_Destroyed && ActiveInTree; }
         }
 
-        internal bool InScene
-        {
-            get { return !m_IsAsset && !m_Destroyed; }
-        }
-
         public void SetActive(bool value)
         {
             if (m_Destroyed || value == m_ActiveSelf) return;
@@ -135,24 +130,12 @@ namespace UnityEngine
         // [RequireComponent(...)]: adds what the type needs; a RectTransform replaces the Transform
         void AddRequired(Type componentType)
         {
-            foreach (Attribute a in Attribute.GetCustomAttributes(componentType, true))
+            foreach (RequireComponent a in Attribute.GetCustomAttributes(componentType, typeof(RequireComponent), true))
             {
-                if (a.GetType().Name != "RequireComponent") continue;
-                foreach (Type req in RequiredTypes(a))
-                {
-                    if (req == null) continue;
-                    if (req == typeof(RectTransform)) MakeRectTransform();
-                    else if (!req.IsAbstract && GetComponent(req) == null) AddComponent(req);
-                }
+                Type req = a.m_Type0;
+                if (req == typeof(RectTransform)) MakeRectTransform();
+                else if (!req.IsAbstract && GetComponent(req) == null) AddComponent(req);
             }
-        }
-
-        static IEnumerable<Type> RequiredTypes(Attribute a)
-        {
-            foreach (System.Reflection.FieldInfo f in a.GetType().GetFields())
-                if (f.FieldType == typeof(Type)) yield return (Type)f.GetValue(a);
-            foreach (System.Reflection.PropertyInfo p in a.GetType().GetProperties())
-                if (p.PropertyType == typeof(Type) && p.GetIndexParameters().Length == 0) yield return (Type)p.GetValue(a);
         }
 
         // a new component instance on this object, without messages
@@ -200,14 +183,6 @@ namespace UnityEngine
             foreach (Component c in m_Components)
                 if (!IsNull(c) && type.IsInstanceOfType(c)) return c;
             return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in m_Components)
-                if (!IsNull(c) && c is T) list.Add((T)(object)c);
-            return list.ToArray();
         }
 
         public T GetComponentInChildren<T>()

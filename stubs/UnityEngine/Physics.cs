@@ -46,22 +46,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(layerName)) return -1;
             return Array.IndexOf(s_Names, layerName);
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0) mask |= 1 << l;
-            }
-            return mask;
-        }
     }
 
     public class Collider : Component
@@ -79,18 +63,6 @@ namespace UnityEngine
         {
             get { return m_IsTrigger; }
             set { m_IsTrigger = value; }
-        }
-
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 min, max;
-                GetBox(out min, out max);
-                Bounds b = new Bounds();
-                b.SetMinMax(min, max);
-                return b;
-            }
         }
 
         public Rigidbody attachedRigidbody
@@ -222,7 +194,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         Vector3 m_Velocity = new Vector3(0f, 0f, 0f);
-        float m_Mass = 1f;
         bool m_UseGravity = true;
         bool m_IsKinematic;
 
@@ -230,12 +201,6 @@ namespace UnityEngine
         {
             get { return m_Velocity; }
             set { m_Velocity = value; }
-        }
-
-        public float mass
-        {
-            get { return m_Mass; }
-            set { m_Mass = value; }
         }
 
         // kept, not applied: there is no ground to stop a fall (see Physics.Step)
@@ -259,12 +224,10 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (m_IsKinematic) return;
-            float m = m_Mass > 0f ? m_Mass : 1f;
-            switch (mode)
+            switch (mode)   // a mass of 1 (nothing sets one)
             {
-                case ForceMode.Force: m_Velocity += force * (Time.fixedDeltaTime / m); break;
+                case ForceMode.Force:
                 case ForceMode.Acceleration: m_Velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: m_Velocity += force * (1f / m); break;
                 default: m_Velocity += force; break;
             }
         }

@@ -102,12 +102,6 @@ namespace UnityEngine
             return s_Ints.ContainsKey(key) || s_Floats.ContainsKey(key) || s_Strings.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            Load();
-            Remove(key);
-        }
-
         public static void DeleteAll()
         {
             Load();

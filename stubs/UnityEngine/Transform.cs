@@ -112,11 +112,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Inverse(rotation) * direction;
-        }
-
         // ---------------------------------------------------------------- moves
 
         public void Translate(Vector3 translation)

@@ -71,13 +71,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Selectable : UIBehaviour
     {
-        private bool m_Interactable = true;
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
     }
 
     // 点击由 Frames.Click 触发 onClick（故不实现 IPointerClickHandler，免得调用两次）

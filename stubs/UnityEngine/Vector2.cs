@@ -105,11 +105,6 @@ namespace UnityEngine
             return current + d / (float)Math.Sqrt(sqDist) * maxDistanceDelta;
         }
 
-        public static Vector2 Scale(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x * b.x, a.y * b.y);
-        }
-
         public static Vector2 Min(Vector2 lhs, Vector2 rhs)
         {
             return new Vector2(Math.Min(lhs.x, rhs.x), Math.Min(lhs.y, rhs.y));

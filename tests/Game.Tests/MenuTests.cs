@@ -26,49 +26,7 @@ public class MenuTests
     // a tap on the active object of that name, then the frames for its animation
     static void Tap(string name, float seconds = 1.5f)
     {
-        GameObject go = Find(name);
-        Assert.True(go != null, "no active " + name);
-        Frames.Click(go);
-        Frames.Run(seconds);
-    }
-
-    static GameObject Find(string name)
-    {
-        foreach (GameObject root in Frames.Roots())
-        {
-            Transform t = Find(root.transform, name);
-            if (t != null)
-            {
-                return t.gameObject;
-            }
-        }
-        return null;
-    }
-
-    static Transform Find(Transform t, string name)
-    {
-        if (!t.gameObject.activeInHierarchy)
-        {
-            return null;
-        }
-        if (t.name == name || t.name == name + "(Clone)")
-        {
-            return t;
-        }
-        for (int i = 0; i < t.childCount; i++)
-        {
-            Transform found = Find(t.GetChild(i), name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
-    }
-
-    static int Count(int item)
-    {
-        return LItemManager.Instance.GetItem(item).Count;
+        World.Tap(name, seconds);
     }
 
     // main menu -> tank -> plane -> "Data" -> chapter select (a suggested role not owned yet: the first Start goes back to an owned one)
@@ -92,10 +50,10 @@ public class MenuTests
         {
             Start();
             Tap("btnOption");
-            Assert.NotNull(Find("PanelGameOption"));
+            Assert.NotNull(World.Find("PanelGameOption"));
             Tap("btnCDKey");
             Assert.True(PanelMainMenu.self.cdKeyPanel.gameObject.activeInHierarchy);
-            Assert.NotNull(Find("btn360"));   // a 360 build shows its login until the player has logged in
+            Assert.NotNull(World.Find("btn360"));   // a 360 build shows its login until the player has logged in
             Tap("btn360");
             Tap("btnStart");
             Assert.True(PanelSelectTank.bePanelActive());
@@ -119,9 +77,9 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetInt("curPlayerI"));
         Tap("TankUnLock");                         // 5000 coins
         Assert.True(GameDataSave.BeHas(RoleType.T_Tank, 1));
-        Assert.Equal(0, Count(Coin));
-        Assert.Null(Find("TankUnLock"));           // the page shows the owned role: upgrade instead of unlock
-        Assert.NotNull(Find("TankUpgrade"));
+        Assert.Equal(0, World.Count(Coin));
+        Assert.Null(World.Find("TankUnLock"));           // the page shows the owned role: upgrade instead of unlock
+        Assert.NotNull(World.Find("TankUpgrade"));
         Tap("TankRight");
         Tap("TankUnLock");                         // 10000 coins: short
         Assert.False(GameDataSave.BeHas(RoleType.T_Tank, 2));
@@ -130,7 +88,7 @@ public class MenuTests
         Tap("TankRight");
         Tap("TankUnLock");                         // 30 debris
         Assert.True(GameDataSave.BeHas(RoleType.T_Tank, 3));
-        Assert.Equal(0, Count(30));
+        Assert.Equal(0, World.Count(30));
 
         Tap("TankStart");
         Assert.True(PanelSelectPlane.bePanelActive());
@@ -159,7 +117,7 @@ public class MenuTests
         Assert.Equal(2, GameDataSave.GetLevel(RoleType.T_Tank, 0));
         Assert.Equal(1200, PlayerPrefs.GetInt("TankMaxHp0"));
         Assert.Equal(1200, PlayerPrefs.GetInt("TankHp0"));
-        Assert.Equal(0, Count(Coin));
+        Assert.Equal(0, World.Count(Coin));
         Tap("TankUpdateUpLv");
         Assert.True(PanelRMBTips.bePanelActive());
         Tap("RMBBack");
@@ -212,7 +170,7 @@ public class MenuTests
         Assert.Equal(2, Data.self.selectChapterI);
 
         Tap("GoalStart", 4f);
-        Assert.Equal(9, Count(Energy));
+        Assert.Equal(9, World.Count(Energy));
         Assert.True(GamePanel.bePanelActive());   // chapter 3's scene is loaded and the level's panel opens
         Assert.NotNull(GameObject.Find("StartPoint"));
     }
@@ -220,7 +178,7 @@ public class MenuTests
     static int ActiveStars(string item)
     {
         int n = 0;
-        foreach (Transform star in Find(item).GetComponent<ChapterItem>().starsTF)
+        foreach (Transform star in World.Find(item).GetComponent<ChapterItem>().starsTF)
         {
             n += star.gameObject.activeSelf ? 1 : 0;
         }
@@ -240,18 +198,18 @@ public class MenuTests
         Assert.True(PanelGameRepair.self.gameObject.activeSelf);
         Tap("GameRepairRepair");                   // 10 diamonds, then Start again: no energy
         Assert.Equal(1100, PlayerPrefs.GetInt("TankHp0"));
-        Assert.Equal(50, Count(Diamond));
+        Assert.Equal(50, World.Count(Diamond));
         Assert.True(PanelHeartTips.self.gameObject.activeSelf);
         Tap("HeartBuy");                           // 10 energy x 5 diamonds
-        Assert.Equal(10, Count(Energy));
-        Assert.Equal(0, Count(Diamond));
+        Assert.Equal(10, World.Count(Energy));
+        Assert.Equal(0, World.Count(Diamond));
         Assert.False(PanelHeartTips.self.gameObject.activeSelf);
         Data.self._saveFollowC[0].Hp = 0;
         Tap("GoalStart");
         Tap("GameRepairRepair");                   // short of diamonds
         Assert.True(PanelRMBTips.bePanelActive());
         Assert.Equal(0, (int)Data.self._saveFollowC[0].Hp);
-        Assert.Equal(10, Count(Energy));
+        Assert.Equal(10, World.Count(Energy));
         Assert.Empty(Frames.Exceptions);
     }
 
@@ -263,7 +221,7 @@ public class MenuTests
         PlayerPrefs.SetString("beEnaryTime", "1");
         PlayerPrefs.SetString("startEnargyTime", DateTime.Now.AddSeconds(-1300).ToString());   // 600 s an energy
         Start();
-        Assert.Equal(7, Count(Energy));
+        Assert.Equal(7, World.Count(Energy));
         Assert.InRange(EnargyMgr.self.subTime, 490, 500);
     }
 }

@@ -245,10 +245,10 @@ public class ModeTests
         Assert.False(Data.self.endlessMode);
     }
 
-    // fly mode: chapter 10's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag, and when
-    // its waves are over the chapter is won
+    // fly mode: chapter 10's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag onto the first
+    // wave's gem (+1 diamond) and into its line of coins (+3 each); when the second wave is over the chapter is won
     [Fact]
-    public void FlyChapterTakesOffFollowsTheDragAndIsWonWhenItsWavesEnd()
+    public void FlyChapterTakesOffPicksUpWhatTheDragReachesAndIsWonWhenItsWavesEnd()
     {
         ToChapter(GameScenes.FlyChapter);
         Frames.Run(6f);            // the tank and the plane arrive
@@ -258,22 +258,44 @@ public class ModeTests
             Frames.Run(1f);
         }
         Assert.True(Data.self.beFlyModel);
-        Assert.Equal(FlyModelState.Fly_Run, FlyShootModel.self.curFlyModelState);
         Assert.True(GamePanel.self.flyShootPanel.activeSelf);
+        int diamonds = PlayerPrefs.GetInt("LItem_1"), coins = PlayerPrefs.GetInt("LItem_2");
 
         Vector3 before = FollowC.self.transform.position;
-        for (int k = 0; k <= 10; k++)
+        for (int k = 0; k <= 15; k++)
         {
-            Frames.SetMouse(true, new Vector3(400 + 20 * k, 300 + 10 * k, 0));   // a drag up and right
-            Frames.Advance(k == 0 ? 2 : 1);
+            Frames.SetMouse(true, new Vector3(960 + 470 * k / 15f, 540 + 270 * k / 15f, 0));   // a drag up and right
+            Frames.Advance();
         }
-        Frames.SetMouse(false, new Vector3(600, 400, 0));
-        Frames.Run(0.5f);
-        Assert.True(FollowC.self.transform.position.z > before.z);
-        Assert.True(FollowC.self.transform.position.y > before.y);
-
         Frames.Run(6f);
+        Assert.True(FollowC.self.transform.position.z > before.z + 8f);
+        Assert.True(FollowC.self.transform.position.y > before.y + 4f);
+        Assert.Equal(diamonds + 1, PlayerPrefs.GetInt("LItem_1"));
+        Assert.Equal(coins + 5 * 3, PlayerPrefs.GetInt("LItem_2"));
+        Assert.False(Data.self.isGameWin);
+
+        Frames.Run(8f);
         Assert.True(Data.self.isGameWin);
         Assert.True(PanelGameSuccess.bePanelActive());
+    }
+
+    // fly mode to a distance (chapter 9, ChapterTargetType.FlyDistance): ReachEndFlyMode counts 5 units a second and wins
+    // at the chapter's 100, while the waves still run
+    [Fact]
+    public void FlyDistanceChapterIsWonAtItsTargetDistance()
+    {
+        ToChapter(GameScenes.FlyDistanceChapter);
+        Frames.Run(6f);
+        Hold(KeyCode.D, 0.3f);
+        for (int i = 0; i < 8 && (FlyShootModel.self == null || FlyShootModel.self.curFlyModelState != FlyModelState.Fly_Run); i++)
+        {
+            Frames.Run(1f);
+        }
+        Frames.Run(18f);
+        Assert.InRange(FlyShootModel.self.showDis, 85, 99);
+        Assert.False(Data.self.isGameWin);
+        Frames.Run(3f);
+        Assert.Equal(100, FlyShootModel.self.showDis);
+        Assert.True(Data.self.isGameWin);
     }
 }

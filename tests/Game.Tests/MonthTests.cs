@@ -9,10 +9,7 @@ public class MonthTests
     // a tap on the active object of that name, as the host's `click NAME`
     static void Click(string name)
     {
-        GameObject go = Frames.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>())
-            .Select(t => t.gameObject).First(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"));
-        Frames.Click(go);
-        Frames.Run(0.5f);
+        World.Tap(name, 0.5f);
     }
 
     [Fact]

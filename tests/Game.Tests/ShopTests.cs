@@ -17,18 +17,10 @@ public class ShopTests
         Assert.True(PanelOnlineReward.self.gameObject.activeSelf, "offline: the online reward opens over the main menu");
     }
 
-    static int Count(int itemId)
-    {
-        return LItemManager.Instance.GetItem(itemId).Count;
-    }
-
     // a tap on the active object of that name, as the host's `click NAME`
     static void Click(string name)
     {
-        GameObject go = Frames.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>())
-            .Select(t => t.gameObject).First(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"));
-        Frames.Click(go);
-        Frames.Run(0.5f);
+        World.Tap(name, 0.5f);
     }
 
     static void Back()
@@ -47,13 +39,13 @@ public class ShopTests
     {
         PanelOnlineReward.self.BtnReward();
         Frames.Run(2f);
-        Assert.Equal(100, Count(1));
+        Assert.Equal(100, World.Count(1));
         Assert.Equal("1", PlayerPrefs.GetString("hasGetOnlineReward"));
         Assert.True(PanelSevenLogin.bePanelActive(), "the day's login reward follows");
 
         Click("btnGet");
         Frames.Run(2f);
-        Assert.Equal(1000, Count(2));
+        Assert.Equal(1000, World.Count(2));
         Assert.Equal(1, PlayerPrefs.GetInt("saveGetLoginRewardNum"));
         Assert.Equal(System.DateTime.Now.DayOfYear, PlayerPrefs.GetInt("saveGetLoginRewardDay"));
         Assert.False(PanelSevenLogin.bePanelActive());
@@ -65,8 +57,8 @@ public class ShopTests
         PanelOnlineReward.OpenPanel();
         PanelOnlineReward.self.BtnReward();
         Frames.Run(2f);
-        Assert.Equal(100, Count(1));
-        Assert.Equal(1000, Count(2));
+        Assert.Equal(100, World.Count(1));
+        Assert.Equal(1000, World.Count(2));
         Assert.Equal(1, PlayerPrefs.GetInt("saveGetLoginRewardNum"));
         Assert.Empty(Frames.Exceptions);
     }
@@ -82,22 +74,22 @@ public class ShopTests
         Assert.True(PanelGameShop.bePanelActive());
         Assert.Equal("50", Texts(PanelGameShop.self.goldScrollView));
         Click("BtnBuyGold1");
-        Assert.Equal(10000, Count(2));
-        Assert.Equal(10, Count(1));
+        Assert.Equal(10000, World.Count(2));
+        Assert.Equal(10, World.Count(1));
 
         Click("BtnBuyGold1");
         Assert.True(PanelRMBTips.bePanelActive(), "short of diamonds: the diamond pack is offered");
         Frames.Click(PanelRMBTips.self.btnBuy.gameObject);
         Frames.Advance();
         Assert.False(PanelRMBTips.bePanelActive());
-        Assert.Equal(10000, Count(2));
-        Assert.Equal(10, Count(1));
+        Assert.Equal(10000, World.Count(2));
+        Assert.Equal(10, World.Count(1));
 
         Click("BtnBuyGold2");
         Click("diamondBtn");
         Click("BtnBuyDiamond2");
-        Assert.Equal(10000, Count(2));
-        Assert.Equal(10, Count(1));
+        Assert.Equal(10000, World.Count(2));
+        Assert.Equal(10, World.Count(1));
         Assert.Empty(Frames.Exceptions);
     }
 
@@ -136,16 +128,16 @@ public class ShopTests
         Assert.Equal("x2000|x20", Texts(PanelGiftYSQ.self.itemsParentTF));
         Click(PanelGiftYSQ.self.btnGet.name);
         Frames.Run(1f);
-        Assert.Equal(2000, Count(2));
-        Assert.Equal(20, Count(1));
+        Assert.Equal(2000, World.Count(2));
+        Assert.Equal(20, World.Count(1));
         Assert.Equal("x30000|x300", Texts(PanelGiftYSQ.self.itemsParentTF));
         Click(PanelGiftYSQ.self.btnBuy.name);
         Back();
         Click("BtnBuyGift7");
         Frames.Run(1f);
         Assert.False(PanelGiftYSQ.self.btnGet.gameObject.activeSelf, "the free claim is taken");
-        Assert.Equal(2000, Count(2));
-        Assert.Equal(20, Count(1));
+        Assert.Equal(2000, World.Count(2));
+        Assert.Equal(20, World.Count(1));
         Assert.Empty(Frames.Exceptions);
     }
 
@@ -161,22 +153,22 @@ public class ShopTests
 
         for (int i = 0; i < 3; i++)
         {
-            int coins = Count(2), diamonds = Count(1), debris = Count(30);
+            int coins = World.Count(2), diamonds = World.Count(1), debris = World.Count(30);
             Click("btnFind");
             string got = Texts(PanelLuckyGet.self);
-            Assert.True((got == "X200" && Count(2) == coins - 100 + 200 && Count(1) == diamonds)
-                || (got == "X5" && Count(2) == coins - 100 && Count(1) == diamonds + 5)
-                || (got == "X1" && Count(2) == coins - 100 && Count(30) == debris + 1), got);
+            Assert.True((got == "X200" && World.Count(2) == coins - 100 + 200 && World.Count(1) == diamonds)
+                || (got == "X5" && World.Count(2) == coins - 100 && World.Count(1) == diamonds + 5)
+                || (got == "X1" && World.Count(2) == coins - 100 && World.Count(30) == debris + 1), got);
             Back();
         }
-        int left = Count(2);
+        int left = World.Count(2);
         Click("btnFind");
-        Assert.Equal(left, Count(2));
+        Assert.Equal(left, World.Count(2));
         Assert.Contains("今日普通寻宝次数已达上限", Texts(PanelLucky.self));
         Assert.Equal(3, PlayerPrefs.GetInt("curNomalLuckLimitNum"));
 
         // the special hunt costs 30 diamonds: short, it offers the diamond pack and gives nothing
-        LItemManager.Instance.UseItem(1, Count(1), null);
+        LItemManager.Instance.UseItem(1, World.Count(1), null);
         Click("btnSpecialFind");
         Assert.True(PanelRMBTips.bePanelActive());
         Assert.Equal(0, PlayerPrefs.GetInt("curSpeicalLuckLimitNum"));
@@ -216,7 +208,7 @@ public class ShopTests
     {
         Back();
         Assert.False(PanelOnlineReward.self.gameObject.activeSelf);
-        Assert.Equal(0, Count(1));
+        Assert.Equal(0, World.Count(1));
         Assert.True(PanelSevenLogin.bePanelActive());
         Back();
         Assert.False(PanelSevenLogin.bePanelActive());

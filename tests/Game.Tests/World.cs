@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using UnityEngine;
+using Xunit;
 
 // The tests' one helper: a clean world, and the game's managers as the start scene and "UIScene" hold them.
 static class World
@@ -64,6 +66,28 @@ static class World
         CostDatas up = new CostDatas { costType = PayTypeEnum.Coin, costNum = 100 };
         RoleCostData.self.upLVCost = new[] { up, up, up };
         RoleCostData.self.MaxLevel = 3;
+    }
+
+    // the active object of that name (or its clone), depth first from the roots; null if there is none
+    public static GameObject Find(string name)
+    {
+        return Frames.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>())
+            .Select(t => t.gameObject).FirstOrDefault(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"));
+    }
+
+    // a tap on it, as the host's `click NAME`, then the frames for what it opens
+    public static void Tap(string name, float seconds)
+    {
+        GameObject go = Find(name);
+        Assert.True(go != null, "no active " + name);
+        Frames.Click(go);
+        Frames.Run(seconds);
+    }
+
+    // the item store's count of an item (ItemID)
+    public static int Count(int item)
+    {
+        return LItemManager.Instance.GetItem(item).Count;
     }
 
     // an inactive UI object standing for a prefab the Inspector would name (Pool.SetSpawn copies it)
