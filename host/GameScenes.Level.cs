@@ -386,10 +386,7 @@ public static partial class GameScenes
     // a button's persistent call (the Inspector's OnClick list): method of target, with the int argument if it takes one
     static void Wire(GameObject button, MonoBehaviour target, string method, int arg = 0)
     {
-        if (button.GetComponent<Button>() == null)
-        {
-            button.AddComponent<Button>();
-        }
+        AddButton(button.transform);
         ButtonCall call = button.AddComponent<ButtonCall>();
         call.target = target;
         call.method = method;
@@ -443,11 +440,10 @@ public static partial class GameScenes
         SetSettleRoles(p.showTanks, p.showPlanes, p.sortCompent, p.settleBtnContrl);
         BtnControlGameSuccess c = Make<BtnControlGameSuccess>("BtnControl", go.transform);
         c.panelGameSuccess = Use(c.panelGameSuccess, p);
-        c.btnNext = Use(c.btnNext, p.btnNextTF.gameObject.AddComponent<Button>());
-        c.btnUnLock = Use(c.btnUnLock, p.settleBtnContrl.btnUnLock.gameObject.AddComponent<Button>());
-        c.btnUpLV = Use(c.btnUpLV, p.settleBtnContrl.btnUpLv.gameObject.AddComponent<Button>());
-        c.btnRepair = Use(c.btnRepair, p.settleBtnContrl.btnRepair.gameObject.AddComponent<Button>());
-        p.btnNextTF = c.btnNext.transform;   // a UI component turns the Transform into a RectTransform
+        c.btnNext = Use(c.btnNext, AddButton(ref p.btnNextTF));
+        c.btnUnLock = Use(c.btnUnLock, AddButton(p.settleBtnContrl.btnUnLock));
+        c.btnUpLV = Use(c.btnUpLV, AddButton(p.settleBtnContrl.btnUpLv));
+        c.btnRepair = Use(c.btnRepair, AddButton(p.settleBtnContrl.btnRepair));
         p.btnNextTF.name = "SuccessNext";
     }
 
@@ -459,9 +455,9 @@ public static partial class GameScenes
         SetSettleRoles(p.showTanks, p.showPlanes, p.sortCompent, p.settleBtnContrl);
         BtnControlGameFail c = Make<BtnControlGameFail>("BtnControl", go.transform);
         c.panelGameFail = Use(c.panelGameFail, p);
-        c.btnUnLock = Use(c.btnUnLock, p.settleBtnContrl.btnUnLock.gameObject.AddComponent<Button>());
-        c.btnUpLV = Use(c.btnUpLV, p.settleBtnContrl.btnUpLv.gameObject.AddComponent<Button>());
-        c.btnRepair = Use(c.btnRepair, p.settleBtnContrl.btnRepair.gameObject.AddComponent<Button>());
+        c.btnUnLock = Use(c.btnUnLock, AddButton(p.settleBtnContrl.btnUnLock));
+        c.btnUpLV = Use(c.btnUpLV, AddButton(p.settleBtnContrl.btnUpLv));
+        c.btnRepair = Use(c.btnRepair, AddButton(p.settleBtnContrl.btnRepair));
         c.btnNext.name = "FailBack";
         c.btnVip.name = "FailVip";
     }

@@ -290,25 +290,8 @@ namespace UnityEngine
 
         static List<Type> BehaviourTypes()
         {
-            if (s_BehaviourTypes != null) return s_BehaviourTypes;
-            List<Type> list = new List<Type>();
-            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                if (a.IsDynamic) continue;
-                Type[] types;
-                try
-                {
-                    types = a.GetTypes();
-                }
-                catch (System.Reflection.ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type t in types)
-                    if (t != null && !t.IsAbstract && typeof(StateMachineBehaviour).IsAssignableFrom(t)) list.Add(t);
-            }
-            s_BehaviourTypes = list;
-            return list;
+            if (s_BehaviourTypes == null) s_BehaviourTypes = Engine.FindTypes(typeof(StateMachineBehaviour));
+            return s_BehaviourTypes;
         }
 
         static Type BehaviourType(string name)

@@ -625,6 +625,29 @@ namespace UnityEngine
         // a concrete class with that simple name deriving from baseType, from any loaded assembly (global namespace first)
         internal static Type FindType(string name, Type baseType)
         {
+            IndexTypes();
+            List<Type> found;
+            if (!s_TypesByName.TryGetValue(name, out found)) return null;
+            Type best = null;
+            foreach (Type t in found)
+                if (baseType.IsAssignableFrom(t) && (best == null || (best.Namespace != null && t.Namespace == null))) best = t;
+            return best;
+        }
+
+        // every concrete class deriving from baseType, from any loaded assembly (in load order, same names together)
+        internal static List<Type> FindTypes(Type baseType)
+        {
+            IndexTypes();
+            List<Type> list = new List<Type>();
+            foreach (List<Type> named in s_TypesByName.Values)
+                foreach (Type t in named)
+                    if (baseType.IsAssignableFrom(t)) list.Add(t);
+            return list;
+        }
+
+        // the Object classes of the assemblies loaded since the last call, by simple name
+        static void IndexTypes()
+        {
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 if (a.IsDynamic || !s_Indexed.Add(a)) continue;
@@ -645,12 +668,6 @@ namespace UnityEngine
                     list.Add(t);
                 }
             }
-            List<Type> found;
-            if (!s_TypesByName.TryGetValue(name, out found)) return null;
-            Type best = null;
-            foreach (Type t in found)
-                if (baseType.IsAssignableFrom(t) && (best == null || (best.Namespace != null && t.Namespace == null))) best = t;
-            return best;
         }
 
         // ---------------------------------------------------------------- the frame

@@ -7,9 +7,7 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2
+        Impulse = 1
     }
 
     public struct LayerMask
@@ -216,34 +214,15 @@ namespace UnityEngine
             set { m_IsKinematic = value; }
         }
 
-        public void AddForce(Vector3 force)
-        {
-            AddForce(force, ForceMode.Force);
-        }
-
+        // a mass of 1 (nothing sets one)
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (m_IsKinematic) return;
-            switch (mode)   // a mass of 1 (nothing sets one)
-            {
-                case ForceMode.Force:
-                case ForceMode.Acceleration: m_Velocity += force * Time.fixedDeltaTime; break;
-                default: m_Velocity += force; break;
-            }
-        }
-
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
-        {
-            AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force);
-        }
-
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
-        {
-            AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
+            m_Velocity += mode == ForceMode.Force ? force * Time.fixedDeltaTime : force;
         }
 
         // Unity's rule: away from the point (lowered by upwardsModifier), fading linearly to 0 at the radius (0: no fading)
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
         {
             Vector3 p = transform.position;
             Vector3 from = new Vector3(explosionPosition.x, explosionPosition.y - upwardsModifier, explosionPosition.z);
@@ -252,7 +231,7 @@ namespace UnityEngine
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float f = explosionRadius > 0f ? explosionForce * (1f - dist / explosionRadius) : explosionForce;
             Vector3 dir = d.magnitude > 1e-6f ? d.normalized : new Vector3(0f, 1f, 0f);
-            AddForce(dir * f, mode);
+            AddForce(dir * f, ForceMode.Force);
         }
     }
 

@@ -111,7 +111,7 @@ namespace UnityEngine
             try
             {
                 go = new GameObject(name);
-                Type t = FindMonoBehaviour(name);
+                Type t = Engine.FindType(name, typeof(MonoBehaviour));   // src types are global
                 if (t != null) go.AddComponent(t);
                 foreach (Component c in go.m_Components.ToArray()) Placeholders.Fill(c, 0);
                 Action<GameObject> build;
@@ -133,12 +133,6 @@ namespace UnityEngine
                 Engine.s_AssetMode--;
             }
             return go;
-        }
-
-        // the loaded assemblies' MonoBehaviour with that simple name (src types are global)
-        internal static Type FindMonoBehaviour(string name)
-        {
-            return Engine.FindType(name, typeof(MonoBehaviour));
         }
     }
 
