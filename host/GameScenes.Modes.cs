@@ -11,8 +11,8 @@ public static partial class GameScenes
     const string FlyCoinsPrefab = "Modes/FlyCoinSpawn";
     const string FlyGemPrefab = "Modes/FlyGem";
 
-    // the fly chapter (chapter 10, the flying boss's in the chapter table): 0-based, as Data.selectChapterI
-    public const int FlyChapter = 9;
+    // the take-off fly chapter (chapter 11): 0-based, as Data.selectChapterI
+    public const int FlyChapter = 10;
     // a fly chapter whose goal is the distance (ChapterTargetType.FlyDistance): chapter 9, 0-based
     public const int FlyDistanceChapter = 8;
     const int FlyDistance = 100;
@@ -43,6 +43,7 @@ public static partial class GameScenes
         Action<GameObject> endless;
         s_PanelSetters.TryGetValue(PanelLevelGoalEndLess.panelName, out endless);
         s_PanelSetters[PanelLevelGoalEndLess.panelName] = endless + SetEndLessGoal;
+        RegisterBossFly();
         Frames.RegisterPrefab(PanelTryUseRole.panelName, go =>
         {
             go.AddComponent<Canvas>();
@@ -72,6 +73,7 @@ public static partial class GameScenes
         chapters.chaptersCtrl[FlyDistanceChapter].chapterType = ChapterTargetType.FlyDistance;
         chapters.chaptersCtrl[FlyDistanceChapter].targetDis = FlyDistance;
         chapters.NewPlayerEffect = Use(chapters.NewPlayerEffect, (GameObject)Resources.Load(TrialDropPrefab));
+        SetBossFlyDialogs(UnityEngine.Object.FindObjectOfType<StoryDialogMgr>());
 
         // the UI scene's PanelTeach: an inactive child of the canvas (InitGame finds it by name)
         GameObject teach = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PanelTeach"));
@@ -176,9 +178,7 @@ public static partial class GameScenes
     #endregion
 
     #region 飞行模式
-    // the fly chapter: its room gives way to a take-off point (StartFly) a few steps on; FlyShootModel (found by name) with
-    // the sky camera ahead of the plane (the main camera while it flies) and two waves: 2 s after the start a line of coins
-    // (up right of the plane, drifting towards it) and a gem (up right, where it stays); 10 s after them the sky is clear
+    // the fly chapter: its room gives way to a take-off point (StartFly) a few steps on, and the sky
     static void AddFlyMode()
     {
         foreach (EnemyCreat room in UnityEngine.Object.FindObjectsOfType<EnemyCreat>())
@@ -190,7 +190,14 @@ public static partial class GameScenes
         box.isTrigger = true;
         box.center = new Vector3(0f, 1f, 2.5f);
         box.size = new Vector3(10f, 10f, 1f);
+        AddFlySky();
+    }
 
+    // the sky: FlyShootModel (found by name) with the sky camera ahead of the plane (the main camera while it flies) and two
+    // waves: 2 s after the start a line of coins (up right of the plane, drifting towards it) and a gem (up right, where it
+    // stays); 10 s after them the sky is clear
+    static void AddFlySky()
+    {
         FlyShootModel fly = Frames.Create("FlyShootModel", null, typeof(FlyShootModel)).GetComponent<FlyShootModel>();
         fly.targetPos.position = new Vector3(0f, 10f, 0f);
         fly.thisCamera.transform.position = new Vector3(20f, 10f, 0f);

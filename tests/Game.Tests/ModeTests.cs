@@ -245,7 +245,7 @@ public class ModeTests
         Assert.False(Data.self.endlessMode);
     }
 
-    // fly mode: chapter 10's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag onto the first
+    // fly mode: chapter 11's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag onto the first
     // wave's gem (+1 diamond) and into its line of coins (+3 each); when the second wave is over the chapter is won
     [Fact]
     public void FlyChapterTakesOffPicksUpWhatTheDragReachesAndIsWonWhenItsWavesEnd()
@@ -296,6 +296,51 @@ public class ModeTests
         Assert.False(Data.self.isGameWin);
         Frames.Run(3f);
         Assert.Equal(100, FlyShootModel.self.showDis);
+        Assert.True(Data.self.isGameWin);
+    }
+
+    // the flying boss (chapter 10, Boss_LJT's): the boss wave brings BossFly, fought on the ground with its HP bar; below half HP it
+    // taunts, rises into the sky and the Path_FlySky dialogue starts fly mode; it escapes, the plane takes the sky, is
+    // steered by drag, and the chapter is won when the sky's waves end
+    [Fact]
+    public void FlyingBossEscapesIntoTheSkyAndItsDialogueStartsFlyMode()
+    {
+        ToChapter(GameScenes.BossFlyChapter);
+        Frames.Run(6f);
+        Hold(KeyCode.D, 0.3f);     // into the room: its pigs, then the boss wave
+        for (int i = 0; i < 60 && !PanelStoryDialog.bePanelActive(); i++)
+        {
+            Hold(KeyCode.J, 0.5f);
+        }
+        BossFly boss = Object.FindObjectOfType<BossFly>();
+        Assert.Equal(ObjectBase.StateEnum.Provocation, boss.curStateType);
+        Assert.InRange(boss.curHp, 1, boss.maxHp / 2 - 1);
+        Assert.True(GamePanel.self.bossHp.gameObject.activeSelf);
+        Assert.Equal("有本事到天上来打我！", Said());
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(4f);            // the taunt, the gas, the rise
+        Assert.Equal("大哥，俺开飞机追上去！", Said());
+        Assert.False(Data.self.beFlyModel);
+        PanelStoryDialog.self.BtnTouch();
+        Assert.True(Data.self.beFlyModel);
+        Frames.Run(2f);            // the plane flies up into the clouds
+        Assert.Equal("追不上我吧，拜拜！", Said());
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(6f);            // the sky gas, the escape, the plane's start
+        Assert.False(boss.gameObject.activeSelf);
+        Assert.Equal(FlyModelState.Fly_Run, FlyShootModel.self.curFlyModelState);
+        Assert.True(GamePanel.self.flyShootPanel.activeSelf);
+        Assert.False(Data.self.isGameWin);
+
+        Vector3 before = FollowC.self.transform.position;
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(960 + 470 * k / 15f, 540 + 270 * k / 15f, 0));   // a drag up and right
+            Frames.Advance();
+        }
+        Frames.Run(2f);
+        Assert.True(FollowC.self.transform.position.z > before.z + 8f);
+        Frames.Run(14f);
         Assert.True(Data.self.isGameWin);
     }
 }
