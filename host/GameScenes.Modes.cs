@@ -19,11 +19,9 @@ public static partial class GameScenes
 
     static partial void RegisterModes()
     {
-        s_PanelSetters["PanelStoryDialog"] = SetStoryDialog;
-        s_PanelSetters["PanelTeach"] = SetTeach;
-        Action<GameObject> chapters;
-        s_PanelSetters.TryGetValue("PanelSelectChapter", out chapters);
-        s_PanelSetters["PanelSelectChapter"] = chapters + SetYSQButton;
+        Setter("PanelStoryDialog", SetStoryDialog);
+        Setter("PanelTeach", SetTeach);
+        Setter("PanelSelectChapter", SetYSQButton);
         // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
@@ -34,24 +32,19 @@ public static partial class GameScenes
         Frames.RegisterPrefab(FlyGemPrefab, BuildFlyGem);
         Frames.RegisterPrefab(TrialDropPrefab, BuildTrialDrop);
         Scene(BtnEndless.sceneName, BuildEndLessScene);
-        Action<GameObject> game;
-        s_PanelSetters.TryGetValue("GamePanel", out game);
-        s_PanelSetters["GamePanel"] = game + SetGamePanelModes;
-        s_PanelSetters["PanelEndLessGetTreasure"] = SetTreasure;
-        s_PanelSetters[PanelEndLessSettle.panelName] = SetEndLessSettle;
-        s_PanelSetters[PanelSupply.panelName] = SetSupply;
-        Action<GameObject> endless;
-        s_PanelSetters.TryGetValue(PanelLevelGoalEndLess.panelName, out endless);
-        s_PanelSetters[PanelLevelGoalEndLess.panelName] = endless + SetEndLessGoal;
-        RegisterBossFly();
-        Frames.RegisterPrefab(PanelTryUseRole.panelName, go =>
+        Setter("GamePanel", SetGamePanelModes);
+        Setter("PanelEndLessGetTreasure", SetTreasure);
+        Setter(PanelEndLessSettle.panelName, SetEndLessSettle);
+        Setter(PanelSupply.panelName, SetSupply);
+        Setter(PanelLevelGoalEndLess.panelName, SetEndLessGoal);
+        Setter(PanelTryUseRole.panelName, go =>
         {
-            go.AddComponent<Canvas>();
             PanelTryUseRole panel = go.GetComponent<PanelTryUseRole>();
             panel.tryWord.name = "TryWord";
             panel.btnBack.name = "BtnBack";
             panel.btnTry.name = "BtnTry";
         });
+        RegisterBossFly();
     }
 
     #region 第一个场景：剧情对话与教学的数据

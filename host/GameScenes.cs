@@ -373,7 +373,7 @@ public static partial class GameScenes
         new[] { "PanelGiftRole2WD_new" }, new[] { "PanelGifYSQ_20", "PanelGiftYSQ" }, new[] { "PanelGiftLHQ_0.01", "PanelGiftLHQ" },
         new[] { "PanelGiftQGLW_0.1", "PanelGiftQGLW" }, new[] { "PanelBuyRoleTips" }, new[] { "PanelLotteryModule" },
         new[] { "PanelLotteryGet" }, new[] { "Lucky", "PanelLucky" }, new[] { "PanelGameOption" }, new[] { "PanelOnlineReward" },
-        new[] { "PanelLuckyGet" },
+        new[] { "PanelLuckyGet" }, new[] { "PanelTryUseRole" },
     };
 
     static void RegisterPanels()
