@@ -1,4 +1,4 @@
-// The start's prefabs for the menu jobs of helper menu1 (select tank and plane, upgrade, chapter select, level goal, repair, energy): the Inspector content those panels read, in its plainest form.
+// The start's prefabs for the menu jobs (select tank and plane, upgrade, chapter select, level goal, repair, energy): the Inspector content those panels read, in its plainest form.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;

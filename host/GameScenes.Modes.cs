@@ -1,4 +1,4 @@
-// The start's content for the mode jobs of helper modes (story dialogue, tutorial, trial role, endless, fly): the Inspector data StoryDialogMgr and TeachMgr hold, the teach panel the UI scene holds, and the panels' children the jobs read, in their plainest form.
+// The start's content for the mode jobs (story dialogue, tutorial, trial role, endless, fly): the Inspector data StoryDialogMgr and TeachMgr hold, the teach panel the UI scene holds, and the panels' children the jobs read, in their plainest form.
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-// The start's prefabs for the month card job of helper menu3 (the month button on the tank selection, MonthlyPackage): the Inspector content they read, in its plainest form.
+// The start's prefabs for the month card job (the month button on the tank selection, MonthlyPackage): the Inspector content they read, in its plainest form.
 using UnityEngine;
 using UnityEngine.UI;
 
