@@ -376,8 +376,8 @@ public static partial class GameScenes
         }
     }
 
-    // the game panel's endless and fly parts: the wave tip's two looks (a wave number, the last wave); the fly panel with
-    // its "start" banner (1 s)
+    // the game panel's endless and fly parts: the wave tip's two looks (a wave number, the last wave), the role tip's two
+    // pictures; the fly panel with its "start" banner (1 s)
     static void SetGamePanelModes(GameObject go)
     {
         GamePanel game = go.GetComponent<GamePanel>();
@@ -391,6 +391,12 @@ public static partial class GameScenes
         if (tip.waveType.Length == 0)
         {
             tip.waveType = new Texture[] { new Texture(), new Texture() };
+        }
+        // the endless tip "N waves more to a role" after waves 2..8 and 12..18: its two role pictures (plane 2, tank 4)
+        TipRewardRole reward = game.taskShow.tipRewardRole;
+        if (reward.rewardRoleIMG.Length == 0)
+        {
+            reward.rewardRoleIMG = Sprites("rewardRole", 2);
         }
     }
 

@@ -266,7 +266,7 @@ public static class Program
         PrintScreen(true);
     }
 
-    // the screen: each active root canvas (the loading screen) and each active panel under the UI canvas, with its visible texts
+    // the screen: each active root canvas (the loading screen) and each active, on-screen panel under the UI canvas, with its visible texts
     static void PrintScreen(bool always)
     {
         StringBuilder sb = new StringBuilder();
@@ -283,7 +283,9 @@ public static class Program
             for (int i = 0; i < canvas.transform.childCount; i++)
             {
                 GameObject panel = canvas.transform.GetChild(i).gameObject;
-                if (panel.activeInHierarchy && panel.GetComponent<Pool>() == null)
+                // a panel the game moved off the screen (PanelMainMenu.exitPanel: +1000 to the right) is not seen
+                bool offScreen = Mathf.Abs(panel.transform.position.x - canvas.transform.position.x) >= Screen.width / 2f;
+                if (panel.activeInHierarchy && panel.GetComponent<Pool>() == null && !offScreen)
                 {
                     Panel(sb, panel);
                 }

@@ -184,7 +184,8 @@ public class ModeTests
 
     // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy;
     // walking on streams roads and brings a wave; cleared, its treasure gives coins; the supply station then repairs for
-    // free the first time; quitting settles with the distance, the waves and the rewards; Next goes back to the goal page
+    // free the first time; the second wave's station offers a role for money, whose purchase answers unpaid and gives
+    // nothing; quitting settles with the distance, the waves and the rewards; Next goes back to the goal page
     [Fact]
     public void EndlessModeRunsWavesTreasureAndSettlement()
     {
@@ -232,13 +233,42 @@ public class ModeTests
         Frames.Run(2f);
         Assert.False(PanelSupply.bePanelActive());
 
+        // the second wave, then its station offers tank 6 for money: the purchase answers unpaid and gives nothing
+        for (int i = 0; i < 16 && (EndLessModeMgr.Instance.waveNum < 2 || Data.self.curAttakEnemyNum == 0); i++)
+        {
+            Hold(KeyCode.D, 1f);
+        }
+        Assert.Equal(2, EndLessModeMgr.Instance.waveNum);
+        for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++)
+        {
+            Hold(KeyCode.J, 0.5f);
+        }
+        Frames.Run(6f);
+        TipRewardRole tip = GamePanel.self.taskShow.tipRewardRole;   // after the treasure: "8 waves more to plane 2"
+        Assert.Same(tip.rewardRoleIMG[0], tip.roleIMG.sprite);
+        for (int i = 0; i < 8 && !PanelSupply.bePanelActive(); i++)
+        {
+            Hold(KeyCode.D, 1f);
+        }
+        Assert.True(PanelSupply.self.ShowBuyWord.activeSelf);
+        Frames.Run(1.2f);
+        int tank6 = ItemID.GetRoleItemID(RoleType.T_Tank, 5);
+        Frames.Click(PanelSupply.self.btnBuy.gameObject);
+        Assert.Equal(0, LItemManager.Instance.GetItem(tank6).Count);
+        Assert.False(GameDataSave.BeHas(RoleType.T_Tank, 5));
+        Assert.Equal(0, Data.self.curPlayerI);
+        Assert.True(PanelSupply.bePanelActive());
+        Frames.Click(PanelSupply.self.btnBack.gameObject);
+        Assert.False(PanelSupply.bePanelActive());
+
         GamePanel.self.stopGame();   // pause, quit, confirm
         GamePanel.self.reStartGame();
         Frames.Click(GamePanel.self.backMainMenuTip.GetComponent<BackMainMenuTip>().btnOK.gameObject);
         Frames.Run(4f);
         Assert.True(PanelEndLessSettle.bePanelActive());
-        Assert.Equal("2.通过第1站", PanelEndLessSettle.self.settleTarget.targetTexts[1].text);
-        Assert.Equal("x" + reward, PanelEndLessSettle.self.settleReward.rewardNums[0].text);
+        Assert.Equal("2.通过第2站", PanelEndLessSettle.self.settleTarget.targetTexts[1].text);
+        Assert.True(Data.self.endLessRewardItemData[0] > reward);   // the second wave's treasure too
+        Assert.Equal("x" + Data.self.endLessRewardItemData[0], PanelEndLessSettle.self.settleReward.rewardNums[0].text);
         PanelEndLessSettle.self.BtnNext();
         Frames.Run(4f);
         Assert.True(PanelLevelGoalEndLess.bePanelActive());
