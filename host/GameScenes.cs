@@ -33,6 +33,8 @@ public static partial class GameScenes
         RegisterMonth();
         RegisterLevel();
         RegisterModes();
+        RegisterWinRules();
+        RegisterBosses();
         RegisterPanels();
     }
 
@@ -41,6 +43,12 @@ public static partial class GameScenes
     static partial void RegisterMenu();
     static partial void RegisterLevel();
     static partial void RegisterModes();
+    static partial void RegisterWinRules();
+    static partial void RegisterBosses();
+
+    // the chapter table's entries of the chapters that the win-rule and boss content (GameScenes.WinRules.cs, GameScenes.Bosses.cs) hold
+    static partial void SetWinRuleChapters(ChapterMgr chapters);
+    static partial void SetBossChapters(ChapterMgr chapters);
 
     // what a job sets on a panel's prefab, by prefab name (RegisterPanels runs them after the Canvas and the class)
     static readonly System.Collections.Generic.Dictionary<string, Action<GameObject>> s_PanelSetters = new System.Collections.Generic.Dictionary<string, Action<GameObject>>();
@@ -222,6 +230,8 @@ public static partial class GameScenes
             }
             chapters.chaptersCtrl[i] = c;
         }
+        SetWinRuleChapters(chapters);
+        SetBossChapters(chapters);
         // combo banners at 2, 3, 4 and 5 kills within 2 s of each other, then every 5 more
         chapters.ComboEnemyConfigues.ComboEnemyIntervalTm = 2f;
         chapters.ComboEnemyConfigues.MaxComboIntervalAdd = 5;
