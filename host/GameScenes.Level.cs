@@ -222,7 +222,19 @@ public static partial class GameScenes
         plane.normalAttack.gameObject.SetActive(false);
         plane.normalAttack.bullet = (GameObject)Resources.Load(PlaneBulletPrefab);
         plane.normalAttack.shootNum = 1;
+        FlyGun(plane);
         return go;
+    }
+
+    // the plane's gun in the sky (FollowC.flyShoot, shown while the player steers it): a bullet ahead every 0.25 s, as the
+    // tank's gun
+    static void FlyGun(FollowC plane)
+    {
+        plane.flyShoot.SetActive(false);
+        plane.flyShoot.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);   // the plane flies turned round (its back to +z)
+        SpawnBullet gun = plane.flyShoot.AddComponent<SpawnBullet>();
+        gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 10000, WaveInterval = 0.25f, SpawnNum = 1 } };
+        gun.SpawnObjs = new[] { (GameObject)Resources.Load(TankBulletPrefab) };
     }
 
     static void Body(CapsuleCollider body, float radius)
