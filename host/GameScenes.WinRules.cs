@@ -62,7 +62,7 @@ public static partial class GameScenes
     }
 
     // a cage (Cage, its Animator: Up, Normal, Dead) with a squirrel inside (Squirrel, its own Animator), on the Enemy layer,
-    // 200 HP; broken, the squirrel drops and runs off and the cage is hidden
+    // 200 HP +20 a chapter; broken, the squirrel drops and runs off and the cage is hidden
     static void BuildCage(GameObject go)
     {
         go.SetActive(false);   // the pool shows it when it spawns
