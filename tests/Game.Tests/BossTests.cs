@@ -5,32 +5,6 @@ using Xunit;
 // PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel); the tank is driven by the keys a player presses.
 public class BossTests
 {
-    static void PlayChapter(int chapter)
-    {
-        World.Clean();
-        GameScenes.Register();
-        GameScenes.Start();
-        Frames.Run(8f);
-        LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
-        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);   // the chapter map's red-packet hint seen before
-        PanelMainMenu.self.BtnStart();
-        UiMgr.self.loadGameData();
-        Frames.Run(5f);
-        Data.self.selectChapterI = chapter;
-        ChapterMgr.self.loadGameLevel(chapter);
-        Frames.Run(8f);
-    }
-
-    // a key held down for that long, or until done
-    static void Hold(KeyCode key, float seconds, System.Func<bool> done = null)
-    {
-        for (float t = 0f; t < seconds && (done == null || !done()); t += Frames.Step)
-        {
-            Frames.KeyDown(key);
-            Frames.Advance();
-        }
-    }
-
     // chapter 20 (Boss_DDZ): after the pigs the boss wave brings BossShoePig; it drives in invincible, its pigs taunt, it
     // fires its gun, the pigs start the special attacks (attack 1); its HP shows on GamePanel; at its death the pigs jump
     // down, taunt and run off with it, and that wins the chapter. Chapter 15 (Boss_Virus), a fly chapter: after the
@@ -39,25 +13,25 @@ public class BossTests
     [Fact]
     public void EachBossComesItsStatesRunItsHpShowsAndItsDeathWins()
     {
-        PlayChapter(GameScenes.ShoePigChapter);
-        Hold(KeyCode.D, 0.3f);
+        World.PlayChapter(GameScenes.ShoePigChapter);
+        World.Hold(KeyCode.D, 0.3f);
         Frames.Run(2f);
-        Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
+        World.Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
         BossShoePig pig = Object.FindObjectOfType<BossShoePig>();
         Assert.Equal(Enemy.StateEnum.Walk, pig.curStateType);
         Assert.True(pig.BeInvincible);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
-        Hold(KeyCode.J, 10f, () => pig.curStateType == Enemy.StateEnum.Attack && pig.curAttackI == 1);
+        World.Hold(KeyCode.J, 10f, () => pig.curStateType == Enemy.StateEnum.Attack && pig.curAttackI == 1);
         Assert.Equal(PigShow.ShowEnum.SpecialMiddle, pig.threePigMgr.pigShows[2].curShowEnum);
         Assert.True(pig.curHp < pig.maxHp);
         Assert.Equal(pig.curHp * 100 / pig.maxHp + "%", GamePanel.self.bossHp.hpB.text);
-        Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
+        World.Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
         Assert.True(Data.self.isGameWin);
         Assert.False(pig.gameObject.activeSelf);
         Assert.Equal(PigShow.ShowEnum.LandEscape, pig.threePigMgr.pigShows[0].curShowEnum);
 
-        PlayChapter(GameScenes.VirusChapter);
-        Hold(KeyCode.D, 0.3f);     // onto the take-off point
+        World.PlayChapter(GameScenes.VirusChapter);
+        World.Hold(KeyCode.D, 0.3f);     // onto the take-off point
         Virus virus = null;
         for (float t = 0f; t < 20f && virus == null; t += 0.5f)
         {

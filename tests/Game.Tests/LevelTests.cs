@@ -8,38 +8,10 @@ public class LevelTests
 {
     const int Chapter = 3;
 
-    // the start, chapters before it passed, the pool, then the chapter with the first tank and plane, until both have
-    // arrived, spoken and the game has started
-    static void PlayChapter(int chapter)
-    {
-        World.Clean();
-        GameScenes.Register();
-        GameScenes.Start();
-        Frames.Run(8f);
-        LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
-        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);   // the chapter map's red-packet hint seen before
-        PanelMainMenu.self.BtnStart();                          // the tank selection, then the pool as its Start loads it
-        UiMgr.self.loadGameData();
-        Frames.Run(5f);
-        Data.self.selectChapterI = chapter;
-        ChapterMgr.self.loadGameLevel(chapter);
-        Frames.Run(8f);
-    }
-
-    // a key held down for that long, or until done
-    static void Hold(KeyCode key, float seconds, System.Func<bool> done = null)
-    {
-        for (float t = 0f; t < seconds && (done == null || !done()); t += Frames.Step)
-        {
-            Frames.KeyDown(key);
-            Frames.Advance();
-        }
-    }
-
     // D into the room: its doors close and the first wave comes
     static void EnterRoom()
     {
-        Hold(KeyCode.D, 0.3f);
+        World.Hold(KeyCode.D, 0.3f);
         Frames.Run(2f);
     }
 
@@ -52,7 +24,7 @@ public class LevelTests
     [Fact]
     public void TheChapterLoadsAndTheTankAndPlaneArrive()
     {
-        PlayChapter(Chapter);
+        World.PlayChapter(Chapter);
 
         Assert.NotNull(GameObject.Find("StartPoint"));
         Assert.True(GamePanel.bePanelActive());
@@ -66,7 +38,7 @@ public class LevelTests
     [Fact]
     public void TheGunSkillAndSpecialHitTheRoomsEnemiesWhoDropCoins()
     {
-        PlayChapter(Chapter);
+        World.PlayChapter(Chapter);
         EnterRoom();
         Assert.True(Data.self.isAttackMode);
         Assert.True(Data.self.curAttakEnemyNum > 0);
@@ -81,7 +53,7 @@ public class LevelTests
         Frames.Run(0.5f);
         Assert.Equal(Player.StateEnum.SpecialAttack, Player.self.curStateType);
 
-        Hold(KeyCode.J, 4f);
+        World.Hold(KeyCode.J, 4f);
         Assert.True(ChapterMgr.self.CurResucedEnemyNum > 0);
         Assert.True(Coins() > 0);
     }
@@ -91,9 +63,9 @@ public class LevelTests
     [Fact]
     public void ClearingTheLastRoomWinsAndSettles()
     {
-        PlayChapter(Chapter);
+        World.PlayChapter(Chapter);
         EnterRoom();
-        Hold(KeyCode.J, 20f, () => Data.self.isGameWin);
+        World.Hold(KeyCode.J, 20f, () => Data.self.isGameWin);
         Assert.True(Data.self.isGameWin);
         int pickedUp = Coins();
 
@@ -118,7 +90,7 @@ public class LevelTests
     [Fact]
     public void DeathRelivesForDiamondsThenFails()
     {
-        PlayChapter(Chapter);
+        World.PlayChapter(Chapter);
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_Dead_UP, -2);
         EnterRoom();
         Frames.Run(30f);
@@ -152,21 +124,21 @@ public class LevelTests
     [Fact]
     public void TheBossComesItsStatesRunAndItsDeathWins()
     {
-        PlayChapter(24);
+        World.PlayChapter(24);
         EnterRoom();
-        Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
+        World.Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
         BOSS_lpz boss = (BOSS_lpz)Data.self.curGroundEnemyBionts.Find(b => b is BOSS_lpz);
         Assert.Equal(Enemy.StateEnum.Enter, boss.curStateType);
         Assert.True(GamePanel.self.BossComePanel.gameObject.activeSelf);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
 
-        Hold(KeyCode.J, 10f, () => boss.curStateType == Enemy.StateEnum.Attack);
+        World.Hold(KeyCode.J, 10f, () => boss.curStateType == Enemy.StateEnum.Attack);
         Assert.Equal(Enemy.StateEnum.Attack, boss.curStateType);
-        Hold(KeyCode.J, 2f);
+        World.Hold(KeyCode.J, 2f);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         Assert.True(boss.curHp < boss.maxHp);
 
-        Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
+        World.Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
         Assert.True(Data.self.isGameWin);
         Assert.False(boss.gameObject.activeSelf);
     }
@@ -175,7 +147,7 @@ public class LevelTests
     [Fact]
     public void PauseStopsTimeAndQuitLeavesTheLevel()
     {
-        PlayChapter(Chapter);
+        World.PlayChapter(Chapter);
         Frames.KeyDown(KeyCode.Escape);
         Frames.Advance();
         Assert.True(GamePanel.self.stopPanel.gameObject.activeSelf);

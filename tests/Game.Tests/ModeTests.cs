@@ -33,16 +33,6 @@ public class ModeTests
         Frames.Run(4f);
     }
 
-    // a key held down for that long
-    static void Hold(KeyCode key, float seconds)
-    {
-        for (float t = 0f; t < seconds; t += Frames.Step)
-        {
-            Frames.KeyDown(key);
-            Frames.Advance();
-        }
-    }
-
     // the line the story panel shows (the speaking role's text)
     static string Said()
     {
@@ -76,8 +66,8 @@ public class ModeTests
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_Move, -2);   // no lessons on the way (seen before)
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_Attack, -2);
         Frames.Run(6f);
-        Hold(KeyCode.D, 0.3f);    // into the room, fire until it is cleared: the win
-        Hold(KeyCode.J, 12f);
+        World.Hold(KeyCode.D, 0.3f);    // into the room, fire until it is cleared: the win
+        World.Hold(KeyCode.J, 12f);
         Assert.True(Data.self.isGameWin);
         Frames.Run(8f);           // the win animation
         PanelGiftRole1CJ.self.BtnBack();   // chapter 1's gift offer
@@ -106,7 +96,7 @@ public class ModeTests
         Assert.Equal(TeachEnum.Teach_Move, PanelTeach.self.teachEnum);
         Assert.Equal("按住摇杆，左右移动坦克", PanelTeach.self.teachWordErTX.text);
         Assert.Equal(PanelTeach.self.teachParent, GamePanel.self.joystick.transform.parent);
-        Hold(KeyCode.D, 0.3f);
+        World.Hold(KeyCode.D, 0.3f);
         Frames.Run(1.5f);
         Assert.Equal(TeachEnum.Teach_Attack, PanelTeach.self.teachEnum);
         Assert.Equal(PanelTeach.self.teachParent, GamePanel.self.attackBtn.transform.parent);
@@ -203,13 +193,13 @@ public class ModeTests
         PanelStoryDialog.self.BtnTouch();
         Frames.Run(6f);
 
-        Hold(KeyCode.D, 8f);
+        World.Hold(KeyCode.D, 8f);
         Assert.Equal(1, EndLessModeMgr.Instance.waveNum);
         Assert.True(EndLessModeMgr.Instance.loadedRoadList.Count > 3);   // 3 at the start
         Assert.True(Data.self.curAttakEnemyNum > 0);
         for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++)
         {
-            Hold(KeyCode.J, 0.5f);
+            World.Hold(KeyCode.J, 0.5f);
         }
         int coins = PlayerPrefs.GetInt("LItem_2");
         Frames.Run(3f);
@@ -222,7 +212,7 @@ public class ModeTests
         Player.self.curHp -= 300;   // the wave's hits
         for (int i = 0; i < 8 && !PanelSupply.bePanelActive(); i++)
         {
-            Hold(KeyCode.D, 1f);    // on to the supply station: it comes in, its panel opens and pauses the game
+            World.Hold(KeyCode.D, 1f);    // on to the supply station: it comes in, its panel opens and pauses the game
         }
         Assert.Equal("装备破损，全部修复至满耐久？", PanelSupply.self.RepairTX[0].text);
         Assert.Equal(0f, Time.timeScale);
@@ -236,19 +226,19 @@ public class ModeTests
         // the second wave, then its station offers tank 6 for money: the purchase answers unpaid and gives nothing
         for (int i = 0; i < 16 && (EndLessModeMgr.Instance.waveNum < 2 || Data.self.curAttakEnemyNum == 0); i++)
         {
-            Hold(KeyCode.D, 1f);
+            World.Hold(KeyCode.D, 1f);
         }
         Assert.Equal(2, EndLessModeMgr.Instance.waveNum);
         for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++)
         {
-            Hold(KeyCode.J, 0.5f);
+            World.Hold(KeyCode.J, 0.5f);
         }
         Frames.Run(6f);
         TipRewardRole tip = GamePanel.self.taskShow.tipRewardRole;   // after the treasure: "8 waves more to plane 2"
         Assert.Same(tip.rewardRoleIMG[0], tip.roleIMG.sprite);
         for (int i = 0; i < 8 && !PanelSupply.bePanelActive(); i++)
         {
-            Hold(KeyCode.D, 1f);
+            World.Hold(KeyCode.D, 1f);
         }
         Assert.True(PanelSupply.self.ShowBuyWord.activeSelf);
         Frames.Run(1.2f);
@@ -282,7 +272,7 @@ public class ModeTests
     {
         ToChapter(GameScenes.FlyChapter);
         Frames.Run(6f);            // the tank and the plane arrive
-        Hold(KeyCode.D, 0.3f);     // onto the take-off point
+        World.Hold(KeyCode.D, 0.3f);     // onto the take-off point
         for (int i = 0; i < 8 && (FlyShootModel.self == null || FlyShootModel.self.curFlyModelState != FlyModelState.Fly_Run); i++)
         {
             Frames.Run(1f);
@@ -316,7 +306,7 @@ public class ModeTests
     {
         ToChapter(GameScenes.FlyDistanceChapter);
         Frames.Run(6f);
-        Hold(KeyCode.D, 0.3f);
+        World.Hold(KeyCode.D, 0.3f);
         for (int i = 0; i < 8 && (FlyShootModel.self == null || FlyShootModel.self.curFlyModelState != FlyModelState.Fly_Run); i++)
         {
             Frames.Run(1f);
@@ -337,10 +327,10 @@ public class ModeTests
     {
         ToChapter(GameScenes.BossFlyChapter);
         Frames.Run(6f);
-        Hold(KeyCode.D, 0.3f);     // into the room: its pigs, then the boss wave
+        World.Hold(KeyCode.D, 0.3f);     // into the room: its pigs, then the boss wave
         for (int i = 0; i < 60 && !PanelStoryDialog.bePanelActive(); i++)
         {
-            Hold(KeyCode.J, 0.5f);
+            World.Hold(KeyCode.J, 0.5f);
         }
         BossFly boss = Object.FindObjectOfType<BossFly>();
         Assert.Equal(ObjectBase.StateEnum.Provocation, boss.curStateType);

@@ -6,32 +6,6 @@ using Xunit;
 // the success panel. The chapter loads as PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel), as in LevelTests.
 public class WinRuleTests
 {
-    // the start, chapters before it passed, the pool, then the chapter with the first tank and plane, until the game has started
-    static void PlayChapter(int chapter)
-    {
-        World.Clean();
-        GameScenes.Register();
-        GameScenes.Start();
-        Frames.Run(8f);
-        LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
-        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);
-        PanelMainMenu.self.BtnStart();
-        UiMgr.self.loadGameData();
-        Frames.Run(5f);
-        Data.self.selectChapterI = chapter;
-        ChapterMgr.self.loadGameLevel(chapter);
-        Frames.Run(8f);
-    }
-
-    static void Hold(KeyCode key, float seconds, System.Func<bool> done)
-    {
-        for (float t = 0f; t < seconds && !done(); t += Frames.Step)
-        {
-            Frames.KeyDown(key);
-            Frames.Advance();
-        }
-    }
-
     // the win, then the success panel with the chapter passed
     static void AssertWon(int chapter)
     {
@@ -45,25 +19,25 @@ public class WinRuleTests
     public void TheTimerTheCagesAndTheEndPointEachWinTheirChapter()
     {
         // Limit_Time: the room's pigs all killed does not win; the timer at 0 with the tank and the plane alive does
-        PlayChapter(GameScenes.LimitTimeChapter);
-        Hold(KeyCode.D, 0.3f, () => false);
-        Hold(KeyCode.J, 15f, () => ChapterMgr.self.CurResucedEnemyNum == 3);
+        World.PlayChapter(GameScenes.LimitTimeChapter);
+        World.Hold(KeyCode.D, 0.3f, () => false);
+        World.Hold(KeyCode.J, 15f, () => ChapterMgr.self.CurResucedEnemyNum == 3);
         Assert.True(ChapterMgr.self.CurLimitTm > 0f);
         Assert.False(Data.self.isGameWin);
-        Hold(KeyCode.J, 15f, () => Data.self.isGameWin);
+        World.Hold(KeyCode.J, 15f, () => Data.self.isGameWin);
         Assert.True(ChapterMgr.self.CurLimitTm <= 0f);
         AssertWon(GameScenes.LimitTimeChapter);
 
         // SmashCage: the tank's shots break the cages; the last wins
-        PlayChapter(GameScenes.SmashCageChapter);
-        Hold(KeyCode.D, 0.3f, () => false);
-        Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
+        World.PlayChapter(GameScenes.SmashCageChapter);
+        World.Hold(KeyCode.D, 0.3f, () => false);
+        World.Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
         Assert.Equal(ChapterMgr.self.chaptersCtrl[GameScenes.SmashCageChapter].smashCageNum, ChapterMgr.self.CurSmashCageNum);
         AssertWon(GameScenes.SmashCageChapter);
 
         // Reach_End: walking right into the end point wins
-        PlayChapter(GameScenes.ReachEndChapter);
-        Hold(KeyCode.D, 5f, () => Data.self.isGameWin);
+        World.PlayChapter(GameScenes.ReachEndChapter);
+        World.Hold(KeyCode.D, 5f, () => Data.self.isGameWin);
         AssertWon(GameScenes.ReachEndChapter);
     }
 }

@@ -100,4 +100,32 @@ static class World
         go.SetActive(false);
         return go;
     }
+
+    // the start, chapters before it passed, the pool, then the chapter with the first tank and plane, as PanelLevelGoal's
+    // Start loads it, until both have arrived, spoken and the game has started
+    public static void PlayChapter(int chapter)
+    {
+        Clean();
+        GameScenes.Register();
+        GameScenes.Start();
+        Frames.Run(8f);
+        LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);   // the chapter map's red-packet hint seen before
+        PanelMainMenu.self.BtnStart();                          // the tank selection, then the pool as its Start loads it
+        UiMgr.self.loadGameData();
+        Frames.Run(5f);
+        Data.self.selectChapterI = chapter;
+        ChapterMgr.self.loadGameLevel(chapter);
+        Frames.Run(8f);
+    }
+
+    // a key held down for that long, or until done
+    public static void Hold(KeyCode key, float seconds, Func<bool> done = null)
+    {
+        for (float t = 0f; t < seconds && (done == null || !done()); t += Frames.Step)
+        {
+            Frames.KeyDown(key);
+            Frames.Advance();
+        }
+    }
 }
