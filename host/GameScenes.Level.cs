@@ -106,6 +106,7 @@ public static partial class GameScenes
                 Enemys = new EnemyClass[0],
                 BossEnemys = new[] { new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(BossPrefab), multipleOfCamera = 0.4f } },
             };
+            new GameObject("zudang").AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 1f);   // the wall BOSS_lpz's entry puts behind it
         }
     }
 
@@ -177,6 +178,7 @@ public static partial class GameScenes
         p.HardHurtAudio = new[] { new AudioClip() };
         p.DeadAudio = new[] { new AudioClip() };
         p.reviveAC = new[] { new AudioClip() };
+        p.CoinEffectObj = (GameObject)Resources.Load("Level/CoinEffect");   // prefab fields are assets: the pool keeps them across levels
         Frames.Create("CarBear", go.transform, typeof(Animator), typeof(CarBear));
 
         // the gun: a bullet every 0.25 s while the attack state lasts
@@ -222,6 +224,7 @@ public static partial class GameScenes
         plane.normalAttack.gameObject.SetActive(false);
         plane.normalAttack.bullet = (GameObject)Resources.Load(PlaneBulletPrefab);
         plane.normalAttack.shootNum = 1;
+        plane.followCskill.bullet = (GameObject)Resources.Load("Level/PlaneSkillBullet");
         FlyGun(plane);
         return go;
     }

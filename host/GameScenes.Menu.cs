@@ -156,6 +156,7 @@ public static partial class GameScenes
         map.viewPort.sizeDelta = new Vector2(1000f, 500f);
         map.chaptersTF.sizeDelta = new Vector2(5000f, 500f);
         map.chapters = Use(map.chapters, map.chaptersTF);
+        map.chaptersTF.gameObject.AddComponent<Host.MapScroll>().map = map;
         for (int page = 0; page < ChapterNum / 5; page++)
         {
             Transform pageTF = new GameObject("Page" + (page + 1)).transform;
@@ -250,6 +251,12 @@ public static partial class GameScenes
                 SetCostButton(b);
             }
         }
+        // the debris count and its picture lie on the debris mark, which the page hides for owned roles
+        Transform debris = (Transform)roleButtons.GetType().GetField("unLockDebris").GetValue(roleButtons);
+        foreach (string part in new[] { "unLockDebrisCost", "unLockDebrisImg" })
+        {
+            ((Component)roleButtons.GetType().GetField(part).GetValue(roleButtons)).transform.SetParent(debris, false);
+        }
     }
 
     static void SetCostButton(ShowCostBtn b)
@@ -297,4 +304,25 @@ public static partial class GameScenes
         }
     }
     #endregion
+}
+
+namespace Host
+{
+    // the chapter map's scroll view (its value-changed call, the Inspector's): each move of the map calls adjustChaptersMap,
+    // which shows an arrow only where there is a page to go to and keeps the map on its pages
+    public class MapScroll : MonoBehaviour
+    {
+        public ChaptersMap map;
+        Vector3 last;
+
+        void LateUpdate()
+        {
+            Vector3 position = ((RectTransform)transform).anchoredPosition3D;
+            if (position != last)
+            {
+                last = position;
+                map.adjustChaptersMap();
+            }
+        }
+    }
 }

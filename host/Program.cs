@@ -99,6 +99,10 @@ public static class Program
                 break;
             case "key":
                 KeyCode key;
+                if (arg != null && arg.Length == 1 && char.IsDigit(arg[0]))
+                {
+                    arg = "Alpha" + arg;   // the digit keys above the letters, as a player types them
+                }
                 if (arg == null || !Enum.TryParse(arg, true, out key))
                 {
                     Console.WriteLine("no key " + arg);

@@ -84,6 +84,28 @@ public class LevelTests
         Assert.True(PanelSelectTank.self.gameObject.activeSelf);
     }
 
+    // a second level in the same run: the coin pickup spawns its effect from the pool, as in the first
+    [Fact]
+    public void ASecondLevelInOneRunPicksUpCoinsWithTheirEffect()
+    {
+        World.PlayChapter(Chapter);
+        EnterRoom();
+        World.Hold(KeyCode.J, 10f, () => Coins() > 0);
+        Frames.Click(GameObject.Find("BtnPause"));
+        Frames.Click(GameObject.Find("BtnQuit"));
+        Frames.Advance();
+        Frames.Click(GameObject.Find("QuitOK"));
+        Frames.Run(4f);
+        ChapterMgr.self.loadGameLevel(Chapter);
+        Frames.Run(8f);
+        int coins = Coins();
+        EnterRoom();
+        World.Hold(KeyCode.J, 10f, () => Coins() > coins);
+
+        Assert.True(Coins() > coins);
+        Assert.Empty(Frames.Exceptions);
+    }
+
     // the enemies kill the tank: relive refused when short of diamonds, then paid (HP full); killed again,
     // Back gives the fail panel, which saves the HP and goes back to the tank selection (the first death's free relive,
     // a lesson, seen before)
