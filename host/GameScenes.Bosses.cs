@@ -1,18 +1,28 @@
-// The start's content for the other bosses of the boss chapters (the Unity editor's boss prefabs and animator controllers, not in the repository): BossShoePig (猪猪侠三兄弟的坦克, chapter 20) and Virus (chapter 15), their chapters' boss waves and the controllers' values, in their plainest form.
+// The start's content for the other bosses of the boss chapters (the Unity editor's boss prefabs and animator controllers, not in the repository): Boss_GTPHW (光头强's Boss0_0 and the big robot Boss0_1 it calls, chapter 5), BossShoePig (猪猪侠三兄弟的坦克, chapter 20) and Virus (chapter 15), their chapters' boss waves and the controllers' values, in their plainest form.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class GameScenes
 {
+    const string GTPHWPrefab = "Level/Boss_GTPHW";
+    const string GTPHWBigPrefab = "Level/Boss_GTPHW_Big";
     const string ShoePigPrefab = "Level/Boss_DDZ";
     const string VirusPrefab = "Level/Boss_Virus";
 
-    // the chapters (0-based) whose chapter-table boss is Boss_DDZ (BossShoePig) and Boss_Virus (Virus); the table needs no change
+    // the chapters (0-based) whose chapter-table boss is Boss_GTPHW (Boss0_0, then Boss0_1), Boss_DDZ (BossShoePig) and
+    // Boss_Virus (Virus); the table needs no change
+    public const int GTPHWChapter = 4;
     public const int ShoePigChapter = 19;
     public const int VirusChapter = 14;
 
     static partial void RegisterBosses()
     {
+        Scene(ChapterScene(GTPHWChapter), () => { BuildChapter(GTPHWChapter); SetBossWave(GTPHWPrefab, 1f); });
+        Frames.RegisterPrefab(GTPHWPrefab, BuildBoss0_0);
+        Frames.RegisterPrefab(GTPHWBigPrefab, BuildBoss0_1);
+        // at Boss0_0's death its robot comes where it stood
+        Frames.RegisterBehaviour("ShowRobotPreBoss0_0", b => ((ShowRobotPreBoss0_0)b).BigBoss = (GameObject)Resources.Load(GTPHWBigPrefab));
+
         Scene(ChapterScene(ShoePigChapter), () => { BuildChapter(ShoePigChapter); SetBossWave(ShoePigPrefab, 1f); });
         Frames.RegisterPrefab(ShoePigPrefab, BuildShoePig);
         // it walks in to the middle of the view; then the camera goes back to the level's framing
@@ -37,6 +47,47 @@ public static partial class GameScenes
     {
         EnemyCreat room = Object.FindObjectOfType<EnemyCreat>();
         room.EnemyWaves[1].BossEnemys[0] = new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(prefab), multipleOfCamera = ofView };
+    }
+
+    // Boss0_0 (光头强's tank): its model's Animator first (the states find the boss as the model's parent; Host.BossGTPHWModel
+    // plays the Attack sub-states), a capsule on the Enemy layer, 1000 HP; two attacks, the first twice; at its death its
+    // robot comes (IsHaveBigBoss)
+    static void BuildBoss0_0(GameObject go)
+    {
+        Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.BossGTPHWModel));
+        Boss0_0 boss = (Boss0_0)EnemyBody(go, typeof(Boss0_0), 2f);
+        boss.isBoss = true;
+        boss.bossType = BossType.Boss_GTPHW;
+        boss.baseBlood = 1000;
+        boss.MoveSpeed = 5f;
+        boss.bodyWidth = 4f;
+        boss.attacks = new[] { Bite(go, 150), Bite(go, 100) };
+        boss.attackConfigs = new[] { new AttackConfig { repeatInternal = 1f, repeatTimes = 2 }, new AttackConfig { repeatInternal = 1f } };
+        boss.IsHaveBigBoss = true;
+    }
+
+    // Boss0_1 (the big robot): as Boss0_0, 2000 HP, its camera at the level's framing; four attacks (the fourth fires the
+    // big missile), each once, 1 s apart, 2 s after the fourth; no warning lights
+    static void BuildBoss0_1(GameObject go)
+    {
+        Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.BossGTPHWModel));
+        Boss0_1 boss = (Boss0_1)EnemyBody(go, typeof(Boss0_1), 2f);
+        boss.isBoss = true;
+        boss.bossType = BossType.Boss_GTPHW;
+        boss.baseBlood = 2000;
+        boss.bodyWidth = 4f;
+        boss.CameraSetDeepth = 20f;
+        boss.CameraSetHeigh = 5f;
+        boss.attacks = new[] { Bite(go, 150), Bite(go, 150), Bite(go, 100), Bite(go, 200) };
+        boss.attackConfigs = new AttackConfig[4];
+        boss.attackSigns = new Boss0_1.AttackSign[4];
+        for (int i = 0; i < 4; i++)
+        {
+            boss.attackConfigs[i] = new AttackConfig { repeatInternal = 1f };
+            boss.attackSigns[i] = new Boss0_1.AttackSign { LightSign = new Transform[0] };
+        }
+        boss.loopAttackInterval = 2f;
+        boss.addRewardObj = new AddRewardObj { rewardObj = (GameObject)Resources.Load(CoinPrefab), RewardNum = 10 };
     }
 
     // BossShoePig: its model's Animator first (the states find the boss as the model's parent), a capsule on the Enemy
@@ -146,6 +197,58 @@ public static partial class GameScenes
 
 namespace Host
 {
+    // the animator controller of Boss0_0 and Boss0_1 (missing): "Attack" is a sub-state machine that AttackI (the boss's
+    // curAttackI) enters at "Attack0".."Attack3", whose states run the sub-machine's behaviour (AttackBoss0_0,
+    // AttackBoss0_1; the empty one below keeps it off "Attack" itself); the other states follow <State><Owner> (Dead: the
+    // enemies' DeadPigNormal)
+    public class BossGTPHWModel : MonoBehaviour
+    {
+        Animator animator;
+        Enemy boss;
+        StateMachineBehaviour attack;
+        string current;
+        AnimatorStateInfo last;
+
+        void Awake()
+        {
+            animator = GetComponent<Animator>();
+            boss = transform.parent.GetComponent<Enemy>();
+            attack = boss is Boss0_0 ? (StateMachineBehaviour)new AttackBoss0_0() : new AttackBoss0_1();
+        }
+
+        void Update()
+        {
+            AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
+            if (state.IsName("Attack"))
+            {
+                animator.Play("Attack" + boss.curAttackI, 0, 0f);
+            }
+            string now = null;
+            for (int i = 0; i < boss.attacks.Length; i++)
+            {
+                if (state.IsName("Attack" + i)) now = "Attack" + i;
+            }
+            if (current != null && now != current)
+            {
+                attack.OnStateExit(animator, last, 0);
+            }
+            if (now != null && now != current)
+            {
+                attack.OnStateEnter(animator, state, 0);
+            }
+            else if (now != null)
+            {
+                attack.OnStateUpdate(animator, state, 0);
+            }
+            current = now;
+            last = state;
+        }
+    }
+
+    public class AttackBossGTPHWModel : StateMachineBehaviour
+    {
+    }
+
     // the Venom's animator controller (missing): its StateI enters Venom.StateType's states (the Animator stand-in reads the
     // names from the closest owner's StateEnum: this one, not the Virus's ObjectBase.StateEnum above it); its states have no
     // behaviours (the empty ones below keep the Virus's own, e.g. AttackVirus, off this Animator)

@@ -5,6 +5,9 @@ using Xunit;
 // PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel); the tank is driven by the keys a player presses.
 public class BossTests
 {
+    // chapter 5 (Boss_GTPHW): after the pigs the boss wave brings Boss0_0; it enters and walks in invincible, then attacks
+    // (its Attack sub-state shows the attack); its HP shows on GamePanel; at its death its robot Boss0_1 comes where it
+    // stood, enters, attacks, and its death wins the chapter;
     // chapter 20 (Boss_DDZ): after the pigs the boss wave brings BossShoePig; it drives in invincible, its pigs taunt, it
     // fires its gun, the pigs start the special attacks (attack 1); its HP shows on GamePanel; at its death the pigs jump
     // down, taunt and run off with it, and that wins the chapter. Chapter 15 (Boss_Virus), a fly chapter: after the
@@ -13,6 +16,34 @@ public class BossTests
     [Fact]
     public void EachBossComesItsStatesRunItsHpShowsAndItsDeathWins()
     {
+        World.PlayChapter(GameScenes.GTPHWChapter);
+        World.Hold(KeyCode.D, 0.3f);
+        Frames.Run(2f);
+        World.Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
+        Boss0_0 tank = Object.FindObjectOfType<Boss0_0>();
+        Assert.Equal(Enemy.StateEnum.Enter, tank.curStateType);
+        Assert.True(tank.BeInvincible);
+        Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+        World.Hold(KeyCode.J, 10f, () => tank.curStateType == Enemy.StateEnum.Attack && tank.attacks[tank.curAttackI].gameObject.activeSelf);
+        Assert.True(tank.attacks[tank.curAttackI].gameObject.activeSelf);
+        World.Hold(KeyCode.J, 1f);
+        Assert.True(tank.curHp < tank.maxHp);
+        Assert.Equal(tank.curHp * 100 / tank.maxHp + "%", GamePanel.self.bossHp.hpB.text);
+        World.Hold(KeyCode.J, 10f, () => Object.FindObjectOfType<Boss0_1>() != null);
+        Boss0_1 robot = Object.FindObjectOfType<Boss0_1>();
+        Assert.False(tank.gameObject.activeSelf);
+        Assert.Equal(Enemy.StateEnum.Enter, robot.curStateType);
+        Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+        World.Hold(KeyCode.J, 10f, () => robot.curStateType == Enemy.StateEnum.Attack && robot.attacks[robot.curAttackI].gameObject.activeSelf);
+        Assert.True(robot.attacks[robot.curAttackI].gameObject.activeSelf);
+        World.Hold(KeyCode.J, 1f);
+        Assert.True(robot.curHp < robot.maxHp);
+        Assert.Equal(robot.curHp * 100 / robot.maxHp + "%", GamePanel.self.bossHp.hpB.text);
+        World.Hold(KeyCode.J, 30f, () => Data.self.isGameWin);
+        Assert.True(Data.self.isGameWin);
+        Assert.False(robot.gameObject.activeSelf);
+        Assert.Equal(0, Data.self.curAttackBossNum);
+
         World.PlayChapter(GameScenes.ShoePigChapter);
         World.Hold(KeyCode.D, 0.3f);
         Frames.Run(2f);
