@@ -90,16 +90,16 @@ public static partial class GameScenes
         virus.movePaths = new List<AddMovePath>
         {
             // in: 12 units left, then the attack's wind-up (AttackStart, attack 0)
-            VirusPath(fly, "VirusIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0),
+            SkyPath(fly, "VirusIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0),
             // back a little: a laugh (Happy), then attack 2
-            VirusPath(fly, "VirusHover", new Vector3(0f, 0f, 3f), ObjectBase.StateEnum.Happy, 0),
+            SkyPath(fly, "VirusHover", new Vector3(0f, 0f, 3f), ObjectBase.StateEnum.Happy, 0),
         };
         waves.enemyCreatWaves = new[] { FlyWave(fly, "VirusWave", 2f, virus) };
     }
 
-    // a path from the Virus's place to that point (5 units a second), where it changes to that state, then a step on (the
+    // a sky boss's path from its place to that point (5 units a second), where it changes to that state, then a step on (the
     // interpolator reads a point's change as it passes it)
-    static AddMovePath VirusPath(FlyShootModel fly, string name, Vector3 to, ObjectBase.StateEnum state, int index)
+    static AddMovePath SkyPath(FlyShootModel fly, string name, Vector3 to, ObjectBase.StateEnum state, int index)
     {
         Transform path = new GameObject(name).transform;
         path.SetParent(fly.transform, false);
@@ -132,15 +132,22 @@ public static partial class GameScenes
         virus.isBoss = true;
         virus.baseHp = 3000;
         virus.HurtAniDelayTime = 1f;
-        virus.attacks = new NormalSkill[3];
+        virus.attacks = SkyAttacks(go);
+        Frames.Create("Venom", go.transform, typeof(Animator), typeof(Host.VenomModel), typeof(Venom));
+    }
+
+    // a sky boss's three attacks (hidden until the attack state shows them)
+    static NormalSkill[] SkyAttacks(GameObject boss)
+    {
+        NormalSkill[] attacks = new NormalSkill[3];
         for (int i = 0; i < 3; i++)
         {
             GameObject attack = new GameObject("Attack" + i);
-            attack.transform.SetParent(go.transform, false);
+            attack.transform.SetParent(boss.transform, false);
             attack.SetActive(false);
-            virus.attacks[i] = attack.AddComponent<NormalSkill>();
+            attacks[i] = attack.AddComponent<NormalSkill>();
         }
-        Frames.Create("Venom", go.transform, typeof(Animator), typeof(Host.VenomModel), typeof(Venom));
+        return attacks;
     }
 }
 
