@@ -26,7 +26,7 @@ public class SkyIdleBossFly : StateMachineBehaviour
             return;
         }
 
-        if (FlyShootModel.self.BeInFlyShootModelOver)
+        if (FlyShootModel.self.BeInFlyShootModelOver && !target.BeFlyInSky)
         {
             target.SetState(ObjectBase.StateEnum.SkyGas);
         }
