@@ -1,4 +1,5 @@
-// The start's content for the flying boss (BossFly, 光头强的飞行器): its prefab, its animator controller's sub-states and values, its chapter (a boss wave on the ground, FlyShootModel in the sky) and its dialogues, in their plainest form.
+// The start's content for the flying boss (BossFly, 光头强的飞行器): its prefab, its animator controller's sub-states and values, its chapter (a boss wave on the ground, FlyShootModel in the sky with the boss's wave) and its dialogues, in their plainest form.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class GameScenes
@@ -12,7 +13,7 @@ public static partial class GameScenes
     // called from RegisterModes (after the level's builders): the chapter, the prefabs, the controller's values
     static void RegisterBossFly()
     {
-        Scene(ChapterScene(BossFlyChapter), () => { BuildChapter(BossFlyChapter); AddBossFly(); AddFlySky(); });
+        Scene(ChapterScene(BossFlyChapter), () => { BuildChapter(BossFlyChapter); AddBossFly(); AddFlySky(); AddBossFlyWave(); });
         Frames.RegisterPrefab(BossFlyPrefab, BuildBossFly);
         Frames.RegisterPrefab(BossEscapeCameraPrefab, go => DefaultState(go.AddComponent<Animator>(), "boss_escape"));
         // it walks at 5; rises 10 units a second for 1 s before the sky
@@ -26,7 +27,7 @@ public static partial class GameScenes
     }
 
     // the first scene's part (from SetModes): the chapter's dialogues (1-based chapter): the taunt at half HP, the flight
-    // into the sky (then fly mode), the escape once the plane is up
+    // into the sky (then fly mode), the escape once the plane is up, its coming back in the sky
     static void SetBossFlyDialogs(StoryDialogMgr dialogs)
     {
         int chapter = BossFlyChapter + 1;
@@ -34,6 +35,7 @@ public static partial class GameScenes
         list.Add(Dialog(chapter, DialogPath.Path_LJProvocation, Line(DialogRole.Boss, "有本事到天上来打我！")));
         list.Add(Dialog(chapter, DialogPath.Path_FlySky, Line(DialogRole.XiongEr, "大哥，俺开飞机追上去！")));
         list.Add(Dialog(chapter, DialogPath.Path_LJEscape, Line(DialogRole.Boss, "追不上我吧，拜拜！")));
+        list.Add(Dialog(chapter, DialogPath.Path_LJAppear, Line(DialogRole.Boss, "我又回来了，看招！")));
         dialogs.storyDialog = list.ToArray();
     }
 
@@ -44,9 +46,20 @@ public static partial class GameScenes
         room.EnemyWaves[1].BossEnemys[0].Obj = (GameObject)Resources.Load(BossFlyPrefab);
     }
 
+    // the sky's last wave (10 s after the coins) brings the escaped boss back (the pool's same BossFly) from the right of
+    // the view: 12 units left, then its attacks (AttackStart, attacks 0 and 1); the chapter is won once it is gone
+    static void AddBossFlyWave()
+    {
+        FlyShootModel fly = Object.FindObjectOfType<FlyShootModel>();
+        EnemyInitial boss = FlyItem(BossFlyPrefab, 1.2f, 0.5f);
+        boss.movePaths = new List<AddMovePath> { SkyPath(fly, "BossFlyIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0) };
+        fly.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves[1].enemyCreats = new[] { boss };
+    }
+
     // BossFly: its model's Animator (the states find the boss as the model's parent; Host.BossFlyController plays the
     // controller's sub-states), a capsule on the Enemy layer, 2000 HP (one bar a 400), to the sky below half HP; a face
-    // texture per FaceType; its escape camera's clip (1 s) carries it off
+    // texture per FaceType; its escape camera's clip (1 s) carries it off; in the sky it follows its paths (MovePathControl),
+    // attacks, and at its death falls 20 units in 1 s
     static void BuildBossFly(GameObject go)
     {
         go.SetActive(false);   // the pool shows it when it spawns
@@ -54,8 +67,10 @@ public static partial class GameScenes
         Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.BossFlyController));
         go.AddComponent<Rigidbody>();
         Body(go.AddComponent<CapsuleCollider>(), 2f);
+        go.AddComponent<MovePathControl>();
         BossFly boss = go.GetComponent<BossFly>();   // the placeholder prefab of that name carries it
         boss.objEnum = ObjectEnum.OBJ_Boss;
+        boss.isBoss = true;
         boss.baseHp = 2000;
         boss.MoveToSkyOnHp = 0.5f;
         boss.GasAniLoops = 1f;
@@ -65,6 +80,9 @@ public static partial class GameScenes
             boss.FaceTextures[i] = new Texture { name = "face" + i };
         }
         boss.bossEscapeCamera = (GameObject)Resources.Load(BossEscapeCameraPrefab);
+        boss.attacks = SkyAttacks(go);
+        boss.DeadMoveDistance = new Vector3(0f, -20f, 0f);
+        boss.DeadMoveTime = 1f;
     }
 }
 
@@ -72,12 +90,14 @@ namespace Host
 {
     // BossFly's animator controller (missing): the sky gas is a sub-state machine, "SkyGas" enters "SkyGas_01"; GasI 1 and 2
     // (set by SkyGasBossFly at the clip's end, after GasAniLoops clips) lead to "SkyGas_02" and "SkyGas_03", whose
-    // SkyGasBossFly runs as the sub-machine's behaviour
+    // SkyGasBossFly runs as the sub-machine's behaviour; the death is one too: "DeadReady" enters "DeadReady1", DeadReadyI 1
+    // and 2 (after DeadReadyLoops clips) lead to "DeadReady2" and "DeadReady3", whose DeadReadyBossFly runs
     public class BossFlyController : MonoBehaviour
     {
         Animator animator;
         BossFly boss;
         readonly SkyGasBossFly gas = new SkyGasBossFly();
+        readonly DeadReadyBossFly deadReady = new DeadReadyBossFly();
 
         void Awake()
         {
@@ -88,20 +108,27 @@ namespace Host
         void Update()
         {
             AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
-            if (state.IsName("SkyGas"))
+            SubStates(state, "SkyGas", "SkyGas_0", boss.GasAniLoops, gas);
+            SubStates(state, "DeadReady", "DeadReady", boss.DeadReadyLoops, deadReady);
+        }
+
+        // the sub-state machine <name>: it enters <step>1, whose clip leads to <step>2, whose loops lead to <step>3
+        void SubStates(AnimatorStateInfo state, string name, string step, float loops, StateMachineBehaviour behaviour)
+        {
+            if (state.IsName(name))
             {
-                animator.Play("SkyGas_01", 0, 0f);
+                animator.Play(step + 1, 0, 0f);
             }
-            else if (state.IsName("SkyGas_01") || state.IsName("SkyGas_02") || state.IsName("SkyGas_03"))
+            else if (state.IsName(step + 1) || state.IsName(step + 2) || state.IsName(step + 3))
             {
-                gas.OnStateUpdate(animator, state, 0);
-                if (state.IsName("SkyGas_01") && state.normalizedTime >= 1f)
+                behaviour.OnStateUpdate(animator, state, 0);
+                if (state.IsName(step + 1) && state.normalizedTime >= 1f)
                 {
-                    animator.Play("SkyGas_02", 0, 0f);
+                    animator.Play(step + 2, 0, 0f);
                 }
-                else if (state.IsName("SkyGas_02") && state.normalizedTime >= boss.GasAniLoops)
+                else if (state.IsName(step + 2) && state.normalizedTime >= loops)
                 {
-                    animator.Play("SkyGas_03", 0, 0f);
+                    animator.Play(step + 3, 0, 0f);
                 }
             }
         }

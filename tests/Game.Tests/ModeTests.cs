@@ -320,8 +320,9 @@ public class ModeTests
     }
 
     // the flying boss (chapter 10, Boss_LJT's): the boss wave brings BossFly, fought on the ground with its HP bar; below half HP it
-    // taunts, rises into the sky and the Path_FlySky dialogue starts fly mode; it escapes, the plane takes the sky, is
-    // steered by drag, and the chapter is won when the sky's waves end
+    // taunts, rises into the sky and the Path_FlySky dialogue starts fly mode; it escapes, the plane takes the sky and is
+    // steered by drag; the sky's last wave brings the boss back (Path_LJAppear), the plane steered into its line shoots its
+    // HP down, it dies there (DeadReady, Dead, it falls) and that wins the chapter
     [Fact]
     public void FlyingBossEscapesIntoTheSkyAndItsDialogueStartsFlyMode()
     {
@@ -360,7 +361,45 @@ public class ModeTests
         }
         Frames.Run(2f);
         Assert.True(FollowC.self.transform.position.z > before.z + 8f);
-        Frames.Run(14f);
+
+        for (float t = 0f; t < 20f && !PanelStoryDialog.bePanelActive(); t += 0.5f)
+        {
+            Frames.Run(0.5f);      // the coins, then the boss's wave: it flies back in from the right
+        }
+        Assert.True(boss.gameObject.activeSelf);
+        Assert.True(boss.BeFlyInSky);
+        Assert.Equal(ObjectBase.StateEnum.SkyMove, boss.curStateType);
+        Assert.Equal("我又回来了，看招！", Said());
+        PanelStoryDialog.self.BtnTouch();
+        Frames.Run(4f);            // on along its path to its attacks (0, then 1), out of the plane's line
+        Assert.Equal(ObjectBase.StateEnum.SkyMove, boss.curStateType);
+        Assert.Equal(boss.maxHp, boss.curHp);
+        for (int k = 0; k <= 30; k++)
+        {
+            Frames.SetMouse(true, new Vector3(1430, 540 + 270 * Mathf.Abs(15 - k) / 15f, 0));   // down to its height, in the line of fire, and up again
+            Frames.Advance();
+        }
+        Assert.InRange(boss.curHp, 1, boss.maxHp - 1);
+        Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
+        Frames.Run(3f);            // hurt, it waits in the sky (SkyIdle) and does not fly off again
+        Assert.Equal(ObjectBase.StateEnum.SkyIdle, boss.curStateType);
+        Assert.True(boss.gameObject.activeSelf);
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(1430, 810 - 270 * k / 15f, 0));   // down again
+            Frames.Advance();
+        }
+        for (float t = 0f; t < 10f && boss.curStateType != ObjectBase.StateEnum.DeadReady; t += Frames.Step)
+        {
+            Frames.Advance();
+        }
+        Assert.Equal(ObjectBase.StateEnum.DeadReady, boss.curStateType);
+        Assert.False(Data.self.isGameWin);
+        Frames.Run(3.5f);          // its death clips (DeadReady1 to 3), then Dead: it falls
+        Assert.Equal(ObjectBase.StateEnum.Dead, boss.curStateType);
+        Frames.Run(1.5f);
+        Assert.False(boss.gameObject.activeSelf);
+        Assert.Equal(0, Data.self.curAttackBossNum);
         Assert.True(Data.self.isGameWin);
     }
 }
