@@ -10,6 +10,9 @@ public static partial class GameScenes
     const string FlyCloudPrefab = "Modes/FlyModelChangeAni";
     const string FlyCoinsPrefab = "Modes/FlyCoinSpawn";
     const string FlyGemPrefab = "Modes/FlyGem";
+    const string FlyShieldPrefab = "Modes/FlyShield";
+    const string FlyMagnetPrefab = "Modes/FlyMagnet";
+    const string FlyAcceleratePrefab = "Modes/FlyAccelerate";
 
     // the take-off fly chapter (chapter 11): 0-based, as Data.selectChapterI
     public const int FlyChapter = 10;
@@ -25,11 +28,19 @@ public static partial class GameScenes
         // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
-        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); });
+        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); AddFlyPickups(); });
         Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); });
         Frames.RegisterPrefab(FlyCloudPrefab, go => DefaultState(go.AddComponent<Animator>(), "fly_cloud"));
         Frames.RegisterPrefab(FlyCoinsPrefab, BuildFlyCoins);
-        Frames.RegisterPrefab(FlyGemPrefab, BuildFlyGem);
+        Frames.RegisterPrefab(FlyGemPrefab, go => FlyProp(go, Props.PropType.Gem));
+        Frames.RegisterPrefab(FlyShieldPrefab, go =>
+        {
+            Props shield = FlyProp(go, Props.PropType.Shield);
+            shield.shieldTm = 10f;
+            shield.shieldVal = 200;
+        });
+        Frames.RegisterPrefab(FlyMagnetPrefab, go => FlyProp(go, Props.PropType.Magnet));
+        Frames.RegisterPrefab(FlyAcceleratePrefab, go => FlyProp(go, Props.PropType.Accelerate).accelerateTm = 3f);
         Frames.RegisterPrefab(TrialDropPrefab, BuildTrialDrop);
         Scene(BtnEndless.sceneName, BuildEndLessScene);
         Setter("GamePanel", SetGamePanelModes);
@@ -205,6 +216,21 @@ public static partial class GameScenes
         };
     }
 
+    // the take-off chapter's pickups, two waves between its first and its last: 3 s on a shield and a magnet left of the
+    // first gem, with a gem below the magnet out of the plane's reach (the magnet pulls it in); 3 s later an accelerate
+    static void AddFlyPickups()
+    {
+        FlyShootModel fly = UnityEngine.Object.FindObjectOfType<FlyShootModel>();
+        FlyEnemyWave waves = fly.flyEnemyWave.GetComponent<FlyEnemyWave>();
+        waves.enemyCreatWaves = new[]
+        {
+            waves.enemyCreatWaves[0],
+            FlyWave(fly, "Pickups1", 3f, FlyItem(FlyShieldPrefab, 0.5f, 0.75f), FlyItem(FlyMagnetPrefab, 0.25f, 0.75f), FlyItem(FlyGemPrefab, 0.25f, 0.35f)),
+            FlyWave(fly, "Pickups2", 3f, FlyItem(FlyAcceleratePrefab, 0.5f, 0.25f)),
+            waves.enemyCreatWaves[1],
+        };
+    }
+
     // the distance chapter: ReachEndFlyMode on the waves counts 5 units a second (15 while sped up) and wins at the chapter's
     // target distance (20 s), long before its last wave (60 s after the first)
     static void AddFlyDistance()
@@ -248,17 +274,21 @@ public static partial class GameScenes
         spawn.lifeTm = 12f;
     }
 
-    // a gem: +1 diamond to the plane that touches it
-    static void BuildFlyGem(GameObject go)
+    // a pickup the plane flies into (Props): a gem (+1 diamond), a shield (200 points for 10 s), a magnet (its 10 s: coins
+    // and gems within 10 units fly to the plane), an accelerate (3 s: the plane rushes, what is in the sky rushes past);
+    // its MovePathControl takes the wave's paths and lets go when the magnet pulls it or the sky rushes
+    static Props FlyProp(GameObject go, Props.PropType type)
     {
         CapsuleCollider body = go.AddComponent<CapsuleCollider>();
         body.isTrigger = true;
         body.radius = 0.5f;
         go.AddComponent<Rigidbody>().isKinematic = true;
-        Props gem = go.AddComponent<Props>();
-        gem.objEnum = ObjectEnum.OBJ_Goods;
-        gem.propType = Props.PropType.Gem;
-        gem.attractSpeed = 20f;
+        go.AddComponent<MovePathControl>();
+        Props prop = go.AddComponent<Props>();
+        prop.objEnum = ObjectEnum.OBJ_Goods;
+        prop.propType = type;
+        prop.attractSpeed = 20f;
+        return prop;
     }
     #endregion
 

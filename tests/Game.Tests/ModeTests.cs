@@ -266,7 +266,9 @@ public class ModeTests
     }
 
     // fly mode: chapter 11's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag onto the first
-    // wave's gem (+1 diamond) and into its line of coins (+3 each); when the second wave is over the chapter is won
+    // wave's gem (+1 diamond) and into its line of coins (+3 each); the next wave's pickups: left through the shield (it
+    // shows) onto the magnet, which pulls in the gem below it, out of the plane's reach (+1 diamond); then the accelerate:
+    // the plane rushes (Accelerate) for 3 s and flies on; when the last wave is over the chapter is won
     [Fact]
     public void FlyChapterTakesOffPicksUpWhatTheDragReachesAndIsWonWhenItsWavesEnd()
     {
@@ -294,7 +296,29 @@ public class ModeTests
         Assert.Equal(coins + 5 * 3, PlayerPrefs.GetInt("LItem_2"));
         Assert.False(Data.self.isGameWin);
 
-        Frames.Run(8f);
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(1430 - 950 * k / 15f, 810, 0));   // left, through the shield onto the magnet
+            Frames.Advance();
+        }
+        Frames.Run(2f);
+        Assert.True(FollowC.self.shieldEffect.activeSelf);
+        Assert.Equal(diamonds + 2, PlayerPrefs.GetInt("LItem_1"));
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(480 + 480 * k / 15f, 810 - 540 * k / 15f, 0));   // down right onto the accelerate
+            Frames.Advance();
+        }
+        Frames.Run(1.5f);
+        Assert.True(FlyShootModel.self.isAccelerate);
+        Assert.Equal(FollowC.StateEnum.Accelerate, FollowC.self.curStateType);
+        Assert.True(FollowC.self.accelerateEffect.activeSelf);
+        Frames.Run(3f);
+        Assert.False(FlyShootModel.self.isAccelerate);
+        Assert.Equal(FollowC.StateEnum.FlyShoot_Attack, FollowC.self.curStateType);
+        Assert.False(Data.self.isGameWin);
+
+        Frames.Run(7f);
         Assert.True(Data.self.isGameWin);
         Assert.True(PanelGameSuccess.bePanelActive());
     }
