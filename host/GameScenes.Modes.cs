@@ -338,14 +338,17 @@ public static partial class GameScenes
         mgr.randomStationData = null;
         GameObject station = Frames.Create("station", mgr.transform, typeof(Animator), typeof(Station), typeof(Host.StationController));
         station.SetActive(false);
-        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform), sign, station };
+        // the second wave is the boss room (enemy levels as the random waves count them), then the plain room at random
+        mgr.showEnemyList = new System.Collections.Generic.List<string> { "Wave", "BossWave" };
+        mgr.enemyLevelList = new System.Collections.Generic.List<int> { 0, 1 };
+        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform, "Wave", false), EndLessWave(mgr.transform, "BossWave", true), sign, station };
     }
 
     // a wave: a combat room (Wave/Room/EnemyCreat, cleared it reports to EndLessModeMgr) placed where the tank stands,
-    // three of the level's pigs
-    static GameObject EndLessWave(Transform parent)
+    // three of the level's pigs; the boss room's last wave brings the level's boss (BOSS_lpz, with the wall its entry moves)
+    static GameObject EndLessWave(Transform parent, string name, bool boss)
     {
-        GameObject wave = new GameObject("Wave");
+        GameObject wave = new GameObject(name);
         wave.transform.SetParent(parent, false);
         Transform holder = new GameObject("Room").transform;
         holder.SetParent(wave.transform, false);
@@ -366,11 +369,22 @@ public static partial class GameScenes
         room.FirstEnemyCreatTm = 1f;
         room.isEndAttackRoom = true;
         GameObject pig = (GameObject)Resources.Load("Level/Pig");
-        room.EnemyWaves = new EnemyCreat.Wave[1];
+        room.EnemyWaves = new EnemyCreat.Wave[boss ? 2 : 1];
         room.EnemyWaves[0] = new EnemyCreat.Wave { BossEnemys = new EnemyCreat.BossClass[0], Enemys = new EnemyClass[3] };
         for (int k = 0; k < 3; k++)
         {
             room.EnemyWaves[0].Enemys[k] = new EnemyClass { Obj = pig, CreatPositionOfView = 0.4f, NextTime = 1f };
+        }
+        if (boss)
+        {
+            room.EnemyWaves[1] = new EnemyCreat.Wave
+            {
+                Enemys = new EnemyClass[0],
+                BossEnemys = new[] { new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(BossPrefab), multipleOfCamera = 0.4f } },
+            };
+            GameObject wall = new GameObject("zudang");
+            wall.transform.SetParent(wave.transform, false);
+            wall.AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 1f);
         }
         wave.SetActive(false);
         return wave;

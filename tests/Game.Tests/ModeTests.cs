@@ -174,8 +174,10 @@ public class ModeTests
 
     // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy;
     // walking on streams roads and brings a wave; cleared, its treasure gives coins; the supply station then repairs for
-    // free the first time; the second wave's station offers a role for money, whose purchase answers unpaid and gives
-    // nothing; quitting settles with the distance, the waves and the rewards; Next goes back to the goal page
+    // free the first time; the second wave is the boss room: its pigs, then BOSS_lpz, whose death makes it a boss wave
+    // (EndLessBossWave 1), so its treasure adds diamonds too (sure the first time: EndLessRewardDiamond1 saved); that
+    // wave's station offers a role for money, whose purchase answers unpaid and gives nothing; quitting settles with the
+    // distance, the waves and the rewards; Next goes back to the goal page
     [Fact]
     public void EndlessModeRunsWavesTreasureAndSettlement()
     {
@@ -229,11 +231,17 @@ public class ModeTests
             World.Hold(KeyCode.D, 1f);
         }
         Assert.Equal(2, EndLessModeMgr.Instance.waveNum);
-        for (int i = 0; i < 40 && Data.self.curAttakEnemyNum > 0; i++)
-        {
-            World.Hold(KeyCode.J, 0.5f);
-        }
+        int diamonds = PlayerPrefs.GetInt("LItem_1");
+        World.Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
+        BOSS_lpz boss = (BOSS_lpz)Data.self.curGroundEnemyBionts.Find(b => b is BOSS_lpz);
+        World.Hold(KeyCode.J, 30f, () => EndLessModeMgr.Instance.isMissionOver);
+        Assert.True(boss.isDead);
+        Assert.True(Data.self.beEndLessBoss);
         Frames.Run(6f);
+        Assert.Equal(1, Data.self.EndLessBossWave);
+        Assert.Equal(diamonds + 10, PlayerPrefs.GetInt("LItem_1"));
+        Assert.Equal(10, Data.self.endLessRewardItemData[2]);
+        Assert.Equal("1", PlayerPrefs.GetString("EndLessRewardDiamond1"));
         TipRewardRole tip = GamePanel.self.taskShow.tipRewardRole;   // after the treasure: "8 waves more to plane 2"
         Assert.Same(tip.rewardRoleIMG[0], tip.roleIMG.sprite);
         for (int i = 0; i < 8 && !PanelSupply.bePanelActive(); i++)
