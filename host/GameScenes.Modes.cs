@@ -10,6 +10,9 @@ public static partial class GameScenes
     const string FlyCloudPrefab = "Modes/FlyModelChangeAni";
     const string FlyCoinsPrefab = "Modes/FlyCoinSpawn";
     const string FlyGemPrefab = "Modes/FlyGem";
+    const string FlyShieldPrefab = "Modes/FlyShield";
+    const string FlyMagnetPrefab = "Modes/FlyMagnet";
+    const string FlyAcceleratePrefab = "Modes/FlyAccelerate";
 
     // the take-off fly chapter (chapter 11): 0-based, as Data.selectChapterI
     public const int FlyChapter = 10;
@@ -25,11 +28,19 @@ public static partial class GameScenes
         // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
-        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); });
+        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); AddFlyPickups(); });
         Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); });
         Frames.RegisterPrefab(FlyCloudPrefab, go => DefaultState(go.AddComponent<Animator>(), "fly_cloud"));
         Frames.RegisterPrefab(FlyCoinsPrefab, BuildFlyCoins);
-        Frames.RegisterPrefab(FlyGemPrefab, BuildFlyGem);
+        Frames.RegisterPrefab(FlyGemPrefab, go => FlyProp(go, Props.PropType.Gem));
+        Frames.RegisterPrefab(FlyShieldPrefab, go =>
+        {
+            Props shield = FlyProp(go, Props.PropType.Shield);
+            shield.shieldTm = 10f;
+            shield.shieldVal = 200;
+        });
+        Frames.RegisterPrefab(FlyMagnetPrefab, go => FlyProp(go, Props.PropType.Magnet));
+        Frames.RegisterPrefab(FlyAcceleratePrefab, go => FlyProp(go, Props.PropType.Accelerate).accelerateTm = 3f);
         Frames.RegisterPrefab(TrialDropPrefab, BuildTrialDrop);
         Scene(BtnEndless.sceneName, BuildEndLessScene);
         Setter("GamePanel", SetGamePanelModes);
@@ -205,6 +216,21 @@ public static partial class GameScenes
         };
     }
 
+    // the take-off chapter's pickups, two waves between its first and its last: 3 s on a shield and a magnet left of the
+    // first gem, with a gem below the magnet out of the plane's reach (the magnet pulls it in); 3 s later an accelerate
+    static void AddFlyPickups()
+    {
+        FlyShootModel fly = UnityEngine.Object.FindObjectOfType<FlyShootModel>();
+        FlyEnemyWave waves = fly.flyEnemyWave.GetComponent<FlyEnemyWave>();
+        waves.enemyCreatWaves = new[]
+        {
+            waves.enemyCreatWaves[0],
+            FlyWave(fly, "Pickups1", 3f, FlyItem(FlyShieldPrefab, 0.5f, 0.75f), FlyItem(FlyMagnetPrefab, 0.25f, 0.75f), FlyItem(FlyGemPrefab, 0.25f, 0.35f)),
+            FlyWave(fly, "Pickups2", 3f, FlyItem(FlyAcceleratePrefab, 0.5f, 0.25f)),
+            waves.enemyCreatWaves[1],
+        };
+    }
+
     // the distance chapter: ReachEndFlyMode on the waves counts 5 units a second (15 while sped up) and wins at the chapter's
     // target distance (20 s), long before its last wave (60 s after the first)
     static void AddFlyDistance()
@@ -248,17 +274,21 @@ public static partial class GameScenes
         spawn.lifeTm = 12f;
     }
 
-    // a gem: +1 diamond to the plane that touches it
-    static void BuildFlyGem(GameObject go)
+    // a pickup the plane flies into (Props): a gem (+1 diamond), a shield (200 points for 10 s), a magnet (its 10 s: coins
+    // and gems within 10 units fly to the plane), an accelerate (3 s: the plane rushes, what is in the sky rushes past);
+    // its MovePathControl takes the wave's paths and lets go when the magnet pulls it or the sky rushes
+    static Props FlyProp(GameObject go, Props.PropType type)
     {
         CapsuleCollider body = go.AddComponent<CapsuleCollider>();
         body.isTrigger = true;
         body.radius = 0.5f;
         go.AddComponent<Rigidbody>().isKinematic = true;
-        Props gem = go.AddComponent<Props>();
-        gem.objEnum = ObjectEnum.OBJ_Goods;
-        gem.propType = Props.PropType.Gem;
-        gem.attractSpeed = 20f;
+        go.AddComponent<MovePathControl>();
+        Props prop = go.AddComponent<Props>();
+        prop.objEnum = ObjectEnum.OBJ_Goods;
+        prop.propType = type;
+        prop.attractSpeed = 20f;
+        return prop;
     }
     #endregion
 
@@ -308,14 +338,17 @@ public static partial class GameScenes
         mgr.randomStationData = null;
         GameObject station = Frames.Create("station", mgr.transform, typeof(Animator), typeof(Station), typeof(Host.StationController));
         station.SetActive(false);
-        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform), sign, station };
+        // the second wave is the boss room (enemy levels as the random waves count them), then the plain room at random
+        mgr.showEnemyList = new System.Collections.Generic.List<string> { "Wave", "BossWave" };
+        mgr.enemyLevelList = new System.Collections.Generic.List<int> { 0, 1 };
+        mgr.prefabList = new System.Collections.Generic.List<GameObject> { road, EndLessWave(mgr.transform, "Wave", false), EndLessWave(mgr.transform, "BossWave", true), sign, station };
     }
 
     // a wave: a combat room (Wave/Room/EnemyCreat, cleared it reports to EndLessModeMgr) placed where the tank stands,
-    // three of the level's pigs
-    static GameObject EndLessWave(Transform parent)
+    // three of the level's pigs; the boss room's last wave brings the level's boss (BOSS_lpz, with the wall its entry moves)
+    static GameObject EndLessWave(Transform parent, string name, bool boss)
     {
-        GameObject wave = new GameObject("Wave");
+        GameObject wave = new GameObject(name);
         wave.transform.SetParent(parent, false);
         Transform holder = new GameObject("Room").transform;
         holder.SetParent(wave.transform, false);
@@ -336,11 +369,22 @@ public static partial class GameScenes
         room.FirstEnemyCreatTm = 1f;
         room.isEndAttackRoom = true;
         GameObject pig = (GameObject)Resources.Load("Level/Pig");
-        room.EnemyWaves = new EnemyCreat.Wave[1];
+        room.EnemyWaves = new EnemyCreat.Wave[boss ? 2 : 1];
         room.EnemyWaves[0] = new EnemyCreat.Wave { BossEnemys = new EnemyCreat.BossClass[0], Enemys = new EnemyClass[3] };
         for (int k = 0; k < 3; k++)
         {
             room.EnemyWaves[0].Enemys[k] = new EnemyClass { Obj = pig, CreatPositionOfView = 0.4f, NextTime = 1f };
+        }
+        if (boss)
+        {
+            room.EnemyWaves[1] = new EnemyCreat.Wave
+            {
+                Enemys = new EnemyClass[0],
+                BossEnemys = new[] { new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(BossPrefab), multipleOfCamera = 0.4f } },
+            };
+            GameObject wall = new GameObject("zudang");
+            wall.transform.SetParent(wave.transform, false);
+            wall.AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 1f);
         }
         wave.SetActive(false);
         return wave;
