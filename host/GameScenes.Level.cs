@@ -91,8 +91,14 @@ public static partial class GameScenes
         room.enemyCreateType = EnemyCreatType.Freedom;
         room.FirstEnemyCreatTm = 1f;
         room.isEndAttackRoom = true;
+        SetRoomWaves(room, ChapterMgr.self.chaptersCtrl[chapter].chapterType == ChapterTargetType.Resuce_Boss, null);
+    }
+
+    // a room's waves: three of the level's pigs; a boss room's last wave brings the level's boss (BOSS_lpz), with the wall
+    // ("zudang") its entry puts behind it
+    static void SetRoomWaves(EnemyCreat room, bool boss, Transform parent)
+    {
         GameObject pig = (GameObject)Resources.Load(PigPrefab);
-        bool boss = ChapterMgr.self.chaptersCtrl[chapter].chapterType == ChapterTargetType.Resuce_Boss;
         room.EnemyWaves = new EnemyCreat.Wave[boss ? 2 : 1];
         room.EnemyWaves[0] = new EnemyCreat.Wave { BossEnemys = new EnemyCreat.BossClass[0], Enemys = new EnemyClass[3] };
         for (int k = 0; k < 3; k++)
@@ -106,7 +112,9 @@ public static partial class GameScenes
                 Enemys = new EnemyClass[0],
                 BossEnemys = new[] { new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(BossPrefab), multipleOfCamera = 0.4f } },
             };
-            new GameObject("zudang").AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 1f);   // the wall BOSS_lpz's entry puts behind it
+            GameObject wall = new GameObject("zudang");
+            wall.transform.SetParent(parent, false);
+            wall.AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 1f);
         }
     }
 

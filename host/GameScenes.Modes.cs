@@ -345,7 +345,7 @@ public static partial class GameScenes
     }
 
     // a wave: a combat room (Wave/Room/EnemyCreat, cleared it reports to EndLessModeMgr) placed where the tank stands,
-    // three of the level's pigs; the boss room's last wave brings the level's boss (BOSS_lpz, with the wall its entry moves)
+    // three of the level's pigs, and in the boss room the level's boss
     static GameObject EndLessWave(Transform parent, string name, bool boss)
     {
         GameObject wave = new GameObject(name);
@@ -368,24 +368,7 @@ public static partial class GameScenes
         room.enemyCreateType = EnemyCreatType.Freedom;
         room.FirstEnemyCreatTm = 1f;
         room.isEndAttackRoom = true;
-        GameObject pig = (GameObject)Resources.Load("Level/Pig");
-        room.EnemyWaves = new EnemyCreat.Wave[boss ? 2 : 1];
-        room.EnemyWaves[0] = new EnemyCreat.Wave { BossEnemys = new EnemyCreat.BossClass[0], Enemys = new EnemyClass[3] };
-        for (int k = 0; k < 3; k++)
-        {
-            room.EnemyWaves[0].Enemys[k] = new EnemyClass { Obj = pig, CreatPositionOfView = 0.4f, NextTime = 1f };
-        }
-        if (boss)
-        {
-            room.EnemyWaves[1] = new EnemyCreat.Wave
-            {
-                Enemys = new EnemyClass[0],
-                BossEnemys = new[] { new EnemyCreat.BossClass { Obj = (GameObject)Resources.Load(BossPrefab), multipleOfCamera = 0.4f } },
-            };
-            GameObject wall = new GameObject("zudang");
-            wall.transform.SetParent(wave.transform, false);
-            wall.AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 1f);
-        }
+        SetRoomWaves(room, boss, wave.transform);
         wave.SetActive(false);
         return wave;
     }
