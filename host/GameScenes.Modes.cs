@@ -1,7 +1,6 @@
 // The start's content for the mode jobs (story dialogue, tutorial, trial role, endless, fly): the Inspector data StoryDialogMgr and TeachMgr hold, the teach panel the UI scene holds, and the panels' children the jobs read, in their plainest form.
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class GameScenes
@@ -494,7 +493,8 @@ public static partial class GameScenes
     }
 
     // the endless settlement: the distance counts up over 1 s; goals, rewards, the suggested role and its buttons are the
-    // chapter settlement's (copies of its parts); Next (BtnNext) goes back to the map and the endless goal page
+    // chapter settlement's (copies of its parts); its buttons are BtnControlEndLessSettle's: Next goes back to the map and
+    // the endless goal page; "EndLessSettleNext", "EndLessSettleBack", "EndLessSettleUnLock", "EndLessSettleUpLV", "EndLessSettleRepair"
     static void SetEndLessSettle(GameObject go)
     {
         PanelEndLessSettle p = go.GetComponent<PanelEndLessSettle>();
@@ -507,6 +507,13 @@ public static partial class GameScenes
         p.settleBtnContrl = Use(p.settleBtnContrl, CopyPart(success.settleBtnContrl, go));
         p.showTanks = Use(p.showTanks, CopyPart(success.showTanks, p.roleShowTF.gameObject));
         p.showPlanes = Use(p.showPlanes, CopyPart(success.showPlanes, p.roleShowTF.gameObject));
+        BtnControlEndLessSettle c = Make<BtnControlEndLessSettle>("BtnControl", go.transform);
+        c.panelEndLessSettle = Use(c.panelEndLessSettle, p);
+        c.btnNext = Use(c.btnNext, AddButton(ref p.btnNextTF));
+        c.btnUnLock = Use(c.btnUnLock, AddButton(p.settleBtnContrl.btnUnLock));
+        c.btnUpLV = Use(c.btnUpLV, AddButton(p.settleBtnContrl.btnUpLv));
+        c.btnRepair = Use(c.btnRepair, AddButton(p.settleBtnContrl.btnRepair));
+        NameButtons(c, "EndLessSettle");
     }
 
     static T CopyPart<T>(T part, GameObject parent) where T : Component
@@ -529,7 +536,8 @@ public static partial class GameScenes
     }
 
     // the endless goal page: as the level goal opens (1 s), the suggested role is the level goal's (a copy of its part);
-    // its Start button carries BtnEndless and starts (repair check, 1 energy) as the level goal's does
+    // its buttons are BtnControlLevelGoalEndLess's: Start (btnEndless, on the start mark with BtnEndless) starts (repair
+    // check, 1 energy) as the level goal's does; "EndLessStart", "EndLessBack", "EndLessUnLock", "EndLessUpLv", "EndLessRepair"
     static void SetEndLessGoal(GameObject go)
     {
         PanelLevelGoalEndLess p = go.GetComponent<PanelLevelGoalEndLess>();
@@ -542,12 +550,17 @@ public static partial class GameScenes
         copy.transform.SetParent(go.transform, false);
         p.goalPush = Use(p.goalPush, copy.GetComponent<GoalPush>());
         p.goalPush.name = "goalPush";
-        GameObject start = p.btnStartTF.gameObject;
-        start.name = "EndLessStart";
-        start.AddComponent<BtnEndless>();
-        start.AddComponent<Host.EndLessGoalButton>().start = true;
-        p.btnExitTF.name = "EndLessBack";
-        p.btnExitTF.gameObject.AddComponent<Host.EndLessGoalButton>();
+        p.btnStartTF.gameObject.AddComponent<BtnEndless>();
+        pushBtnContrl buttons = p.goalPush.pushRoleShow.pushBtnContrl;
+        BtnControlLevelGoalEndLess c = Make<BtnControlLevelGoalEndLess>("BtnControl", go.transform);
+        c.panelLevelGoal = Use(c.panelLevelGoal, p);
+        c.btnEndless = Use(c.btnEndless, AddButton(ref p.btnStartTF));
+        c.btnBack = Use(c.btnBack, AddButton(ref p.btnExitTF));
+        c.btnUnLock = Use(c.btnUnLock, AddButton(buttons.unLockBtn));
+        c.btnUpLv = Use(c.btnUpLv, AddButton(buttons.upLVBtn));
+        c.btnRepair = Use(c.btnRepair, AddButton(buttons.repairBtn));
+        NameButtons(c, "EndLess");
+        c.btnEndless.name = "EndLessStart";
     }
 
     // the teach texts sit in their dialogue boxes, so only the shown box's words are on screen
@@ -568,25 +581,6 @@ public static partial class GameScenes
 
 namespace Host
 {
-    // the Inspector's wiring of the endless goal page's Start and Back buttons (Start passes both repair checks on)
-    public class EndLessGoalButton : MonoBehaviour, IPointerClickHandler
-    {
-        public bool start;
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            PanelLevelGoalEndLess panel = GetComponentInParent<PanelLevelGoalEndLess>();
-            if (start)
-            {
-                panel.BtnStart(true, true);
-            }
-            else
-            {
-                panel.BtnBack();
-            }
-        }
-    }
-
     // an Animator's Update Mode "Unscaled Time" (the Inspector's, not the code's): while the game is paused its state
     // goes on in real time
     public class UnscaledState : MonoBehaviour

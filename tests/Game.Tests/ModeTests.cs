@@ -172,12 +172,13 @@ public class ModeTests
         Assert.Equal(0, Data.self.curPlayerI);
     }
 
-    // #14: the endless goal page (its chapter-map button is hidden; the method is reached) starts endless mode for 1 energy;
+    // #14: the endless goal page (its chapter-map button is hidden; the method is reached): its own Start button
+    // (BtnControlLevelGoalEndLess, clicked by name) starts endless mode for 1 energy;
     // walking on streams roads and brings a wave; cleared, its treasure gives coins; the supply station then repairs for
     // free the first time; the second wave is the boss room: its pigs, then BOSS_lpz, whose death makes it a boss wave
     // (EndLessBossWave 1), so its treasure adds diamonds too (sure the first time: EndLessRewardDiamond1 saved); that
     // wave's station offers a role for money, whose purchase answers unpaid and gives nothing; quitting settles with the
-    // distance, the waves and the rewards; Next goes back to the goal page
+    // distance, the waves and the rewards; its Next (BtnControlEndLessSettle, by name) goes back to the goal page
     [Fact]
     public void EndlessModeRunsWavesTreasureAndSettlement()
     {
@@ -187,8 +188,7 @@ public class ModeTests
         PanelSelectChapter.self.BtnEndLessGoal();
         Frames.Run(2f);
         int energy = PlayerPrefs.GetInt("LItem_3");
-        Frames.Click(PanelLevelGoalEndLess.self.btnStartTF.gameObject);
-        Frames.Run(5f);
+        World.Tap("EndLessStart", 5f);   // BtnControlLevelGoalEndLess's btnEndless
         Assert.Equal(energy - 1, PlayerPrefs.GetInt("LItem_3"));
         Assert.True(Data.self.endlessMode);
         Assert.Equal("敌人没完没了，能走多远走多远！", Said());
@@ -267,8 +267,7 @@ public class ModeTests
         Assert.Equal("2.通过第2站", PanelEndLessSettle.self.settleTarget.targetTexts[1].text);
         Assert.True(Data.self.endLessRewardItemData[0] > reward);   // the second wave's treasure too
         Assert.Equal("x" + Data.self.endLessRewardItemData[0], PanelEndLessSettle.self.settleReward.rewardNums[0].text);
-        PanelEndLessSettle.self.BtnNext();
-        Frames.Run(4f);
+        World.Tap("EndLessSettleNext", 4f);   // BtnControlEndLessSettle's btnNext
         Assert.True(PanelLevelGoalEndLess.bePanelActive());
         Assert.False(Data.self.endlessMode);
     }
