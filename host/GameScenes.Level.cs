@@ -210,6 +210,32 @@ public static partial class GameScenes
         return go;
     }
 
+    // the last tank: a car and the robot it turns into (Player_CarAndRobot), each a tank that can transform; the car turns
+    // as the game starts, the robot back on key 9, each in 1 s (states Transform, TransformCar); the car's transform CD is
+    // 10 hits (FlyBullet and FireBullet count them, not this gun's Bullet0); the robot strikes a pose after 5 s standing
+    static GameObject CarAndRobot(int id, Transform parent)
+    {
+        GameObject go = Frames.Create("Tank" + (id + 1), parent, typeof(Player_CarAndRobot));
+        Player_CarAndRobot pair = go.GetComponent<Player_CarAndRobot>();
+        pair.playerCar = Use(pair.playerCar, Transforming(Tank(id, go.transform), "Car", false));
+        pair.playerRobort = Use(pair.playerRobort, Transforming(Tank(id, go.transform), "Robot", true));
+        return go;
+    }
+
+    // one of the pair: the car's or the robot's form, both at scale 1
+    static Player Transforming(GameObject tank, string name, bool robot)
+    {
+        tank.name = name;
+        Player p = tank.GetComponent<Player>();
+        p.BePlayerTransform = true;
+        p.BeTransformRobot = robot;
+        p.MaxTransformCD = 10;
+        p.initScale_Car = Vector3.one;
+        p.initScale_Robot = Vector3.one;
+        p.MaxSpecialPoseDelayTM = 5;
+        return p;
+    }
+
     // a plane: a body, the Animator (states by FollowC.StateEnum), its bear
     static GameObject Plane(int id, Transform parent)
     {

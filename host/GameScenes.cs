@@ -246,10 +246,10 @@ public static partial class GameScenes
         chapters.chapterCoinsAddNum = 10;
     }
 
-    // 6 tanks carrying Player, 6 planes carrying FollowC (their prefabs: GameScenes.Level.cs)
+    // 6 tanks carrying Player (the last a car and its robot, Player_CarAndRobot), 6 planes carrying FollowC (their prefabs: GameScenes.Level.cs)
     static void SetGamePlayers(GamePlayers players)
     {
-        players.players = Prefabs("GamePlayers/Tanks", Data.MaxPlayer, Tank);
+        players.players = Prefabs("GamePlayers/Tanks", Data.MaxPlayer, (i, root) => i < Data.MaxPlayer - 1 ? Tank(i, root) : CarAndRobot(i, root));
         players.followCs = Array.ConvertAll(Prefabs("GamePlayers/Planes", Data.MaxFollowC, Plane), go => go.GetComponent<FollowC>());
     }
 

@@ -58,6 +58,43 @@ public class LevelTests
         Assert.True(Coins() > 0);
     }
 
+    // the last tank, bought for money (the SDK answering paid), is a car and its robot (Player_CarAndRobot): the car turns
+    // into the robot as the game starts, the robot's gun clears the room's enemies, key 9 turns it back into the car
+    [Fact]
+    public void TheLastTankBoughtForMoneyTurnsIntoTheRobotThatFightsAndBack()
+    {
+        World.PlayChapter(Chapter, () =>
+        {
+            World.Tap("TankLeft", 1.5f);    // from the first tank round to the last
+            LSDK.Payment.TestAnswerPaid = true;
+            try
+            {
+                World.Tap("TankUnLock", 1.5f);
+            }
+            finally
+            {
+                LSDK.Payment.TestAnswerPaid = false;
+            }
+        });
+        Assert.True(GameDataSave.BeHas(RoleType.T_Tank, Data.MaxPlayer - 1));
+        Player_CarAndRobot tank = Player_CarAndRobot.self;
+        Assert.Same(tank.playerRobort, Player.self);
+        Assert.False(tank.playerCar.gameObject.activeSelf);
+
+        EnterRoom();
+        World.Hold(KeyCode.J, 1f);
+        Assert.Equal(Player.StateEnum.Attack, tank.playerRobort.curStateType);
+        Assert.True(tank.playerRobort.NormalAttackTF.gameObject.activeSelf);   // the robot's gun fires
+        World.Hold(KeyCode.J, 6f, () => ChapterMgr.self.CurResucedEnemyNum > 0);
+        Assert.True(ChapterMgr.self.CurResucedEnemyNum > 0);
+        Frames.KeyDown(KeyCode.Alpha9);
+        Frames.Run(1.5f);
+        Assert.Same(tank.playerCar, Player.self);
+        Assert.False(tank.playerRobort.gameObject.activeSelf);
+        Assert.Equal(Player.StateEnum.Move, Player.self.curStateType);
+        Assert.Empty(Frames.Exceptions);
+    }
+
     // the last room cleared: the win animation, the success panel with coins, stars and the chapter passed; Next goes
     // back through "Clear" to the tank selection
     [Fact]

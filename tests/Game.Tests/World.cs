@@ -101,9 +101,9 @@ static class World
         return go;
     }
 
-    // the start, chapters before it passed, the pool, then the chapter with the first tank and plane, as PanelLevelGoal's
-    // Start loads it, until both have arrived, spoken and the game has started
-    public static void PlayChapter(int chapter)
+    // the start, chapters before it passed, the pool, then the chapter with the first tank and plane (or what garage does on
+    // the tank selection), as PanelLevelGoal's Start loads it, until both have arrived, spoken and the game has started
+    public static void PlayChapter(int chapter, Action garage = null)
     {
         Clean();
         GameScenes.Register();
@@ -112,6 +112,11 @@ static class World
         LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);   // the chapter map's red-packet hint seen before
         PanelMainMenu.self.BtnStart();                          // the tank selection, then the pool as its Start loads it
+        if (garage != null)
+        {
+            Frames.Run(1f);
+            garage();
+        }
         UiMgr.self.loadGameData();
         Frames.Run(5f);
         Data.self.selectChapterI = chapter;
