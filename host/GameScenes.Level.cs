@@ -211,8 +211,8 @@ public static partial class GameScenes
     }
 
     // the last tank: a car and the robot it turns into (Player_CarAndRobot), each a tank that can transform; the car turns
-    // as the game starts, the robot back on key 9, each in 1 s (states Transform, TransformCar); the car's transform CD is
-    // 10 hits (FlyBullet and FireBullet count them, not this gun's Bullet0); the robot strikes a pose after 5 s standing
+    // as the game starts and when its transform CD is full (3 hits of its flame), the robot back on key 9, each in 1 s (states
+    // Transform, TransformCar); the robot strikes a pose after 5 s standing
     static GameObject CarAndRobot(int id, Transform parent)
     {
         GameObject go = Frames.Create("Tank" + (id + 1), parent, typeof(Player_CarAndRobot));
@@ -229,10 +229,19 @@ public static partial class GameScenes
         Player p = tank.GetComponent<Player>();
         p.BePlayerTransform = true;
         p.BeTransformRobot = robot;
-        p.MaxTransformCD = 10;
+        p.MaxTransformCD = 3;
         p.initScale_Car = Vector3.one;
         p.initScale_Robot = Vector3.one;
         p.MaxSpecialPoseDelayTM = 5;
+        if (!robot)
+        {
+            // the car's gun is a flame thrower (FireBullet): while it attacks, each 0.3 s it burns the enemies up to 8 ahead,
+            // each hit counting towards its transform (Player.SetAddAnger)
+            UnityEngine.Object.DestroyImmediate(p.NormalAttackTF.GetComponent<SpawnBullet>());
+            FireBullet fire = p.NormalAttackTF.gameObject.AddComponent<FireBullet>();
+            fire.AttackDistance = 8f;
+            fire.FireCd = 0.3f;
+        }
         return p;
     }
 

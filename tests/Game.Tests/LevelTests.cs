@@ -59,7 +59,8 @@ public class LevelTests
     }
 
     // the last tank, bought for money (the SDK answering paid), is a car and its robot (Player_CarAndRobot): the car turns
-    // into the robot as the game starts, the robot's gun clears the room's enemies, key 9 turns it back into the car
+    // into the robot as the game starts, the robot fires, key 9 turns it back into the car, whose hits on the room's
+    // enemies turn it into the robot again
     [Fact]
     public void TheLastTankBoughtForMoneyTurnsIntoTheRobotThatFightsAndBack()
     {
@@ -85,13 +86,16 @@ public class LevelTests
         World.Hold(KeyCode.J, 1f);
         Assert.Equal(Player.StateEnum.Attack, tank.playerRobort.curStateType);
         Assert.True(tank.playerRobort.NormalAttackTF.gameObject.activeSelf);   // the robot's gun fires
-        World.Hold(KeyCode.J, 6f, () => ChapterMgr.self.CurResucedEnemyNum > 0);
-        Assert.True(ChapterMgr.self.CurResucedEnemyNum > 0);
         Frames.KeyDown(KeyCode.Alpha9);
         Frames.Run(1.5f);
         Assert.Same(tank.playerCar, Player.self);
         Assert.False(tank.playerRobort.gameObject.activeSelf);
         Assert.Equal(Player.StateEnum.Move, Player.self.curStateType);
+
+        // the car's hits fill its transform CD, and full it turns into the robot again
+        World.Hold(KeyCode.J, 10f, () => Player.self == tank.playerRobort);
+        Assert.Same(tank.playerRobort, Player.self);
+        Assert.True(ChapterMgr.self.CurResucedEnemyNum > 0);
         Assert.Empty(Frames.Exceptions);
     }
 
