@@ -18,6 +18,7 @@ public static partial class GameScenes
         Frames.RegisterPrefab(BossEscapeCameraPrefab, go => DefaultState(go.AddComponent<Animator>(), "boss_escape"));
         // it walks at 5; rises 10 units a second for 1 s before the sky
         Frames.RegisterBehaviour("MoveBossFly", b => ((MoveBossFly)b).MoveSpeed = 5f);
+        Frames.RegisterBehaviour("HappyBossFly", b => ((HappyBossFly)b).happyACs = new[] { new AudioClip(), new AudioClip() });
         Frames.RegisterBehaviour("LandSkyBossFly", b =>
         {
             LandSkyBossFly sky = (LandSkyBossFly)b;
@@ -47,12 +48,19 @@ public static partial class GameScenes
     }
 
     // the sky's last wave (10 s after the coins) brings the escaped boss back (the pool's same BossFly) from the right of
-    // the view: 12 units left, then its attacks (AttackStart, attacks 0 and 1); the chapter is won once it is gone
+    // the view, high over the plane's line: 12 units left, then its attacks (AttackStart, attacks 0 and 1); then round and
+    // round: back a little, a laugh (Happy 1: AttackStart 1, attack 2 throws its enemies, AttackEnd); down, attacks 0 and 1
+    // again; back to its place; the chapter is won once it is gone
     static void AddBossFlyWave()
     {
         FlyShootModel fly = Object.FindObjectOfType<FlyShootModel>();
-        EnemyInitial boss = FlyItem(BossFlyPrefab, 1.2f, 0.5f);
-        boss.movePaths = new List<AddMovePath> { SkyPath(fly, "BossFlyIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0) };
+        EnemyInitial boss = FlyItem(BossFlyPrefab, 1.2f, 0.8f);
+        boss.movePaths = new List<AddMovePath>
+        {
+            SkyPath(fly, "BossFlyIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0),
+            SkyLoop(fly, "BossFlyLoop", new SkyPoint(new Vector3(0f, 0f, 4f), ObjectBase.StateEnum.Happy, 1),
+                new SkyPoint(new Vector3(0f, -3f, 0f), ObjectBase.StateEnum.AttackStart, 0)),
+        };
         fly.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves[1].enemyCreats = new[] { boss };
     }
 
@@ -81,6 +89,9 @@ public static partial class GameScenes
         }
         boss.bossEscapeCamera = (GameObject)Resources.Load(BossEscapeCameraPrefab);
         boss.attacks = SkyAttacks(go);
+        // attacks 0 and 1 fire fans of shots at the plane below
+        SkyGun(boss.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        SkyGun(boss.attacks[1], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
         boss.DeadMoveDistance = new Vector3(0f, -20f, 0f);
         boss.DeadMoveTime = 1f;
     }

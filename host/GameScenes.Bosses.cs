@@ -8,6 +8,9 @@ public static partial class GameScenes
     const string GTPHWBigPrefab = "Level/Boss_GTPHW_Big";
     const string ShoePigPrefab = "Level/Boss_DDZ";
     const string VirusPrefab = "Level/Boss_Virus";
+    const string SkyBulletPrefab = "Level/SkyBullet";
+    const string VenomPrefab = "Level/VirusVenom";
+    const string VirusBuffPrefab = "Level/VirusBuff";
 
     // the chapters (0-based) whose chapter-table boss is Boss_GTPHW (Boss0_0, then Boss0_1), Boss_DDZ (BossShoePig) and
     // Boss_Virus (Virus); the table needs no change
@@ -40,6 +43,31 @@ public static partial class GameScenes
         // the fly panel's sky-boss warning: its pictures of BossFly (Boss_LJT's chapter) and of the other sky bosses
         Setter("GamePanel", go => go.GetComponent<GamePanel>().flyShootPanel.GetComponent<FlyRunPanel>().bossTexs = new[] { new Texture { name = "bossFly" }, new Texture { name = "bossSky" } });
         Frames.RegisterBehaviour("HappyVirus", b => ((HappyVirus)b).happyACs = new[] { new AudioClip(), new AudioClip() });
+        // the sky's enemy shot: 30 (+1 a chapter), 15 units a second along its line, 3 s
+        Frames.RegisterPrefab(SkyBulletPrefab, go =>
+        {
+            FlyBullet0 shot = go.AddComponent<FlyBullet0>();
+            shot.selfType = FlyBullet.SelfType.Enemy;
+            shot.Damage = 30;
+            shot.DamageAddWithLevel = 1;
+            shot.moveSpeed = 15f;
+            shot.autoDestroyDelayTime = 3f;
+        });
+        // the Virus's venom: 20, 10 units a second in a wave 1 unit high; on the plane it leaves a VirusBuff (5 s: the plane
+        // is slowed while it sticks)
+        Frames.RegisterPrefab(VenomPrefab, go =>
+        {
+            FlyBullet1 venom = go.AddComponent<FlyBullet1>();
+            venom.selfType = FlyBullet.SelfType.Enemy;
+            venom.Damage = 20;
+            venom.moveSpeed = 10f;
+            venom.isAutoDestroy = true;
+            venom.autoDestroyDelayTime = 4f;
+            venom.a = 1f;
+            venom.b = 0.5f;
+            venom.hitBiontEffectObj = (GameObject)Resources.Load(VirusBuffPrefab);
+        });
+        Frames.RegisterPrefab(VirusBuffPrefab, go => go.AddComponent<VirusBuff>().buffTm = 5f);
     }
 
     // the chapter's boss wave brings that boss, that far into the view
@@ -128,7 +156,7 @@ public static partial class GameScenes
     }
 
     // the Virus chapter: a fly chapter (take-off a few steps on) whose sky has one wave, 2 s after the take-off: the Virus,
-    // coming in from the right of the view along its paths; the chapter is won once it is gone
+    // coming in from the right of the view, high over the plane's line, along its paths; the chapter is won once it is gone
     static void AddVirusWave()
     {
         FlyShootModel fly = Object.FindObjectOfType<FlyShootModel>();
@@ -137,13 +165,16 @@ public static partial class GameScenes
         {
             Object.DestroyImmediate(old.gameObject);
         }
-        EnemyInitial virus = FlyItem(VirusPrefab, 1.2f, 0.5f);
+        EnemyInitial virus = FlyItem(VirusPrefab, 1.2f, 0.8f);
         virus.movePaths = new List<AddMovePath>
         {
-            // in: 12 units left, then the attack's wind-up (AttackStart, attack 0)
+            // in: 12 units left, then the wind-up of attack 0 (AttackStart)
             SkyPath(fly, "VirusIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0),
-            // back a little: a laugh (Happy), then attack 2
-            SkyPath(fly, "VirusHover", new Vector3(0f, 0f, 3f), ObjectBase.StateEnum.Happy, 0),
+            // then round and round: back a little, a laugh (Happy, then attack 2); down, the venom's wind-up (attack 1); on
+            // left, attack 0 again; back to its place
+            SkyLoop(fly, "VirusLoop", new SkyPoint(new Vector3(0f, 0f, 4f), ObjectBase.StateEnum.Happy, 0),
+                new SkyPoint(new Vector3(0f, -3f, 2f), ObjectBase.StateEnum.AttackStart, 1),
+                new SkyPoint(new Vector3(0f, 0f, -2f), ObjectBase.StateEnum.AttackStart, 0)),
         };
         waves.enemyCreatWaves = new[] { FlyWave(fly, "VirusWave", 2f, virus) };
     }
@@ -152,19 +183,58 @@ public static partial class GameScenes
     // interpolator reads a point's change as it passes it)
     static AddMovePath SkyPath(FlyShootModel fly, string name, Vector3 to, ObjectBase.StateEnum state, int index)
     {
+        return SkyLoop(fly, name, new SkyPoint(to, state, index));
+    }
+
+    // a point of a sky path (from where the path starts) where the flyer changes to that state (the index of an attack,
+    // a laugh or a wind-up) and waits out the state's clips (3.5 s)
+    struct SkyPoint
+    {
+        public Vector3 to;
+        public ObjectBase.StateEnum state;
+        public int index;
+
+        public SkyPoint(Vector3 to, ObjectBase.StateEnum state, int index)
+        {
+            this.to = to;
+            this.state = state;
+            this.index = index;
+        }
+    }
+
+    // a path through those points (5 units a second), then a step on; with more than one point it comes back to its start,
+    // which leads onto the path again (PathPointItem.BeTracker), so the flyer goes round it for good
+    static AddMovePath SkyLoop(FlyShootModel fly, string name, params SkyPoint[] points)
+    {
         Transform path = new GameObject(name).transform;
         path.SetParent(fly.transform, false);
-        Vector3[] points = { Vector3.zero, to, to + new Vector3(0f, 0f, -1f) };
+        MovePathInformation info = path.gameObject.AddComponent<MovePathInformation>();
+        bool loop = points.Length > 1;
         for (int i = 0; i < points.Length; i++)
         {
-            Transform point = new GameObject("P" + i).transform;
-            point.SetParent(path, false);
-            point.localPosition = points[i];
+            PathPointItem item = SkyPathPoint(path, points[i].to).AddComponent<PathPointItem>();
+            item.BeChangeAni = true;
+            item.changeAnimaType = new ChangeAnimaType { bossState = points[i].state, enemyState = points[i].state, index = points[i].index };
+            item.StopTime = 3.5f;
         }
-        PathPointItem item = path.GetChild(1).gameObject.AddComponent<PathPointItem>();
-        item.BeChangeAni = true;
-        item.changeAnimaType = new ChangeAnimaType { bossState = state, index = index };
+        Vector3 last = points[points.Length - 1].to;
+        if (loop)
+        {
+            PathPointItem back = SkyPathPoint(path, Vector3.zero).AddComponent<PathPointItem>();
+            back.BeTracker = true;
+            back.pathTracker = info;
+            last = Vector3.zero;
+        }
+        SkyPathPoint(path, last + (last - (loop ? points[points.Length - 1].to : Vector3.zero)).normalized);
         return new AddMovePath { movePath = path, moveSpeed = 5f };
+    }
+
+    static GameObject SkyPathPoint(Transform path, Vector3 at)
+    {
+        Transform point = new GameObject("P" + path.childCount).transform;
+        point.SetParent(path, false);
+        point.localPosition = at;
+        return point.gameObject;
     }
 
     // Virus (粉色病毒): its model's Animator first, a capsule on the Enemy layer, 3000 HP, moved by its paths
@@ -184,6 +254,10 @@ public static partial class GameScenes
         virus.baseHp = 3000;
         virus.HurtAniDelayTime = 1f;
         virus.attacks = SkyAttacks(go);
+        // attacks 0 and 2 fire a fan of shots at the plane below, attack 1 a curtain of venom
+        SkyGun(virus.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        SkyGun(virus.attacks[1], VenomPrefab, 5, Vector3.zero, new Vector3(0f, -2f, 0f));
+        SkyGun(virus.attacks[2], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
         Frames.Create("Venom", go.transform, typeof(Animator), typeof(Host.VenomModel), typeof(Venom));
     }
 
@@ -199,6 +273,20 @@ public static partial class GameScenes
             attacks[i] = attack.AddComponent<NormalSkill>();
         }
         return attacks;
+    }
+
+    // an attack's gun (SpawnBullet, shown and hidden with the attack): that many of the prefab, one a frame, each turned
+    // (down: +x) and shifted (in the attacker's frame) by the step more than the one before
+    static void SkyGun(NormalSkill attack, string prefab, int count, Vector3 turn, Vector3 shift)
+    {
+        SpawnBullet gun = Frames.Create("Gun", attack.transform, typeof(SpawnBullet)).GetComponent<SpawnBullet>();
+        gun.isHideByOther = true;
+        gun.SpawnObjs = new[] { (GameObject)Resources.Load(prefab) };
+        gun._Spawns = new SpawnBullet.Spawn[count];
+        for (int i = 0; i < count; i++)
+        {
+            gun._Spawns[i] = new SpawnBullet.Spawn { WaveNum = 1, SpawnNum = 1, AddRotateV3 = turn * i, addPositionV3 = shift * i };
+        }
     }
 }
 

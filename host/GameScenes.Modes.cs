@@ -70,6 +70,10 @@ public static partial class GameScenes
             plane.flyMoveASpeed = 60f;   // fly mode: the dragged plane speeds up 60 units/s each second
             plane.gameObject.layer = LayerMask.NameToLayer("Player");   // in the sky the plane is the one that picks up coins and props
             plane.gameObject.tag = "Player";
+            // the Virus's venom sticks at three points of the plane; each slows it 15%, and every 5 units flown shake 1 s off
+            plane.buffPoints = Stands(plane.transform, 3);
+            plane.disToReduceTm = 5f;
+            plane.reduceTmVal = 1f;
         }
         Data data = UnityEngine.Object.FindObjectOfType<Data>();
         data.FlyModelChangeAni = Use(data.FlyModelChangeAni, (GameObject)Resources.Load(FlyCloudPrefab));
@@ -404,7 +408,7 @@ public static partial class GameScenes
     }
 
     // the game panel's endless and fly parts: the wave tip's two looks (a wave number, the last wave), the role tip's two
-    // pictures; the fly panel with its "start" banner (1 s)
+    // pictures; the fly panel with its "start" banner and its sky boss warning (1 s each)
     static void SetGamePanelModes(GameObject go)
     {
         GamePanel game = go.GetComponent<GamePanel>();
@@ -412,7 +416,11 @@ public static partial class GameScenes
         {
             FlyRunPanel fly = Frames.Create("flyShootPanel", go.transform, typeof(FlyRunPanel)).GetComponent<FlyRunPanel>();
             game.flyShootPanel = Use(game.flyShootPanel, fly.gameObject);
+            // the "start" banner and the sky boss's warning each play their own clip (1 s) when shown
+            fly.flyStartAni = Use(fly.flyStartAni, fly.flyStart.AddComponent<Animator>());
             DefaultState(fly.flyStartAni, "fly_start");
+            fly.flyBossComeWarnAni = Use(fly.flyBossComeWarnAni, fly.flyBossComeWarn.AddComponent<Animator>());
+            DefaultState(fly.flyBossComeWarnAni, "fly_boss_warn");
         }
         TaskTip tip = game.taskShow.taskTip;
         if (tip.waveType.Length == 0)

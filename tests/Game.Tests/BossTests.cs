@@ -11,7 +11,8 @@ public class BossTests
     // chapter 20 (Boss_DDZ): after the pigs the boss wave brings BossShoePig; it drives in invincible, its pigs taunt, it
     // fires its gun, the pigs start the special attacks (attack 1); its HP shows on GamePanel; at its death the pigs jump
     // down, taunt and run off with it, and that wins the chapter. Chapter 15 (Boss_Virus), a fly chapter: after the
-    // take-off the sky's wave brings the Virus; it flies in, winds up, laughs and attacks along its paths while the plane
+    // take-off the sky's wave brings the Virus with its warning; it flies in high, winds up, laughs and attacks round its
+    // paths: its shots hurt the plane left alone below it, its venom sticks to it; steered up into its line the plane
     // shoots it; its HP shows, and its death wins the chapter
     [Fact]
     public void EachBossComesItsStatesRunItsHpShowsAndItsDeathWins()
@@ -70,14 +71,34 @@ public class BossTests
             virus = Object.FindObjectOfType<Virus>();
         }
         Assert.Equal(1, Data.self.curAttackBossNum);
+        FlyRunPanel flyPanel = GamePanel.self.flyShootPanel.GetComponent<FlyRunPanel>();
+        Assert.True(flyPanel.flyBossComeWarn.activeSelf);   // its warning shows for its clip
+        int planeHp = FollowC.self.curHp;
         for (float t = 0f; t < 10f && !(virus.curStateType == ObjectBase.StateEnum.Attack && virus.curAttackI == 2); t += Frames.Step)
         {
-            Frames.Advance();      // in, the wind-up, the laugh, attack 2
+            Frames.Advance();      // in, the wind-up, attack 0, the laugh, attack 2
         }
+        Assert.False(flyPanel.flyBossComeWarn.activeSelf);
         Assert.Equal(ObjectBase.StateEnum.Attack, virus.curStateType);
+        Assert.True(FollowC.self.curHp < planeHp);   // its shots reach the plane left alone below it
+        Assert.Equal(virus.maxHp, virus.curHp);       // out of the plane's line
+        for (float t = 0f; t < 10f && Object.FindObjectOfType<VirusBuff>() == null; t += Frames.Step)
+        {
+            Frames.Advance();      // round its path: attack 1's venom sticks to the plane
+        }
+        Assert.True(Object.FindObjectOfType<VirusBuff>().buffIndex >= 0);
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(960, 540 + 480 * k / 15f, 0));   // up into its line (slowed by the venom)
+            Frames.Advance();
+        }
+        Frames.Run(2f);
         Assert.True(virus.curHp < virus.maxHp);
         Assert.Equal(virus.curHp * 100 / virus.maxHp + "%", GamePanel.self.bossHp.hpB.text);
-        Frames.Run(10f);
+        for (float t = 0f; t < 20f && !Data.self.isGameWin; t += 0.5f)
+        {
+            Frames.Run(0.5f);
+        }
         Assert.True(Data.self.isGameWin);
         Assert.False(virus.gameObject.activeSelf);
         Assert.Equal(0, Data.self.curAttackBossNum);

@@ -353,8 +353,9 @@ public class ModeTests
 
     // the flying boss (chapter 10, Boss_LJT's): the boss wave brings BossFly, fought on the ground with its HP bar; below half HP it
     // taunts, rises into the sky and the Path_FlySky dialogue starts fly mode; it escapes, the plane takes the sky and is
-    // steered by drag; the sky's last wave brings the boss back (Path_LJAppear), the plane steered into its line shoots its
-    // HP down, it dies there (DeadReady, Dead, it falls) and that wins the chapter
+    // steered by drag; the sky's last wave brings the boss back (Path_LJAppear) high over the plane, whose HP its shots
+    // take; the plane steered into its line shoots its HP down, it dies there (DeadReady, Dead, it falls) and that wins
+    // the chapter
     [Fact]
     public void FlyingBossEscapesIntoTheSkyAndItsDialogueStartsFlyMode()
     {
@@ -388,7 +389,7 @@ public class ModeTests
         Vector3 before = FollowC.self.transform.position;
         for (int k = 0; k <= 15; k++)
         {
-            Frames.SetMouse(true, new Vector3(960 + 470 * k / 15f, 540 + 270 * k / 15f, 0));   // a drag up and right
+            Frames.SetMouse(true, new Vector3(960 + 470 * k / 15f, 540, 0));   // a drag right
             Frames.Advance();
         }
         Frames.Run(2f);
@@ -396,29 +397,51 @@ public class ModeTests
 
         for (float t = 0f; t < 20f && !PanelStoryDialog.bePanelActive(); t += 0.5f)
         {
-            Frames.Run(0.5f);      // the coins, then the boss's wave: it flies back in from the right
+            Frames.Run(0.5f);      // the coins, then the boss's wave: it flies back in from the right, high over the plane
         }
         Assert.True(boss.gameObject.activeSelf);
         Assert.True(boss.BeFlyInSky);
         Assert.Equal(ObjectBase.StateEnum.SkyMove, boss.curStateType);
         Assert.Equal("我又回来了，看招！", Said());
         PanelStoryDialog.self.BtnTouch();
-        Frames.Run(4f);            // on along its path to its attacks (0, then 1), out of the plane's line
-        Assert.Equal(ObjectBase.StateEnum.SkyMove, boss.curStateType);
-        Assert.Equal(boss.maxHp, boss.curHp);
-        for (int k = 0; k <= 30; k++)
+        int planeHp = FollowC.self.curHp;
+        for (float t = 0f; t < 10f && FollowC.self.curHp == planeHp; t += Frames.Step)
         {
-            Frames.SetMouse(true, new Vector3(1430, 540 + 270 * Mathf.Abs(15 - k) / 15f, 0));   // down to its height, in the line of fire, and up again
+            Frames.Advance();      // on along its path to its attacks (0, then 1): its shots reach the plane below it
+        }
+        Assert.True(FollowC.self.curHp < planeHp);
+        Assert.Equal(boss.maxHp, boss.curHp);   // out of the plane's line
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(1430, 540 + 390 * k / 15f, 0));   // up to its height, in the line of fire
+            Frames.Advance();
+        }
+        Frames.Run(1f);
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(1430, 930 - 390 * k / 15f, 0));   // and down again
             Frames.Advance();
         }
         Assert.InRange(boss.curHp, 1, boss.maxHp - 1);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
-        Frames.Run(3f);            // hurt, it waits in the sky (SkyIdle) and does not fly off again
-        Assert.Equal(ObjectBase.StateEnum.SkyIdle, boss.curStateType);
+        bool idle = false, gas = false;
+        for (float t = 0f; t < 3f; t += Frames.Step)
+        {
+            Frames.Advance();      // hurt, it waits in the sky (SkyIdle) and does not fly off again
+            idle |= boss.curStateType == ObjectBase.StateEnum.SkyIdle;
+            gas |= boss.curStateType == ObjectBase.StateEnum.SkyGas;
+        }
+        Assert.True(idle);
+        Assert.False(gas);
         Assert.True(boss.gameObject.activeSelf);
+        for (float t = 0f; t < 10f && boss.curStateType != ObjectBase.StateEnum.Attack; t += Frames.Step)
+        {
+            Frames.Advance();      // its path leads it to attack again
+        }
+        Assert.Equal(ObjectBase.StateEnum.Attack, boss.curStateType);
         for (int k = 0; k <= 15; k++)
         {
-            Frames.SetMouse(true, new Vector3(1430, 810 - 270 * k / 15f, 0));   // down again
+            Frames.SetMouse(true, new Vector3(1430, 540 + 390 * k / 15f, 0));   // up again
             Frames.Advance();
         }
         for (float t = 0f; t < 10f && boss.curStateType != ObjectBase.StateEnum.DeadReady; t += Frames.Step)

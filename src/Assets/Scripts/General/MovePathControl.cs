@@ -147,15 +147,27 @@ public class MovePathControl : MonoBehaviour
     //到达带 PathPointItem 的路径点
     void OnPathPoint(PathPointItem pointItem)
     {
-        if (pointItem.BeChangeAni && myObject)
+        if (pointItem.BeChangeAni && myObject && !myObject.isDead)
         {
             ChangeAnimaType change = pointItem.changeAnimaType;
             ObjectBase.StateEnum state = myObject.isBoss ? change.bossState : change.enemyState;
-            if (state == ObjectBase.StateEnum.Attack)
+            //天上的 Boss 自己按序号记下攻击、嘲笑、起手
+            if (myObject is Virus)
             {
-                myObject.curAttackI = change.index;
+                ((Virus)myObject).PathControl(state, change.index);
             }
-            myObject.SetState(state);
+            else if (myObject is BossFly)
+            {
+                ((BossFly)myObject).PathControl(state, change.index);
+            }
+            else
+            {
+                if (state == ObjectBase.StateEnum.Attack)
+                {
+                    myObject.curAttackI = change.index;
+                }
+                myObject.SetState(state);
+            }
         }
         if (pointItem.BeSpecialDialogAni)
         {
