@@ -67,7 +67,7 @@ public static partial class GameScenes
     // BossFly: its model's Animator (the states find the boss as the model's parent; Host.BossFlyController plays the
     // controller's sub-states), a capsule on the Enemy layer, 2000 HP (one bar a 400), to the sky below half HP; a face
     // texture per FaceType; its escape camera's clip (1 s) carries it off; in the sky it follows its paths (MovePathControl),
-    // attacks, and at its death falls 20 units in 1 s
+    // attacks (fans of shots, then it throws its enemies), and at its death falls 20 units in 1 s
     static void BuildBossFly(GameObject go)
     {
         go.SetActive(false);   // the pool shows it when it spawns
@@ -88,10 +88,26 @@ public static partial class GameScenes
             boss.FaceTextures[i] = new Texture { name = "face" + i };
         }
         boss.bossEscapeCamera = (GameObject)Resources.Load(BossEscapeCameraPrefab);
-        boss.attacks = SkyAttacks(go);
+        boss.attacks = SkyAttacks(go, 3);
         // attacks 0 and 1 fire fans of shots at the plane below
         SkyGun(boss.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
         SkyGun(boss.attacks[1], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        // attack 2 throws its enemies into the plane's line (7 units below it, give or take 1), a DaZuiEnemy, then 0.5 s
+        // later an EliteEnemy, each flying 60 units ahead of it; the thrower hides itself when done, which ends the attack
+        ThrowEnemys thrower = (ThrowEnemys)Frames.AddComponent(boss.attacks[2].gameObject, typeof(ThrowEnemys));
+        thrower.throwPoint.localPosition = new Vector3(0f, -7f, 0f);
+        thrower.bossTF = Use(thrower.bossTF, go.transform);
+        thrower.throwHandEffect = Use(thrower.throwHandEffect, null);
+        thrower.yRange = 1f;
+        Transform path = new GameObject("ThrowPath").transform;
+        path.SetParent(boss.attacks[2].transform, false);
+        SkyPathPoint(path, new Vector3(0f, 0f, 60f));
+        List<AddMovePath> ahead = new List<AddMovePath> { new AddMovePath { movePath = path, moveSpeed = 5f } };
+        thrower.enemys = new[]
+        {
+            new ThrowEnemy { nomalEnemy = (GameObject)Resources.Load(DaZuiEnemyPrefab), ThrowNextTime = 0.5f, addMovePaths = ahead },
+            new ThrowEnemy { nomalEnemy = (GameObject)Resources.Load(EliteEnemyPrefab), ThrowNextTime = 0.5f, addMovePaths = ahead },
+        };
         boss.DeadMoveDistance = new Vector3(0f, -20f, 0f);
         boss.DeadMoveTime = 1f;
     }

@@ -176,18 +176,28 @@ public static partial class GameScenes
                 new SkyPoint(new Vector3(0f, -3f, 2f), ObjectBase.StateEnum.AttackStart, 1),
                 new SkyPoint(new Vector3(0f, 0f, -2f), ObjectBase.StateEnum.AttackStart, 0)),
         };
-        waves.enemyCreatWaves = new[] { FlyWave(fly, "VirusWave", 2f, virus) };
+        // 8 s after it an EyeEnemy
+        virus.NextTime = 8f;
+        waves.enemyCreatWaves = new[] { FlyWave(fly, "VirusWave", 2f, virus, SkyEnemyItem(fly, EyeEnemyPrefab, 0.75f, ObjectBase.StateEnum.Attack)) };
     }
 
     // a sky boss's path from its place to that point (5 units a second), where it changes to that state, then a step on (the
     // interpolator reads a point's change as it passes it)
     static AddMovePath SkyPath(FlyShootModel fly, string name, Vector3 to, ObjectBase.StateEnum state, int index)
     {
-        return SkyLoop(fly, name, new SkyPoint(to, state, index));
+        return SkyRoute(fly, name, false, new SkyPoint(to, state, index));
+    }
+
+    // a path round those points that comes back to its start, which leads onto the path again (PathPointItem.BeTracker):
+    // the flyer goes round it for good
+    static AddMovePath SkyLoop(FlyShootModel fly, string name, params SkyPoint[] points)
+    {
+        return SkyRoute(fly, name, true, points);
     }
 
     // a point of a sky path (from where the path starts) where the flyer changes to that state (the index of an attack,
-    // a laugh or a wind-up) and waits out the state's clips (3.5 s)
+    // a laugh or a wind-up); at an attack, a laugh or a wind-up it waits out the state's clips (3.5 s), at a dialogue it
+    // shows its speech bubble (FlyDialog)
     struct SkyPoint
     {
         public Vector3 to;
@@ -202,30 +212,33 @@ public static partial class GameScenes
         }
     }
 
-    // a path through those points (5 units a second), then a step on; with more than one point it comes back to its start,
-    // which leads onto the path again (PathPointItem.BeTracker), so the flyer goes round it for good
-    static AddMovePath SkyLoop(FlyShootModel fly, string name, params SkyPoint[] points)
+    // a path through those points (5 units a second), then a step on; a round one comes back to its start first
+    static AddMovePath SkyRoute(FlyShootModel fly, string name, bool loop, params SkyPoint[] points)
     {
         Transform path = new GameObject(name).transform;
         path.SetParent(fly.transform, false);
         MovePathInformation info = path.gameObject.AddComponent<MovePathInformation>();
-        bool loop = points.Length > 1;
         for (int i = 0; i < points.Length; i++)
         {
+            ObjectBase.StateEnum state = points[i].state;
             PathPointItem item = SkyPathPoint(path, points[i].to).AddComponent<PathPointItem>();
             item.BeChangeAni = true;
-            item.changeAnimaType = new ChangeAnimaType { bossState = points[i].state, enemyState = points[i].state, index = points[i].index };
-            item.StopTime = 3.5f;
+            item.changeAnimaType = new ChangeAnimaType { bossState = state, enemyState = state, index = points[i].index };
+            bool act = state == ObjectBase.StateEnum.Attack || state == ObjectBase.StateEnum.AttackStart || state == ObjectBase.StateEnum.Happy;
+            item.StopTime = act ? 3.5f : 0f;
+            item.BeSpecialDialogAni = state == ObjectBase.StateEnum.Dialog;
         }
         Vector3 last = points[points.Length - 1].to;
+        Vector3 before = points.Length > 1 ? points[points.Length - 2].to : Vector3.zero;
         if (loop)
         {
             PathPointItem back = SkyPathPoint(path, Vector3.zero).AddComponent<PathPointItem>();
             back.BeTracker = true;
             back.pathTracker = info;
+            before = last;
             last = Vector3.zero;
         }
-        SkyPathPoint(path, last + (last - (loop ? points[points.Length - 1].to : Vector3.zero)).normalized);
+        SkyPathPoint(path, last + (last - before).normalized);
         return new AddMovePath { movePath = path, moveSpeed = 5f };
     }
 
@@ -253,7 +266,7 @@ public static partial class GameScenes
         virus.isBoss = true;
         virus.baseHp = 3000;
         virus.HurtAniDelayTime = 1f;
-        virus.attacks = SkyAttacks(go);
+        virus.attacks = SkyAttacks(go, 3);
         // attacks 0 and 2 fire a fan of shots at the plane below, attack 1 a curtain of venom
         SkyGun(virus.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
         SkyGun(virus.attacks[1], VenomPrefab, 5, Vector3.zero, new Vector3(0f, -2f, 0f));
@@ -261,11 +274,11 @@ public static partial class GameScenes
         Frames.Create("Venom", go.transform, typeof(Animator), typeof(Host.VenomModel), typeof(Venom));
     }
 
-    // a sky boss's three attacks (hidden until the attack state shows them)
-    static NormalSkill[] SkyAttacks(GameObject boss)
+    // a flyer's attacks (hidden until the attack state shows them)
+    static NormalSkill[] SkyAttacks(GameObject boss, int count)
     {
-        NormalSkill[] attacks = new NormalSkill[3];
-        for (int i = 0; i < 3; i++)
+        NormalSkill[] attacks = new NormalSkill[count];
+        for (int i = 0; i < count; i++)
         {
             GameObject attack = new GameObject("Attack" + i);
             attack.transform.SetParent(boss.transform, false);

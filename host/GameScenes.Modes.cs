@@ -28,8 +28,10 @@ public static partial class GameScenes
         // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
-        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); AddFlyPickups(); });
-        Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); });
+        // chapter 9's sky brings an EyeEnemy and an EliteEnemy 2 s after its first wave, chapter 11's an EliteEyeEnemy and a
+        // DaZuiEnemy 8 s after its pickups (once their accelerate is over)
+        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); AddFlyPickups(); AddSkyEnemyWave(2, 8f, EliteEyeEnemyPrefab, DaZuiEnemyPrefab); });
+        Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); AddSkyEnemyWave(0, 2f, EyeEnemyPrefab, EliteEnemyPrefab); });
         Frames.RegisterPrefab(FlyCloudPrefab, go => DefaultState(go.AddComponent<Animator>(), "fly_cloud"));
         Frames.RegisterPrefab(FlyCoinsPrefab, BuildFlyCoins);
         Frames.RegisterPrefab(FlyGemPrefab, go => FlyProp(go, Props.PropType.Gem));
@@ -56,6 +58,7 @@ public static partial class GameScenes
             panel.btnTry.name = "BtnTry";
         });
         RegisterBossFly();
+        RegisterSkyEnemies();
     }
 
     #region 第一个场景：剧情对话与教学的数据
@@ -82,6 +85,7 @@ public static partial class GameScenes
         chapters.chaptersCtrl[FlyDistanceChapter].targetDis = FlyDistance;
         chapters.NewPlayerEffect = Use(chapters.NewPlayerEffect, (GameObject)Resources.Load(TrialDropPrefab));
         SetBossFlyDialogs(UnityEngine.Object.FindObjectOfType<StoryDialogMgr>());
+        SetSkyEnemyData(data);
 
         // the UI scene's PanelTeach: an inactive child of the canvas (InitGame finds it by name)
         GameObject teach = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PanelTeach"));

@@ -276,7 +276,9 @@ public class ModeTests
     // fly mode: chapter 11's take-off point sends the plane up; FlyShootModel runs, the plane follows a drag onto the first
     // wave's gem (+1 diamond) and into its line of coins (+3 each); the next wave's pickups: left through the shield (it
     // shows) onto the magnet, which pulls in the gem below it, out of the plane's reach (+1 diamond); then the accelerate:
-    // the plane rushes (Accelerate) for 3 s and flies on; when the last wave is over the chapter is won
+    // the plane rushes (Accelerate) for 3 s and flies on; back in the middle, the enemies' wave: the EliteEyeEnemy's shots
+    // from above take its HP, the DaZuiEnemy in its line falls to its gun and leaves a coin; when the last wave is over
+    // the chapter is won
     [Fact]
     public void FlyChapterTakesOffPicksUpWhatTheDragReachesAndIsWonWhenItsWavesEnd()
     {
@@ -326,13 +328,35 @@ public class ModeTests
         Assert.Equal(FollowC.StateEnum.FlyShoot_Attack, FollowC.self.curStateType);
         Assert.False(Data.self.isGameWin);
 
-        Frames.Run(7f);
+        for (int k = 0; k <= 15; k++)
+        {
+            Frames.SetMouse(true, new Vector3(960, 270 + 270 * k / 15f, 0));   // back up to the middle
+            Frames.Advance();
+        }
+        int hp = FollowC.self.curHp;
+        DaZuiEnemy mouth = null;
+        for (float t = 0f; t < 20f && (mouth == null || FollowC.self.curHp == hp); t += Frames.Step)
+        {
+            Frames.Advance();      // the enemies' wave: the EliteEyeEnemy fires from above, the DaZuiEnemy flies in its line
+            mouth = mouth ?? Object.FindObjectOfType<DaZuiEnemy>();
+        }
+        Assert.True(FollowC.self.curHp < hp);
+        Assert.True(mouth.curHp <= 0);   // it fell to the plane's gun and left its coin in the sky
+        Assert.Contains(Object.FindObjectsOfType<Coin>(), c => c.transform.position.z > FollowC.self.transform.position.z + 10f);
+        Assert.False(Data.self.isGameWin);
+
+        for (float t = 0f; t < 40f && !Data.self.isGameWin; t += 0.5f)
+        {
+            Frames.Run(0.5f);
+        }
         Assert.True(Data.self.isGameWin);
+        Frames.Run(3f);
         Assert.True(PanelGameSuccess.bePanelActive());
     }
 
     // fly mode to a distance (chapter 9, ChapterTargetType.FlyDistance): ReachEndFlyMode counts 5 units a second and wins
-    // at the chapter's 100, while the waves still run
+    // at the chapter's 100, while the waves still run; on the way the EyeEnemy's shots take the plane's HP and the
+    // EliteEnemy falls to its gun
     [Fact]
     public void FlyDistanceChapterIsWonAtItsTargetDistance()
     {
@@ -343,7 +367,15 @@ public class ModeTests
         {
             Frames.Run(1f);
         }
-        Frames.Run(18f);
+        int hp = FollowC.self.curHp;
+        EliteEnemy elite = null;
+        for (float t = 0f; t < 18f; t += 0.5f)
+        {
+            Frames.Run(0.5f);      // its enemies: the EyeEnemy fires from above, the EliteEnemy flies in the plane's line
+            elite = elite ?? Object.FindObjectOfType<EliteEnemy>();
+        }
+        Assert.True(FollowC.self.curHp < hp);
+        Assert.True(elite.curHp <= 0);   // it fell to the plane's gun
         Assert.InRange(FlyShootModel.self.showDis, 85, 99);
         Assert.False(Data.self.isGameWin);
         Frames.Run(3f);
