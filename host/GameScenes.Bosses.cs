@@ -156,7 +156,8 @@ public static partial class GameScenes
     }
 
     // the Virus chapter: a fly chapter (take-off a few steps on) whose sky has one wave, 2 s after the take-off: the Virus,
-    // coming in from the right of the view, high over the plane's line, along its paths; the chapter is won once it is gone
+    // coming in from the right of the view, high over the plane's line, along its paths, and an EyeEnemy; the chapter is won
+    // once the Virus is gone
     static void AddVirusWave()
     {
         FlyShootModel fly = Object.FindObjectOfType<FlyShootModel>();
@@ -242,6 +243,7 @@ public static partial class GameScenes
         return new AddMovePath { movePath = path, moveSpeed = 5f };
     }
 
+    // a point of a path, that far from the path's start
     static GameObject SkyPathPoint(Transform path, Vector3 at)
     {
         Transform point = new GameObject("P" + path.childCount).transform;

@@ -13,6 +13,8 @@ public static partial class GameScenes
     // called from RegisterModes: the enemies' prefabs and their bubble
     static void RegisterSkyEnemies()
     {
+        // EyeEnemy fires a fan of shots; EliteEnemy flies into the plane; EliteEyeEnemy does both; DaZuiEnemy flies into it
+        // and bursts (300 HP the small ones, 600 the elites)
         Frames.RegisterPrefab(EyeEnemyPrefab, go => SkyGun(Eyes(SkyEnemy(go, 300, 20, FlyDialog.FlyDialogType.KBW)), SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero));
         Frames.RegisterPrefab(EliteEnemyPrefab, go => Elite(SkyEnemy(go, 600, 3, FlyDialog.FlyDialogType.LD)));
         Frames.RegisterPrefab(EliteEyeEnemyPrefab, go => SkyGun(Eyes(Elite(SkyEnemy(go, 600, 3, FlyDialog.FlyDialogType.CYB))), SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero));
