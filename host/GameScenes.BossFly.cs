@@ -18,6 +18,7 @@ public static partial class GameScenes
         Frames.RegisterPrefab(BossEscapeCameraPrefab, go => DefaultState(go.AddComponent<Animator>(), "boss_escape"));
         // it walks at 5; rises 10 units a second for 1 s before the sky
         Frames.RegisterBehaviour("MoveBossFly", b => ((MoveBossFly)b).MoveSpeed = 5f);
+        Frames.RegisterBehaviour("HappyBossFly", b => ((HappyBossFly)b).happyACs = new[] { new AudioClip(), new AudioClip() });
         Frames.RegisterBehaviour("LandSkyBossFly", b =>
         {
             LandSkyBossFly sky = (LandSkyBossFly)b;
@@ -47,19 +48,26 @@ public static partial class GameScenes
     }
 
     // the sky's last wave (10 s after the coins) brings the escaped boss back (the pool's same BossFly) from the right of
-    // the view: 12 units left, then its attacks (AttackStart, attacks 0 and 1); the chapter is won once it is gone
+    // the view, high over the plane's line: 12 units left, then its attacks (AttackStart, attacks 0 and 1); then round and
+    // round: back a little, a laugh (Happy 1: AttackStart 1, attack 2 throws its enemies, AttackEnd); down, attacks 0 and 1
+    // again; back to its place; the chapter is won once it is gone
     static void AddBossFlyWave()
     {
         FlyShootModel fly = Object.FindObjectOfType<FlyShootModel>();
-        EnemyInitial boss = FlyItem(BossFlyPrefab, 1.2f, 0.5f);
-        boss.movePaths = new List<AddMovePath> { SkyPath(fly, "BossFlyIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0) };
+        EnemyInitial boss = FlyItem(BossFlyPrefab, 1.2f, 0.8f);
+        boss.movePaths = new List<AddMovePath>
+        {
+            SkyPath(fly, "BossFlyIn", new Vector3(0f, 0f, -12f), ObjectBase.StateEnum.AttackStart, 0),
+            SkyLoop(fly, "BossFlyLoop", new SkyPoint(new Vector3(0f, 0f, 4f), ObjectBase.StateEnum.Happy, 1),
+                new SkyPoint(new Vector3(0f, -3f, 0f), ObjectBase.StateEnum.AttackStart, 0)),
+        };
         fly.flyEnemyWave.GetComponent<FlyEnemyWave>().enemyCreatWaves[1].enemyCreats = new[] { boss };
     }
 
     // BossFly: its model's Animator (the states find the boss as the model's parent; Host.BossFlyController plays the
     // controller's sub-states), a capsule on the Enemy layer, 2000 HP (one bar a 400), to the sky below half HP; a face
     // texture per FaceType; its escape camera's clip (1 s) carries it off; in the sky it follows its paths (MovePathControl),
-    // attacks, and at its death falls 20 units in 1 s
+    // attacks (fans of shots, then it throws its enemies), and at its death falls 20 units in 1 s
     static void BuildBossFly(GameObject go)
     {
         go.SetActive(false);   // the pool shows it when it spawns
@@ -80,7 +88,26 @@ public static partial class GameScenes
             boss.FaceTextures[i] = new Texture { name = "face" + i };
         }
         boss.bossEscapeCamera = (GameObject)Resources.Load(BossEscapeCameraPrefab);
-        boss.attacks = SkyAttacks(go);
+        boss.attacks = SkyAttacks(go, 3);
+        // attacks 0 and 1 fire fans of shots at the plane below
+        SkyGun(boss.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        SkyGun(boss.attacks[1], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        // attack 2 throws its enemies into the plane's line (7 units below it, give or take 1), a DaZuiEnemy, then 0.5 s
+        // later an EliteEnemy, each flying 60 units ahead of it; the thrower hides itself when done, which ends the attack
+        ThrowEnemys thrower = (ThrowEnemys)Frames.AddComponent(boss.attacks[2].gameObject, typeof(ThrowEnemys));
+        thrower.throwPoint.localPosition = new Vector3(0f, -7f, 0f);
+        thrower.bossTF = Use(thrower.bossTF, go.transform);
+        thrower.throwHandEffect = Use(thrower.throwHandEffect, null);
+        thrower.yRange = 1f;
+        Transform path = new GameObject("ThrowPath").transform;
+        path.SetParent(boss.attacks[2].transform, false);
+        SkyPathPoint(path, new Vector3(0f, 0f, 60f));
+        List<AddMovePath> ahead = new List<AddMovePath> { new AddMovePath { movePath = path, moveSpeed = 5f } };
+        thrower.enemys = new[]
+        {
+            new ThrowEnemy { nomalEnemy = (GameObject)Resources.Load(DaZuiEnemyPrefab), ThrowNextTime = 0.5f, addMovePaths = ahead },
+            new ThrowEnemy { nomalEnemy = (GameObject)Resources.Load(EliteEnemyPrefab), ThrowNextTime = 0.5f, addMovePaths = ahead },
+        };
         boss.DeadMoveDistance = new Vector3(0f, -20f, 0f);
         boss.DeadMoveTime = 1f;
     }

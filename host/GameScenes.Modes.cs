@@ -27,8 +27,10 @@ public static partial class GameScenes
         // after the level's builders (RegisterLevel runs first): chapter 1 gets the move lesson's end, chapter 2 the ground the trial tank lands on
         Scene(ChapterScene(0), () => { BuildChapter(0); AddMoveTeachEnd(); });
         Scene(ChapterScene(1), () => { BuildChapter(1); AddGround(); });
-        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); AddFlyPickups(); });
-        Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); });
+        // chapter 9's sky brings an EyeEnemy and an EliteEnemy 2 s after its first wave, chapter 11's an EliteEyeEnemy and a
+        // DaZuiEnemy 8 s after its pickups (once their accelerate is over)
+        Scene(ChapterScene(FlyChapter), () => { BuildChapter(FlyChapter); AddFlyMode(); AddFlyPickups(); AddSkyEnemyWave(2, 8f, EliteEyeEnemyPrefab, DaZuiEnemyPrefab); });
+        Scene(ChapterScene(FlyDistanceChapter), () => { BuildChapter(FlyDistanceChapter); AddFlyMode(); AddFlyDistance(); AddSkyEnemyWave(0, 2f, EyeEnemyPrefab, EliteEnemyPrefab); });
         Frames.RegisterPrefab(FlyCloudPrefab, go => DefaultState(go.AddComponent<Animator>(), "fly_cloud"));
         Frames.RegisterPrefab(FlyCoinsPrefab, BuildFlyCoins);
         Frames.RegisterPrefab(FlyGemPrefab, go => FlyProp(go, Props.PropType.Gem));
@@ -55,6 +57,7 @@ public static partial class GameScenes
             panel.btnTry.name = "BtnTry";
         });
         RegisterBossFly();
+        RegisterSkyEnemies();
     }
 
     #region 第一个场景：剧情对话与教学的数据
@@ -69,6 +72,10 @@ public static partial class GameScenes
             plane.flyMoveASpeed = 60f;   // fly mode: the dragged plane speeds up 60 units/s each second
             plane.gameObject.layer = LayerMask.NameToLayer("Player");   // in the sky the plane is the one that picks up coins and props
             plane.gameObject.tag = "Player";
+            // the Virus's venom sticks at three points of the plane; each slows it 15%, and every 5 units flown shake 1 s off
+            plane.buffPoints = Stands(plane.transform, 3);
+            plane.disToReduceTm = 5f;
+            plane.reduceTmVal = 1f;
         }
         Data data = UnityEngine.Object.FindObjectOfType<Data>();
         data.FlyModelChangeAni = Use(data.FlyModelChangeAni, (GameObject)Resources.Load(FlyCloudPrefab));
@@ -77,6 +84,7 @@ public static partial class GameScenes
         chapters.chaptersCtrl[FlyDistanceChapter].targetDis = FlyDistance;
         chapters.NewPlayerEffect = Use(chapters.NewPlayerEffect, (GameObject)Resources.Load(TrialDropPrefab));
         SetBossFlyDialogs(UnityEngine.Object.FindObjectOfType<StoryDialogMgr>());
+        SetSkyEnemyData(data);
 
         // the UI scene's PanelTeach: an inactive child of the canvas (InitGame finds it by name)
         GameObject teach = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PanelTeach"));
@@ -403,7 +411,7 @@ public static partial class GameScenes
     }
 
     // the game panel's endless and fly parts: the wave tip's two looks (a wave number, the last wave), the role tip's two
-    // pictures; the fly panel with its "start" banner (1 s)
+    // pictures; the fly panel with its "start" banner and its sky boss warning (1 s each)
     static void SetGamePanelModes(GameObject go)
     {
         GamePanel game = go.GetComponent<GamePanel>();
@@ -411,7 +419,11 @@ public static partial class GameScenes
         {
             FlyRunPanel fly = Frames.Create("flyShootPanel", go.transform, typeof(FlyRunPanel)).GetComponent<FlyRunPanel>();
             game.flyShootPanel = Use(game.flyShootPanel, fly.gameObject);
+            // the "start" banner and the sky boss's warning each play their own clip (1 s) when shown
+            fly.flyStartAni = Use(fly.flyStartAni, fly.flyStart.AddComponent<Animator>());
             DefaultState(fly.flyStartAni, "fly_start");
+            fly.flyBossComeWarnAni = Use(fly.flyBossComeWarnAni, fly.flyBossComeWarn.AddComponent<Animator>());
+            DefaultState(fly.flyBossComeWarnAni, "fly_boss_warn");
         }
         TaskTip tip = game.taskShow.taskTip;
         if (tip.waveType.Length == 0)
