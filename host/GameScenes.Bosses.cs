@@ -7,6 +7,8 @@ public static partial class GameScenes
     const string GTPHWPrefab = "Level/Boss_GTPHW";
     const string GTPHWBigPrefab = "Level/Boss_GTPHW_Big";
     const string ShoePigPrefab = "Level/Boss_DDZ";
+    const string BigMissilePrefab = "Level/BigDaoDan";
+    const string PigShoeBulletsPrefab = "Level/PigShoeBullets";
     const string VirusPrefab = "Level/Boss_Virus";
 
     // the chapters (0-based) whose chapter-table boss is Boss_GTPHW (Boss0_0, then Boss0_1), Boss_DDZ (BossShoePig) and
@@ -20,11 +22,14 @@ public static partial class GameScenes
         Scene(ChapterScene(GTPHWChapter), () => { BuildChapter(GTPHWChapter); SetBossWave(GTPHWPrefab, 1f); });
         Frames.RegisterPrefab(GTPHWPrefab, BuildBoss0_0);
         Frames.RegisterPrefab(GTPHWBigPrefab, BuildBoss0_1);
+        // the robot's big missile: flies 12 a second, hurts the tank once, hides after 3 s; +2 a chapter
+        Frames.RegisterPrefab(BigMissilePrefab, go => Hit(go, Bullet.SelfType.Enemy, 200, new Vector3(2f, 2f, 3f), false, 12f, 3f).AttackAddWithlevel = 2);
         // at Boss0_0's death its robot comes where it stood
         Frames.RegisterBehaviour("ShowRobotPreBoss0_0", b => ((ShowRobotPreBoss0_0)b).BigBoss = (GameObject)Resources.Load(GTPHWBigPrefab));
 
         Scene(ChapterScene(ShoePigChapter), () => { BuildChapter(ShoePigChapter); SetBossWave(ShoePigPrefab, 1f); });
         Frames.RegisterPrefab(ShoePigPrefab, BuildShoePig);
+        Frames.RegisterPrefab(PigShoeBulletsPrefab, BuildPigShoeBullets);
         // it walks in to the middle of the view; then the camera goes back to the level's framing
         Frames.RegisterBehaviour("WalkBossShoePig", b =>
         {
@@ -50,8 +55,8 @@ public static partial class GameScenes
     }
 
     // Boss0_0 (光头强's tank): its model's Animator first (the states find the boss as the model's parent; Host.BossGTPHWModel
-    // plays the Attack sub-states), a capsule on the Enemy layer, 1000 HP; two attacks, the first twice; at its death its
-    // robot comes (IsHaveBigBoss)
+    // plays the Attack sub-states), a capsule on the Enemy layer, 1000 HP; two attacks that fire a shell, the first twice;
+    // at its death its robot comes (IsHaveBigBoss)
     static void BuildBoss0_0(GameObject go)
     {
         Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.BossGTPHWModel));
@@ -61,13 +66,14 @@ public static partial class GameScenes
         boss.baseBlood = 1000;
         boss.MoveSpeed = 5f;
         boss.bodyWidth = 4f;
-        boss.attacks = new[] { Bite(go, 150), Bite(go, 100) };
+        boss.attacks = new[] { Shot(go, ShellPrefab, 1f), Shot(go, ShellPrefab, 1f) };
         boss.attackConfigs = new[] { new AttackConfig { repeatInternal = 1f, repeatTimes = 2 }, new AttackConfig { repeatInternal = 1f } };
         boss.IsHaveBigBoss = true;
     }
 
-    // Boss0_1 (the big robot): as Boss0_0, 2000 HP, its camera at the level's framing; four attacks (the fourth fires the
-    // big missile), each once, 1 s apart, 2 s after the fourth; no warning lights
+    // Boss0_1 (the big robot): as Boss0_0, 2000 HP, its camera at the level's framing; four attacks, each once, 1 s apart,
+    // 2 s after the fourth: a shell each, then the big missile on its back (BigDaoDanTF, which the attack hides while it
+    // fires one from there); no warning lights
     static void BuildBoss0_1(GameObject go)
     {
         Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.BossGTPHWModel));
@@ -78,7 +84,10 @@ public static partial class GameScenes
         boss.bodyWidth = 4f;
         boss.CameraSetDeepth = 20f;
         boss.CameraSetHeigh = 5f;
-        boss.attacks = new[] { Bite(go, 150), Bite(go, 150), Bite(go, 100), Bite(go, 200) };
+        boss.attacks = new[] { Shot(go, ShellPrefab, 1f), Shot(go, ShellPrefab, 1f), Shot(go, ShellPrefab, 1f), Shot(go, BigMissilePrefab, 1.5f) };
+        boss.BigDaoDanTF = new GameObject("BigDaoDan").transform;
+        boss.BigDaoDanTF.SetParent(go.transform, false);
+        boss.BigDaoDanTF.localPosition = new Vector3(0f, 1.5f, 0f);
         boss.attackConfigs = new AttackConfig[4];
         boss.attackSigns = new Boss0_1.AttackSign[4];
         for (int i = 0; i < 4; i++)
@@ -92,8 +101,9 @@ public static partial class GameScenes
 
     // BossShoePig: its model's Animator first (the states find the boss as the model's parent), a capsule on the Enemy
     // layer, 2000 HP; the car carries the three pigs (PigShow, ids 0-2, each a model whose Animator plays ShowEnum's
-    // states; Host.PigShowController runs the states whose behaviours don't follow <State><Owner>); three attacks: the gun
-    // (0), the first special (1, twice), the second (2, 1-2 times)
+    // states; Host.PigShowController runs the states whose behaviours don't follow <State><Owner>); three attacks, each
+    // throwing one of the pigs' random bullets from the car's top: the gun (0), the first special (1, twice), the second
+    // (2, 1-2 times)
     static void BuildShoePig(GameObject go)
     {
         Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.ShoePigModel));
@@ -111,7 +121,7 @@ public static partial class GameScenes
         boss.specialAttack2Max = 3;
         boss.specialAttack2Interval = 0.5f;
         boss.escapeSpeed = 10f;
-        boss.attacks = new[] { Bite(go, 150), Bite(go, 100), Bite(go, 100) };
+        boss.attacks = new[] { Shot(go, PigShoeBulletsPrefab, 2f), Shot(go, PigShoeBulletsPrefab, 2f), Shot(go, PigShoeBulletsPrefab, 2f) };
         boss.addRewardObj = new AddRewardObj { rewardObj = (GameObject)Resources.Load(CoinPrefab), RewardNum = 10 };
         boss.carAni = Frames.Create("Car", go.transform, typeof(Animator)).GetComponent<Animator>();
         boss.gunAni = Frames.Create("Gun", boss.carAni.transform, typeof(Animator)).GetComponent<Animator>();
@@ -124,6 +134,44 @@ public static partial class GameScenes
             Frames.Create("Model", pig.transform, typeof(Animator), typeof(Host.PigShowController));
             pigs.pigShows[i] = pig.AddComponent<PigShow>();
             pigs.pigShows[i].id = i;
+        }
+    }
+
+    // BossShoePig's thrower (SpawnRandomBullet, pooled): where it is shown it throws one of the pigs' bullets (PigShoeBullet)
+    // at the tank and hides: gas that lies low 22 ahead for 2 s and hurts 2 times a second, or garbage or an egg that
+    // flies 1 up (under the plane) and onto the tank's place in 1 s and hurts it once; the tank takes half the gas's hurt
+    static void BuildPigShoeBullets(GameObject go)
+    {
+        go.SetActive(false);   // the pool shows it where it throws
+        SpawnRandomBullet thrower = go.AddComponent<SpawnRandomBullet>();
+        thrower.firePoint = go.transform;
+        System.Array kinds = System.Enum.GetValues(typeof(PigShoeBullet.BulletType));
+        thrower.bullets = new GameObject[kinds.Length];
+        for (int i = 0; i < kinds.Length; i++)
+        {
+            GameObject bullet = new GameObject("PigShoeBullet" + i);
+            bullet.SetActive(false);
+            BoxCollider box = bullet.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            PigShoeBullet shot = bullet.AddComponent<PigShoeBullet>();
+            shot.type = (PigShoeBullet.BulletType)kinds.GetValue(i);
+            shot.baseDamage = 100;
+            shot.addDamage = 2;
+            shot.hurtType = HurtType.Red;
+            if (shot.type == PigShoeBullet.BulletType.毒气)
+            {
+                box.center = new Vector3(0f, -1f, -11f);
+                box.size = new Vector3(4f, 3f, 22f);
+                shot.exitTime = 2f;
+                shot.hurtInterval = 0.5f;
+            }
+            else
+            {
+                box.size = new Vector3(0.5f, 0.5f, 0.5f);
+                shot.MoveDistanceY = 1f;
+                shot.MoveTm = 1f;
+            }
+            thrower.bullets[i] = bullet;
         }
     }
 

@@ -14,6 +14,8 @@ public static partial class GameScenes
     const string HpBarPrefab = "Level/HpBar";
     const string HurtNumPrefab = "Level/HurtNum";
     const string DialoguePrefab = "Level/PlayerDialogue";
+    const string ShellPrefab = "Level/BossShell";
+    const string YuJingPrefab = "Level/YuJing";
 
     static partial void RegisterLevel()
     {
@@ -39,6 +41,10 @@ public static partial class GameScenes
         });
         Frames.RegisterPrefab(HurtNumPrefab, go => go.AddComponent<UINumber>().showTime = 0.5f);
         Frames.RegisterPrefab(DialoguePrefab, BuildDialogue);
+        // the bosses' shell: flies 20 a second, hurts the tank once, hides after 2 s; +2 a chapter
+        Frames.RegisterPrefab(ShellPrefab, go => Hit(go, Bullet.SelfType.Enemy, 80, new Vector3(1f, 1f, 1f), false, 20f, 2f).AttackAddWithlevel = 2);
+        // BOSS_lpz's mark where it will land: gone about when it lands
+        Frames.RegisterPrefab(YuJingPrefab, go => go.AddComponent<BRARIRA.Pooling.DelayRecycleOrDestroy>().delayTime = 1f);
 
         // the animator controllers' behaviour values: the plane flies in for 1 s, stands 3 s before its idle pose, moves at 10
         Frames.RegisterBehaviour("ComeFollowC", b =>
@@ -53,6 +59,23 @@ public static partial class GameScenes
         Frames.RegisterBehaviour("MoveToAnotherSideFollowC", b => ((MoveToAnotherSideFollowC)b).moveSpeed = 10f);
         Frames.RegisterBehaviour("AwayEnemyFollowC", b => ((AwayEnemyFollowC)b).awaySpeed = 10f);
         Frames.RegisterBehaviour("RotateFollowC", b => ((RotateFollowC)b).rotateSpeed = 10f);
+
+        // BOSS_lpz's attack 1 charges up to 3 from the tank; attack 2 jumps 10 up, marks the tank's place, waits 0.5 s and
+        // comes down on it
+        Frames.RegisterBehaviour("MoveToAttackBoss_lpz", b => ((MoveToAttackBoss_lpz)b).attackRs = new[] { 0f, 3f, 0f });
+        Frames.RegisterBehaviour("UpBoss_lpz", b =>
+        {
+            UpBoss_lpz up = (UpBoss_lpz)b;
+            up.moveTarget = new Vector3(0f, 10f, 0f);
+            up.moveSpeed = 20f;
+            up.yuJing = (GameObject)Resources.Load(YuJingPrefab);
+        });
+        Frames.RegisterBehaviour("DownBoss_lpz", b =>
+        {
+            DownBoss_lpz down = (DownBoss_lpz)b;
+            down.waitTm = 0.5f;
+            down.downSpeed = 30f;
+        });
     }
 
     #region 关卡场景
@@ -300,7 +323,8 @@ public static partial class GameScenes
         pig.addRewardObj = new AddRewardObj { rewardObj = (GameObject)Resources.Load(CoinPrefab), RewardNum = 2 };
     }
 
-    // the boss of boss chapters: BOSS_lpz (the blue bear), 2000 HP, walks in, then bites
+    // the boss of boss chapters: BOSS_lpz (the blue bear), 2000 HP, walks in; three attacks, picked at random: a shell from
+    // where it stands (0), a charge that ends in a bite (1), a jump onto the tank's place whose landing bites (2: attack3)
     static void BuildBoss(GameObject go)
     {
         Frames.Create("Model", go.transform, typeof(Animator));
@@ -313,7 +337,8 @@ public static partial class GameScenes
         boss.canAttackDisMin = 3;
         boss.canAttackDisMax = 3;
         boss.bodyWidth = 3f;
-        boss.attacks = new[] { Bite(go, 150) };
+        boss.attacks = new[] { Shot(go, ShellPrefab, 1f), Bite(go, 80), Bite(go, 120) };
+        boss.attack3 = boss.attacks[2].gameObject;
         boss.addRewardObj = new AddRewardObj { rewardObj = (GameObject)Resources.Load(CoinPrefab), RewardNum = 10 };
     }
 
@@ -341,6 +366,25 @@ public static partial class GameScenes
         box.transform.SetParent(go.transform, false);
         box.transform.localPosition = new Vector3(0f, 1f, 0f);
         Hit(box, Bullet.SelfType.Enemy, attack, new Vector3(2f, 2f, 5f), true, 0f, 0f).AttackAddWithlevel = 2;   // +2 a chapter
+        return skill;
+    }
+
+    // an enemy's shot: shown by the attack state, its gun (that high) fires one of the pooled bullet ahead; it hides itself
+    // when the clip ends
+    static NormalSkill Shot(GameObject enemy, string bullet, float height)
+    {
+        GameObject go = new GameObject("Attack0");
+        go.transform.SetParent(enemy.transform, false);
+        go.SetActive(false);
+        NormalSkill skill = go.AddComponent<NormalSkill>();
+        skill.skillCd = 1.5f;
+        GameObject muzzle = new GameObject("Gun");
+        muzzle.transform.SetParent(go.transform, false);
+        muzzle.transform.localPosition = new Vector3(0f, height, 0f);
+        SpawnBullet gun = muzzle.AddComponent<SpawnBullet>();
+        gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 1, SpawnNum = 1 } };
+        gun.SpawnObjs = new[] { (GameObject)Resources.Load(bullet) };
+        gun.isHideByOther = true;
         return skill;
     }
 

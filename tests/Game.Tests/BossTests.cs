@@ -6,10 +6,11 @@ using Xunit;
 public class BossTests
 {
     // chapter 5 (Boss_GTPHW): after the pigs the boss wave brings Boss0_0; it enters and walks in invincible, then attacks
-    // (its Attack sub-state shows the attack); its HP shows on GamePanel; at its death its robot Boss0_1 comes where it
-    // stood, enters, attacks, and its death wins the chapter;
+    // (its Attack sub-state shows the attack, whose shell takes HP from the tank); its HP shows on GamePanel; at its death
+    // its robot Boss0_1 comes where it stood, enters, attacks (and hurts the tank), and its death wins the chapter;
     // chapter 20 (Boss_DDZ): after the pigs the boss wave brings BossShoePig; it drives in invincible, its pigs taunt, it
-    // fires its gun, the pigs start the special attacks (attack 1); its HP shows on GamePanel; at its death the pigs jump
+    // fires its gun (whose bullet takes HP from the tank), the pigs start the special attacks (attack 1); its HP shows on
+    // GamePanel; at its death the pigs jump
     // down, taunt and run off with it, and that wins the chapter. Chapter 15 (Boss_Virus), a fly chapter: after the
     // take-off the sky's wave brings the Virus; it flies in, winds up, laughs and attacks along its paths while the plane
     // shoots it; its HP shows, and its death wins the chapter
@@ -24,8 +25,11 @@ public class BossTests
         Assert.Equal(Enemy.StateEnum.Enter, tank.curStateType);
         Assert.True(tank.BeInvincible);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+        int hp = Player.self.curHp;
         World.Hold(KeyCode.J, 10f, () => tank.curStateType == Enemy.StateEnum.Attack && tank.attacks[tank.curAttackI].gameObject.activeSelf);
         Assert.True(tank.attacks[tank.curAttackI].gameObject.activeSelf);
+        World.Hold(KeyCode.J, 2f, () => Player.self.curHp < hp);
+        Assert.True(Player.self.curHp < hp);   // its shell reached the tank
         World.Hold(KeyCode.J, 1f);
         Assert.True(tank.curHp < tank.maxHp);
         Assert.Equal(tank.curHp * 100 / tank.maxHp + "%", GamePanel.self.bossHp.hpB.text);
@@ -34,8 +38,11 @@ public class BossTests
         Assert.False(tank.gameObject.activeSelf);
         Assert.Equal(Enemy.StateEnum.Enter, robot.curStateType);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+        hp = Player.self.curHp;
         World.Hold(KeyCode.J, 10f, () => robot.curStateType == Enemy.StateEnum.Attack && robot.attacks[robot.curAttackI].gameObject.activeSelf);
         Assert.True(robot.attacks[robot.curAttackI].gameObject.activeSelf);
+        World.Hold(KeyCode.J, 2f, () => Player.self.curHp < hp);
+        Assert.True(Player.self.curHp < hp);
         World.Hold(KeyCode.J, 1f);
         Assert.True(robot.curHp < robot.maxHp);
         Assert.Equal(robot.curHp * 100 / robot.maxHp + "%", GamePanel.self.bossHp.hpB.text);
@@ -52,8 +59,10 @@ public class BossTests
         Assert.Equal(Enemy.StateEnum.Walk, pig.curStateType);
         Assert.True(pig.BeInvincible);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+        hp = Player.self.curHp;
         World.Hold(KeyCode.J, 10f, () => pig.curStateType == Enemy.StateEnum.Attack && pig.curAttackI == 1);
         Assert.Equal(PigShow.ShowEnum.SpecialMiddle, pig.threePigMgr.pigShows[2].curShowEnum);
+        Assert.True(Player.self.curHp < hp);   // the gun's bullet (PigShoeBullet) reached the tank
         Assert.True(pig.curHp < pig.maxHp);
         Assert.Equal(pig.curHp * 100 / pig.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         World.Hold(KeyCode.J, 30f, () => Data.self.isGameWin);

@@ -141,12 +141,14 @@ public class LevelTests
         Assert.True(PanelSelectTank.self.gameObject.activeSelf);
     }
 
-    // the last chapter (ChapterBossEnum.Boss_LPZ): after the pigs the boss wave brings BOSS_lpz; its states run through its
-    // Animator (Enter, Idle, Attack), its HP shows on GamePanel, and its death wins the chapter
+    // the last chapter (ChapterBossEnum.Boss_LPZ), the tank at its full level: after the pigs the boss wave brings BOSS_lpz;
+    // its states run through its Animator (Enter, Idle, its attacks): before the tank that stands still it charges (Roar,
+    // MoveToAttack) and jumps onto its place (Laugh, Up, Down), and its attacks take HP from it; its HP shows on GamePanel,
+    // and its death wins the chapter
     [Fact]
     public void TheBossComesItsStatesRunAndItsDeathWins()
     {
-        World.PlayChapter(24);
+        World.PlayChapter(24, true);
         EnterRoom();
         World.Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
         BOSS_lpz boss = (BOSS_lpz)Data.self.curGroundEnemyBionts.Find(b => b is BOSS_lpz);
@@ -154,8 +156,17 @@ public class LevelTests
         Assert.True(GamePanel.self.BossComePanel.gameObject.activeSelf);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
 
-        World.Hold(KeyCode.J, 10f, () => boss.curStateType == Enemy.StateEnum.Attack);
-        Assert.Equal(Enemy.StateEnum.Attack, boss.curStateType);
+        int hp = Player.self.curHp;
+        bool charged = false, jumped = false;
+        for (float t = 0f; t < 20f && !(charged && jumped); t += Frames.Step)
+        {
+            Frames.Advance();
+            charged |= boss.curStateType == Enemy.StateEnum.MoveToAttack;
+            jumped |= boss.curStateType == Enemy.StateEnum.Down;
+        }
+        Assert.True(charged);
+        Assert.True(jumped);
+        Assert.True(Player.self.curHp < hp);
         World.Hold(KeyCode.J, 2f);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         Assert.True(boss.curHp < boss.maxHp);

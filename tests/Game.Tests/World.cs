@@ -102,8 +102,9 @@ static class World
     }
 
     // the start, chapters before it passed, the pool, then the chapter with the first tank and plane, as PanelLevelGoal's
-    // Start loads it, until both have arrived, spoken and the game has started
-    public static void PlayChapter(int chapter)
+    // Start loads it, until both have arrived, spoken and the game has started; fullLevel: the tank raised to its full
+    // level first (as the player who reaches the late bosses has it)
+    public static void PlayChapter(int chapter, bool fullLevel = false)
     {
         Clean();
         GameScenes.Register();
@@ -111,6 +112,10 @@ static class World
         Frames.Run(8f);
         LItemManager.Instance.AddItem(ItemID.GameLevel, chapter);
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_YSQ, -2);   // the chapter map's red-packet hint seen before
+        if (fullLevel)
+        {
+            Data.self.UPRoleLv(RoleType.T_Tank, 0, true);
+        }
         PanelMainMenu.self.BtnStart();                          // the tank selection, then the pool as its Start loads it
         UiMgr.self.loadGameData();
         Frames.Run(5f);
