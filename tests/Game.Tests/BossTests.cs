@@ -7,7 +7,8 @@ public class BossTests
 {
     // chapter 5 (Boss_GTPHW): after the pigs the boss wave brings Boss0_0; it enters and walks in invincible, then attacks
     // (its Attack sub-state shows the attack, whose shell takes HP from the tank); its HP shows on GamePanel; at its death
-    // its robot Boss0_1 comes where it stood, enters, attacks (and hurts the tank), and its death wins the chapter;
+    // its robot Boss0_1 comes where it stood, enters, attacks (its fourth attack's big missile hurts the tank), and its
+    // death wins the chapter;
     // chapter 20 (Boss_DDZ): after the pigs the boss wave brings BossShoePig; it drives in invincible, its pigs taunt, it
     // fires its gun (whose bullet takes HP from the tank), the pigs start the special attacks (attack 1); its HP shows on
     // GamePanel; at its death the pigs jump
@@ -38,11 +39,18 @@ public class BossTests
         Assert.False(tank.gameObject.activeSelf);
         Assert.Equal(Enemy.StateEnum.Enter, robot.curStateType);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
+        for (float t = 0f; t < 20f && !(robot.curAttackI == 3 && !robot.BigDaoDanTF.gameObject.activeSelf); t += Frames.Step)
+        {
+            Frames.Advance();   // the tank stands still until the robot fires its big missile (attack 3)
+        }
         hp = Player.self.curHp;
+        for (float t = 0f; t < 3f && Player.self.curHp == hp; t += Frames.Step)
+        {
+            Frames.Advance();
+        }
+        Assert.True(Player.self.curHp < hp);   // the big missile reached the tank
         World.Hold(KeyCode.J, 10f, () => robot.curStateType == Enemy.StateEnum.Attack && robot.attacks[robot.curAttackI].gameObject.activeSelf);
         Assert.True(robot.attacks[robot.curAttackI].gameObject.activeSelf);
-        World.Hold(KeyCode.J, 2f, () => Player.self.curHp < hp);
-        Assert.True(Player.self.curHp < hp);
         World.Hold(KeyCode.J, 1f);
         Assert.True(robot.curHp < robot.maxHp);
         Assert.Equal(robot.curHp * 100 / robot.maxHp + "%", GamePanel.self.bossHp.hpB.text);

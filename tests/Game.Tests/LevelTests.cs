@@ -142,9 +142,9 @@ public class LevelTests
     }
 
     // the last chapter (ChapterBossEnum.Boss_LPZ), the tank at its full level: after the pigs the boss wave brings BOSS_lpz;
-    // its states run through its Animator (Enter, Idle, its attacks): before the tank that stands still it charges (Roar,
-    // MoveToAttack) and jumps onto its place (Laugh, Up, Down), and its attacks take HP from it; its HP shows on GamePanel,
-    // and its death wins the chapter
+    // its states run through its Animator (Enter, Idle, its attacks): before the tank that stands still its charge (Roar,
+    // MoveToAttack, Attack) and its jump onto the tank's place (Laugh, Up, Down, LandUp) each take HP from it; its HP shows
+    // on GamePanel, and its death wins the chapter
     [Fact]
     public void TheBossComesItsStatesRunAndItsDeathWins()
     {
@@ -156,17 +156,22 @@ public class LevelTests
         Assert.True(GamePanel.self.BossComePanel.gameObject.activeSelf);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
 
-        int hp = Player.self.curHp;
-        bool charged = false, jumped = false;
-        for (float t = 0f; t < 20f && !(charged && jumped); t += Frames.Step)
+        int charge = 0, jump = 0;   // the HP the tank loses to the charge's bite and to the landing
+        for (float t = 0f; t < 30f && (charge == 0 || jump == 0); t += Frames.Step)
         {
+            int hp = Player.self.curHp;
             Frames.Advance();
-            charged |= boss.curStateType == Enemy.StateEnum.MoveToAttack;
-            jumped |= boss.curStateType == Enemy.StateEnum.Down;
+            if (boss.curStateType == Enemy.StateEnum.Attack && boss.curAttackI == 1)
+            {
+                charge += hp - Player.self.curHp;
+            }
+            if (boss.curStateType == Enemy.StateEnum.LandUp)
+            {
+                jump += hp - Player.self.curHp;
+            }
         }
-        Assert.True(charged);
-        Assert.True(jumped);
-        Assert.True(Player.self.curHp < hp);
+        Assert.True(charge > 0);
+        Assert.True(jump > 0);
         World.Hold(KeyCode.J, 2f);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         Assert.True(boss.curHp < boss.maxHp);
