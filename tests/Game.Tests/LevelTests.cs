@@ -182,12 +182,14 @@ public class LevelTests
         Assert.True(PanelSelectTank.self.gameObject.activeSelf);
     }
 
-    // the last chapter (ChapterBossEnum.Boss_LPZ): after the pigs the boss wave brings BOSS_lpz; its states run through its
-    // Animator (Enter, Idle, Attack), its HP shows on GamePanel, and its death wins the chapter
+    // the last chapter (ChapterBossEnum.Boss_LPZ), the tank at its full level: after the pigs the boss wave brings BOSS_lpz;
+    // its states run through its Animator (Enter, Idle, its attacks): before the tank that stands still its charge (Roar,
+    // MoveToAttack, Attack) and its jump onto the tank's place (Laugh, Up, Down, LandUp) each take HP from it; its HP shows
+    // on GamePanel, and its death wins the chapter
     [Fact]
     public void TheBossComesItsStatesRunAndItsDeathWins()
     {
-        World.PlayChapter(24);
+        World.PlayChapter(24, () => Data.self.UPRoleLv(RoleType.T_Tank, 0, true));
         EnterRoom();
         World.Hold(KeyCode.J, 30f, () => Data.self.curAttackBossNum > 0);
         BOSS_lpz boss = (BOSS_lpz)Data.self.curGroundEnemyBionts.Find(b => b is BOSS_lpz);
@@ -195,8 +197,22 @@ public class LevelTests
         Assert.True(GamePanel.self.BossComePanel.gameObject.activeSelf);
         Assert.Equal("100%", GamePanel.self.bossHp.hpB.text);
 
-        World.Hold(KeyCode.J, 10f, () => boss.curStateType == Enemy.StateEnum.Attack);
-        Assert.Equal(Enemy.StateEnum.Attack, boss.curStateType);
+        int charge = 0, jump = 0;   // the HP the tank loses to the charge's bite and to the landing
+        for (float t = 0f; t < 30f && (charge == 0 || jump == 0); t += Frames.Step)
+        {
+            int hp = Player.self.curHp;
+            Frames.Advance();
+            if (boss.curStateType == Enemy.StateEnum.Attack && boss.curAttackI == 1)
+            {
+                charge += hp - Player.self.curHp;
+            }
+            if (boss.curStateType == Enemy.StateEnum.LandUp)
+            {
+                jump += hp - Player.self.curHp;
+            }
+        }
+        Assert.True(charge > 0);
+        Assert.True(jump > 0);
         World.Hold(KeyCode.J, 2f);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         Assert.True(boss.curHp < boss.maxHp);
