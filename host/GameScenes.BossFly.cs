@@ -90,8 +90,8 @@ public static partial class GameScenes
         boss.bossEscapeCamera = (GameObject)Resources.Load(BossEscapeCameraPrefab);
         boss.attacks = SkyAttacks(go, 3);
         // attacks 0 and 1 fire fans of shots at the plane below
-        SkyGun(boss.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
-        SkyGun(boss.attacks[1], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        AttackGun(boss.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        AttackGun(boss.attacks[1], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
         // attack 2 throws its enemies into the plane's line (7 units below it, give or take 1), a DaZuiEnemy, then 0.5 s
         // later an EliteEnemy, each flying 60 units ahead of it; the thrower hides itself when done, which ends the attack
         ThrowEnemys thrower = (ThrowEnemys)Frames.AddComponent(boss.attacks[2].gameObject, typeof(ThrowEnemys));

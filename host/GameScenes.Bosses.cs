@@ -318,9 +318,9 @@ public static partial class GameScenes
         virus.HurtAniDelayTime = 1f;
         virus.attacks = SkyAttacks(go, 3);
         // attacks 0 and 2 fire a fan of shots at the plane below, attack 1 a curtain of venom
-        SkyGun(virus.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
-        SkyGun(virus.attacks[1], VenomPrefab, 5, Vector3.zero, new Vector3(0f, -2f, 0f));
-        SkyGun(virus.attacks[2], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        AttackGun(virus.attacks[0], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
+        AttackGun(virus.attacks[1], VenomPrefab, 5, Vector3.zero, new Vector3(0f, -2f, 0f));
+        AttackGun(virus.attacks[2], SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero);
         Frames.Create("Venom", go.transform, typeof(Animator), typeof(Host.VenomModel), typeof(Venom));
     }
 
@@ -340,7 +340,7 @@ public static partial class GameScenes
 
     // an attack's gun (SpawnBullet, shown and hidden with the attack): that many of the prefab, one a frame, each turned
     // (down: +x) and shifted (in the attacker's frame) by the step more than the one before
-    static void SkyGun(NormalSkill attack, string prefab, int count, Vector3 turn, Vector3 shift)
+    static SpawnBullet AttackGun(NormalSkill attack, string prefab, int count, Vector3 turn, Vector3 shift)
     {
         SpawnBullet gun = Frames.Create("Gun", attack.transform, typeof(SpawnBullet)).GetComponent<SpawnBullet>();
         gun.isHideByOther = true;
@@ -350,6 +350,7 @@ public static partial class GameScenes
         {
             gun._Spawns[i] = new SpawnBullet.Spawn { WaveNum = 1, SpawnNum = 1, AddRotateV3 = turn * i, addPositionV3 = shift * i };
         }
+        return gun;
     }
 }
 

@@ -413,13 +413,7 @@ public static partial class GameScenes
         go.SetActive(false);
         NormalSkill skill = go.AddComponent<NormalSkill>();
         skill.skillCd = 1.5f;
-        GameObject muzzle = new GameObject("Gun");
-        muzzle.transform.SetParent(go.transform, false);
-        muzzle.transform.localPosition = new Vector3(0f, height, 0f);
-        SpawnBullet gun = muzzle.AddComponent<SpawnBullet>();
-        gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 1, SpawnNum = 1 } };
-        gun.SpawnObjs = new[] { (GameObject)Resources.Load(bullet) };
-        gun.isHideByOther = true;
+        AttackGun(skill, bullet, 1, Vector3.zero, Vector3.zero).transform.localPosition = new Vector3(0f, height, 0f);
         return skill;
     }
 

@@ -15,9 +15,9 @@ public static partial class GameScenes
     {
         // EyeEnemy fires a fan of shots; EliteEnemy flies into the plane; EliteEyeEnemy does both; DaZuiEnemy flies into it
         // and bursts (300 HP the small ones, 600 the elites)
-        Frames.RegisterPrefab(EyeEnemyPrefab, go => SkyGun(Eyes(SkyEnemy(go, 300, 20, FlyDialog.FlyDialogType.KBW)), SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero));
+        Frames.RegisterPrefab(EyeEnemyPrefab, go => AttackGun(Eyes(SkyEnemy(go, 300, 20, FlyDialog.FlyDialogType.KBW)), SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero));
         Frames.RegisterPrefab(EliteEnemyPrefab, go => Elite(SkyEnemy(go, 600, 3, FlyDialog.FlyDialogType.LD)));
-        Frames.RegisterPrefab(EliteEyeEnemyPrefab, go => SkyGun(Eyes(Elite(SkyEnemy(go, 600, 3, FlyDialog.FlyDialogType.CYB))), SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero));
+        Frames.RegisterPrefab(EliteEyeEnemyPrefab, go => AttackGun(Eyes(Elite(SkyEnemy(go, 600, 3, FlyDialog.FlyDialogType.CYB))), SkyBulletPrefab, 10, new Vector3(5f, 0f, 0f), Vector3.zero));
         Frames.RegisterPrefab(DaZuiEnemyPrefab, BuildDaZui);
         // the bubble over an enemy: a picture of its words on one of three backs, shown for its clip (1 s)
         Frames.RegisterPrefab(FlyDialogPrefab, go =>
