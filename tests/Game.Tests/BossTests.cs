@@ -11,11 +11,10 @@ public class BossTests
     // death wins the chapter;
     // chapter 20 (Boss_DDZ): after the pigs the boss wave brings BossShoePig; it drives in invincible, its pigs taunt, it
     // fires its gun (whose bullet takes HP from the tank), the pigs start the special attacks (attack 1); its HP shows on
-    // GamePanel; at its death the pigs jump
-    // down, taunt and run off with it, and that wins the chapter. Chapter 15 (Boss_Virus), a fly chapter: after the
-    // take-off the sky's wave brings the Virus with its warning; it flies in high, winds up, laughs and attacks round its
-    // paths: its shots hurt the plane left alone below it, its venom sticks to it; steered up into its line the plane
-    // shoots it; its HP shows, and its death wins the chapter
+    // GamePanel; at its death the pigs jump down, taunt and run off with it, and that wins the chapter. Chapter 15
+    // (Boss_Virus), a fly chapter: after the take-off the sky's wave brings the Virus with its warning; it flies in high,
+    // winds up, laughs and attacks round its paths: its shots hurt the plane left alone below it, its venom sticks to it;
+    // steered up into its line the plane shoots it; its HP shows, and its death wins the chapter
     [Fact]
     public void EachBossComesItsStatesRunItsHpShowsAndItsDeathWins()
     {
