@@ -392,15 +392,22 @@ public static partial class GameScenes
     // an enemy's attack: shown by the attack state, it hides itself when the clip ends; its box ahead hits the tank
     static NormalSkill Bite(GameObject enemy, int attack)
     {
+        NormalSkill skill = EnemyAttack(enemy);
+        GameObject box = new GameObject("Bite");
+        box.transform.SetParent(skill.transform, false);
+        box.transform.localPosition = new Vector3(0f, 1f, 0f);
+        Hit(box, Bullet.SelfType.Enemy, attack, new Vector3(2f, 2f, 5f), true, 0f, 0f).AttackAddWithlevel = 2;   // +2 a chapter
+        return skill;
+    }
+
+    // an enemy's attack, hidden until its attack state shows it, 1.5 s apart: what it does sits under it
+    static NormalSkill EnemyAttack(GameObject enemy)
+    {
         GameObject go = new GameObject("Attack0");
         go.transform.SetParent(enemy.transform, false);
         go.SetActive(false);
         NormalSkill skill = go.AddComponent<NormalSkill>();
         skill.skillCd = 1.5f;
-        GameObject box = new GameObject("Bite");
-        box.transform.SetParent(go.transform, false);
-        box.transform.localPosition = new Vector3(0f, 1f, 0f);
-        Hit(box, Bullet.SelfType.Enemy, attack, new Vector3(2f, 2f, 5f), true, 0f, 0f).AttackAddWithlevel = 2;   // +2 a chapter
         return skill;
     }
 
@@ -408,11 +415,7 @@ public static partial class GameScenes
     // when the clip ends
     static NormalSkill Shot(GameObject enemy, string bullet, float height)
     {
-        GameObject go = new GameObject("Attack0");
-        go.transform.SetParent(enemy.transform, false);
-        go.SetActive(false);
-        NormalSkill skill = go.AddComponent<NormalSkill>();
-        skill.skillCd = 1.5f;
+        NormalSkill skill = EnemyAttack(enemy);
         AttackGun(skill, bullet, 1, Vector3.zero, Vector3.zero).transform.localPosition = new Vector3(0f, height, 0f);
         return skill;
     }
