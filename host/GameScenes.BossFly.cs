@@ -72,6 +72,7 @@ public static partial class GameScenes
     {
         go.SetActive(false);   // the pool shows it when it spawns
         go.layer = LayerMask.NameToLayer("Enemy");
+        go.tag = "FlyEnemy";   // what the fly skill's bullets hit
         Frames.Create("Model", go.transform, typeof(Animator), typeof(Host.BossFlyController));
         go.AddComponent<Rigidbody>();
         Body(go.AddComponent<CapsuleCollider>(), 2f);

@@ -307,6 +307,7 @@ public static partial class GameScenes
     {
         go.SetActive(false);   // the pool shows it when it spawns
         go.layer = LayerMask.NameToLayer("Enemy");
+        go.tag = "FlyEnemy";   // what the fly skill's bullets hit
         Frames.Create("Model", go.transform, typeof(Animator));
         go.AddComponent<Rigidbody>().useGravity = false;
         Body(go.AddComponent<CapsuleCollider>(), 2f);

@@ -16,6 +16,10 @@ public static partial class GameScenes
     const string DialoguePrefab = "Level/PlayerDialogue";
     const string ShellPrefab = "Level/BossShell";
     const string YuJingPrefab = "Level/YuJing";
+    const string TornadoPrefab = "Level/Tornado";
+    const string PlaneMissilePrefab = "Level/PlaneSkillBullet";
+    const string WingmanPrefab = "Level/FlySkillObj";
+    const string WingmanBulletPrefab = "Level/FlySkillBullet";
 
     static partial void RegisterLevel()
     {
@@ -45,6 +49,10 @@ public static partial class GameScenes
         Frames.RegisterPrefab(ShellPrefab, go => Hit(go, Bullet.SelfType.Enemy, 80, new Vector3(1f, 1f, 1f), false, 20f, 2f).AttackAddWithlevel = 2);
         // BOSS_lpz's mark where it will land: gone about when it lands
         Frames.RegisterPrefab(YuJingPrefab, go => go.AddComponent<BRARIRA.Pooling.DelayRecycleOrDestroy>().delayTime = 1f);
+        Frames.RegisterPrefab(TornadoPrefab, BuildTornado);
+        Frames.RegisterPrefab(PlaneMissilePrefab, BuildPlaneMissile);
+        Frames.RegisterPrefab(WingmanPrefab, BuildWingman);
+        Frames.RegisterPrefab(WingmanBulletPrefab, BuildWingmanBullet);
 
         // the animator controllers' behaviour values: the plane flies in for 1 s, stands 3 s before its idle pose, moves at 10
         Frames.RegisterBehaviour("ComeFollowC", b =>
@@ -280,19 +288,107 @@ public static partial class GameScenes
         plane.distanceWithHero = 4;
         plane.standHightVal = 4;
         plane.reviveAC = new[] { new AudioClip() };
-        // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, once a second
+        // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, 0.2 s after each
+        // shot (its 1 s clip)
         plane.EnterPosZ = -10f;
         plane.FoundMonsterDis = 20f;
         plane.CanAttackDis = 12f;
         plane.LockSceneDis = 15f;
-        plane.perShootTime = 1f;
+        plane.perShootTime = 0.2f;
         plane.shootpoint = new[] { go };
         plane.normalAttack.gameObject.SetActive(false);
         plane.normalAttack.bullet = (GameObject)Resources.Load(PlaneBulletPrefab);
         plane.normalAttack.shootNum = 1;
-        plane.followCskill.bullet = (GameObject)Resources.Load("Level/PlaneSkillBullet");
+        // its skill (button 2): the tornado from the tank's place, the tank held 1 s; its missile after every 2 shots; in the
+        // sky (button 3) three wingmen
+        plane.skillEffect = Use(plane.skillEffect, (GameObject)Resources.Load(TornadoPrefab));
+        plane.ContrlSkillCanMoveTime = 1f;
+        plane.ShootNumToMissile = 2;
+        plane.followCskill.gameObject.SetActive(false);   // shown by MissileSkill
+        plane.followCskill.bullet = (GameObject)Resources.Load(PlaneMissilePrefab);
+        plane.flySkill.gameObject.SetActive(false);       // shown by SetFlySkill
+        plane.flySkill.flySkillObj = Use(plane.flySkill.flySkillObj, Resources.Load<FlySkillObj>(WingmanPrefab));
+        plane.flySkill.addFlySkills = new[] { Wingman(0.25f, 0.5f), Wingman(0.5f, 1f), Wingman(0.75f, 1.5f) };
         FlyGun(plane);
         return go;
+    }
+
+    // a wingman's place, a fifth into the view from its left at that height of it, and when it turns to track
+    static FollowCFlySkill.AddFlySkill Wingman(float viewY, float trackDelay)
+    {
+        return new FollowCFlySkill.AddFlySkill { CreatPositionOfViewX = 0.2f, CreatPositionOfViewY = viewY, TrackDelayTime = trackDelay };
+    }
+
+    // the plane's skill (Tornado): from 2 ahead of the tank it moves 16 further on in 3 s and is gone; it draws in the enemies
+    // it meets (they turn with its middle) and hurts them 200 (+20 a plane level) each second; those it can't draw in (the
+    // bosses) it hurts once
+    static void BuildTornado(GameObject go)
+    {
+        go.SetActive(false);   // the pool shows it when it spawns
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = new Vector3(0f, 2f, 0f);
+        box.size = new Vector3(4f, 4f, 4f);
+        Tornado tornado = go.GetComponent<Tornado>();   // the placeholder prefab of that name carries it
+        tornado.damageBase = 200;
+        tornado.damageAddWithLevel = 20;
+        tornado.MiddleCenterTF.localPosition = new Vector3(0f, 1f, 0f);
+        TornadoRotate spin = tornado.MiddleCenterTF.gameObject.AddComponent<TornadoRotate>();
+        spin.RotateV3 = new Vector3(0f, 360f, 0f);
+        spin.IsLoop = true;
+        spin._looptype = DG.Tweening.LoopType.Restart;
+        spin.ease = DG.Tweening.Ease.Linear;
+        TornadoMove move = go.AddComponent<TornadoMove>();
+        move.disPositionV3 = new Vector3(0f, 0f, 2f);
+        move.addLocalMoveV3 = new Vector3(0f, 0f, 18f);
+        move.time = 3f;
+        move.ease = DG.Tweening.Ease.Linear;
+        go.AddComponent<BRARIRA.Pooling.DelayRecycleOrDestroy>().delayTime = 3f;
+    }
+
+    // the plane's missile (FollowCSkillBullet): drops 2, then flies at the plane's target faster and faster and hits it for
+    // 300 (+30 a plane level); gone after 5 s if it finds nothing
+    static void BuildPlaneMissile(GameObject go)
+    {
+        go.SetActive(false);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        FollowCSkillBullet missile = go.AddComponent<FollowCSkillBullet>();
+        missile.hurtval = 300;
+        missile.attacksadd = 30;
+        missile.movedownspeed = 10f;
+        missile.skilldowndis = 2f;
+        missile.a = 0.3f;
+        missile.hurttype = HurtType.HardHurt;
+        go.AddComponent<BRARIRA.Pooling.DelayRecycleOrDestroy>().delayTime = 5f;
+    }
+
+    // a wingman of the fly skill (FlySkillObj): moves in 3 a second for 1 s, fires its bullets 2 s, 4 a second, then
+    // tracks a sky enemy at 30 and hits it for 300 (+30 a plane level)
+    static void BuildWingman(GameObject go)
+    {
+        go.SetActive(false);
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2f, 2f, 2f);
+        FlySkillObj wingman = go.GetComponent<FlySkillObj>();
+        wingman.moveSpeed = 3f;
+        wingman.moveTime = 1f;
+        wingman.ShootBulletAllTime = 2f;
+        wingman.shootBulletDelayTime = 0.25f;
+        wingman.moveTrackSpeed = 30f;
+        wingman.attack = 300;
+        wingman.addAttack = 30;
+        wingman.bulletObj = Use(wingman.bulletObj, (GameObject)Resources.Load(WingmanBulletPrefab));
+    }
+
+    // the wingman's bullet (FlySkillBullet): flies on 30 a second and hits a sky enemy for 20
+    static void BuildWingmanBullet(GameObject go)
+    {
+        go.SetActive(false);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        FlySkillBullet bullet = go.GetComponent<FlySkillBullet>();
+        bullet.moveSpeed = 30f;
+        bullet.attackDamage = 20;
     }
 
     // the plane's gun in the sky (FollowC.flyShoot, shown while the player steers it): a bullet ahead every 0.25 s, as the

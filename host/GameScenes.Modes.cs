@@ -419,6 +419,7 @@ public static partial class GameScenes
         {
             FlyRunPanel fly = Frames.Create("flyShootPanel", go.transform, typeof(FlyRunPanel)).GetComponent<FlyRunPanel>();
             game.flyShootPanel = Use(game.flyShootPanel, fly.gameObject);
+            game.playerSkillBtn[2].transform.SetParent(fly.transform, false);   // the fly skill's button is on the fly page
             // the "start" banner and the sky boss's warning each play their own clip (1 s) when shown
             fly.flyStartAni = Use(fly.flyStartAni, fly.flyStart.AddComponent<Animator>());
             DefaultState(fly.flyStartAni, "fly_start");

@@ -13,8 +13,9 @@ public class BossTests
     // fires its gun (whose bullet takes HP from the tank), the pigs start the special attacks (attack 1); its HP shows on
     // GamePanel; at its death the pigs jump down, taunt and run off with it, and that wins the chapter. Chapter 15
     // (Boss_Virus), a fly chapter: after the take-off the sky's wave brings the Virus with its warning; it flies in high,
-    // winds up, laughs and attacks round its paths: its shots hurt the plane left alone below it, its venom sticks to it;
-    // steered up into its line the plane shoots it; its HP shows, and its death wins the chapter
+    // winds up, laughs and attacks round its paths: its shots hurt the plane (plane 2) left alone below it, its venom sticks
+    // to it; the fly skill's wingmen fire at it and fly into it; steered up into its line the plane shoots it; its HP shows,
+    // and its death wins the chapter
     [Fact]
     public void EachBossComesItsStatesRunItsHpShowsAndItsDeathWins()
     {
@@ -78,7 +79,12 @@ public class BossTests
         Assert.False(pig.gameObject.activeSelf);
         Assert.Equal(PigShow.ShowEnum.LandEscape, pig.threePigMgr.pigShows[0].curShowEnum);
 
-        World.PlayChapter(GameScenes.VirusChapter);
+        World.PlayChapter(GameScenes.VirusChapter, () =>
+        {
+            LItemManager.Instance.AddItem(2, 5000);   // plane 2 bought for its 5000 coins: plane 1 has no fly skill
+            Data.self.unLockGameRoleBuy(RoleType.T_Plane, 1, null, null);
+            Data.self.curFollowCI = 1;
+        });
         World.Hold(KeyCode.D, 0.3f);     // onto the take-off point
         Virus virus = null;
         for (float t = 0f; t < 20f && virus == null; t += 0.5f)
@@ -103,13 +109,17 @@ public class BossTests
             Frames.Advance();      // round its path: attack 1's venom sticks to the plane
         }
         Assert.True(Object.FindObjectOfType<VirusBuff>().buffIndex >= 0);
+        Frames.Click(GameObject.Find("BtnSkill3"));
+        Frames.Run(4f);
+        Assert.True(virus.curHp < virus.maxHp);
+        int virusHp = virus.curHp;
         for (int k = 0; k <= 15; k++)
         {
             Frames.SetMouse(true, new Vector3(960, 540 + 480 * k / 15f, 0));   // up into its line (slowed by the venom)
             Frames.Advance();
         }
         Frames.Run(2f);
-        Assert.True(virus.curHp < virus.maxHp);
+        Assert.True(virus.curHp < virusHp);
         Assert.Equal(virus.curHp * 100 / virus.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         for (float t = 0f; t < 20f && !Data.self.isGameWin; t += 0.5f)
         {

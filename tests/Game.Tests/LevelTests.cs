@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -43,12 +44,33 @@ public class LevelTests
         Assert.True(Data.self.isAttackMode);
         Assert.True(Data.self.curAttakEnemyNum > 0);
 
-        // 1: the skill's blast; the plane's skill button starts its cooldown; Space: the special attack
+        // the plane's skill button: its tornado draws the enemies in and hurts them (200 a second); a second press in its
+        // cooldown brings none
+        Frames.Click(GameObject.Find("BtnSkill2"));
+        Frames.Run(2.5f);
+        Frames.Click(GameObject.Find("BtnSkill2"));
+        Assert.Single(Object.FindObjectsOfType<Tornado>());
+        List<Biont> drawn = Data.self.curGroundEnemyBionts.FindAll(b => ((Enemy)b).curStateType == Enemy.StateEnum.Adsorption);
+        Assert.True(drawn.Count > 1);
+        Frames.Run(1f);
+        Assert.All(drawn, b => Assert.True(b.curHp <= b.maxHp - 200));
+        // the plane's missile (after every second shot) hits its target for 300
+        FollowCSkillBullet missile = null;
+        for (float t = 0f; t < 5f && missile == null; t += Frames.Step)
+        {
+            Frames.Advance();
+            missile = Object.FindObjectOfType<FollowCSkillBullet>();
+        }
+        Biont target = FollowC.self.existShootBiont;
+        int hp = target.curHp;
+        Frames.Run(1f);
+        Assert.False(missile.gameObject.activeSelf);
+        Assert.True(target.curHp <= hp - 300);
+
+        // 1: the skill's blast; Space: the special attack
         Frames.KeyDown(KeyCode.Alpha1);
         Frames.Run(0.5f);
         Assert.True(Player.self.MySkill[0].SkillTF.gameObject.activeSelf);
-        Frames.Click(GameObject.Find("BtnSkill2"));
-        Assert.True(GamePanel.self.followCSkillIsInCD[0] > 0f);
         Frames.KeyDown(KeyCode.Space);
         Frames.Run(0.5f);
         Assert.Equal(Player.StateEnum.SpecialAttack, Player.self.curStateType);
@@ -184,8 +206,8 @@ public class LevelTests
 
     // the last chapter (ChapterBossEnum.Boss_LPZ), the tank at its full level: after the pigs the boss wave brings BOSS_lpz;
     // its states run through its Animator (Enter, Idle, its attacks): before the tank that stands still its charge (Roar,
-    // MoveToAttack, Attack) and its jump onto the tank's place (Laugh, Up, Down, LandUp) each take HP from it; its HP shows
-    // on GamePanel, and its death wins the chapter
+    // MoveToAttack, Attack) and its jump onto the tank's place (Laugh, Up, Down, LandUp) each take HP from it; the plane's
+    // tornado hurts it; its HP shows on GamePanel, and its death wins the chapter
     [Fact]
     public void TheBossComesItsStatesRunAndItsDeathWins()
     {
@@ -213,6 +235,13 @@ public class LevelTests
         }
         Assert.True(charge > 0);
         Assert.True(jump > 0);
+
+        // the plane's tornado can't draw the boss in, but hurts it (200)
+        int bossHp = boss.curHp;
+        Frames.Click(GameObject.Find("BtnSkill2"));
+        Frames.Run(2f);
+        Assert.NotEqual(Enemy.StateEnum.Adsorption, boss.curStateType);
+        Assert.True(boss.curHp <= bossHp - 200);
         World.Hold(KeyCode.J, 2f);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         Assert.True(boss.curHp < boss.maxHp);

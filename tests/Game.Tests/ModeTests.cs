@@ -204,7 +204,10 @@ public class ModeTests
             World.Hold(KeyCode.J, 0.5f);
         }
         int coins = PlayerPrefs.GetInt("LItem_2");
-        Frames.Run(3f);
+        for (int i = 0; i < 10 && Data.self.endLessRewardItemData[0] == 0; i++)
+        {
+            Frames.Run(0.5f);      // the treasure comes and opens
+        }
         Assert.True(PanelEndLessGetTreasure.bePanelActive());
         int reward = Data.self.endLessRewardItemData[0];
         Assert.True(reward > 0);
