@@ -81,7 +81,8 @@ public class BossTests
 
         World.PlayChapter(GameScenes.VirusChapter, () =>
         {
-            LItemManager.Instance.AddItem(2, 5000);   // plane 2 bought for its 5000 coins: plane 1 has no fly skill
+            // plane 2 bought for its 5000 coins: plane 1 has no fly skill
+            LItemManager.Instance.AddItem(ItemID.GetPayTypeItemId(PayTypeEnum.Coin), 5000);
             Data.self.unLockGameRoleBuy(RoleType.T_Plane, 1, null, null);
             Data.self.curFollowCI = 1;
         });
