@@ -400,6 +400,7 @@ public static partial class GameScenes
         SpawnBullet gun = plane.flyShoot.AddComponent<SpawnBullet>();
         gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 10000, WaveInterval = 0.25f, SpawnNum = 1 } };
         gun.SpawnObjs = new[] { (GameObject)Resources.Load(TankBulletPrefab) };
+        gun.isHideByOther = true;   // the plane's own gun: the relive panel would destroy it otherwise
     }
 
     static void Body(CapsuleCollider body, float radius)
@@ -665,6 +666,7 @@ public static partial class GameScenes
         p.btnRepair.name = "Relive";
         p.btnBack.name = "ReliveBack";
         p.btnUpLv.name = "ReliveUpLv";
+        go.SetActive(false);   // openPanel shows it, after it has taken the dead role
     }
 
     // the three goal lines of a settlement, each with its tick

@@ -14,8 +14,9 @@ public class BossTests
     // GamePanel; at its death the pigs jump down, taunt and run off with it, and that wins the chapter. Chapter 15
     // (Boss_Virus), a fly chapter: after the take-off the sky's wave brings the Virus with its warning; it flies in high,
     // winds up, laughs and attacks round its paths: its shots hurt the plane (plane 2) left alone below it, its venom sticks
-    // to it; the fly skill's wingmen fire at it and fly into it; steered up into its line the plane shoots it; its HP shows,
-    // and its death wins the chapter
+    // to it; left there the plane dies, and one press of the relive panel's button brings it back for its price; the fly
+    // skill's wingmen fire at it and fly into it; steered up into its line the plane shoots it; its HP shows, and its death
+    // wins the chapter
     [Fact]
     public void EachBossComesItsStatesRunItsHpShowsAndItsDeathWins()
     {
@@ -85,6 +86,7 @@ public class BossTests
             LItemManager.Instance.AddItem(ItemID.GetPayTypeItemId(PayTypeEnum.Coin), 5000);
             Data.self.unLockGameRoleBuy(RoleType.T_Plane, 1, null, null);
             Data.self.curFollowCI = 1;
+            LItemManager.Instance.AddItem(ItemID.GetPayTypeItemId(PayTypeEnum.Diamond), 25);
         });
         World.Hold(KeyCode.D, 0.3f);     // onto the take-off point
         Virus virus = null;
@@ -110,13 +112,25 @@ public class BossTests
             Frames.Advance();      // round its path: attack 1's venom sticks to the plane
         }
         Assert.True(Object.FindObjectOfType<VirusBuff>().buffIndex >= 0);
+        for (float t = 0f; t < 120f && !PanelGameRelive.bePanelActive(); t += Frames.Step)
+        {
+            Frames.Advance();
+        }
+        Assert.Equal(FollowC.StateEnum.Dead, FollowC.self.curStateType);
+        Frames.Run(1f);        // the panel waits, the game paused
+        Frames.Click(GameObject.Find("Relive"));   // once, for its 10 diamonds
+        Assert.NotEqual(FollowC.StateEnum.Dead, FollowC.self.curStateType);
+        Assert.Equal(FollowC.self.maxHp, FollowC.self.curHp);
+        Assert.Equal(15, World.Count(ItemID.GetPayTypeItemId(PayTypeEnum.Diamond)));
+        Assert.False(PanelGameRelive.bePanelActive());
+        Frames.Run(3f);        // it flies in again and is steered
         Frames.Click(GameObject.Find("BtnSkill3"));
         Frames.Run(4f);
         Assert.True(virus.curHp < virus.maxHp);
         int virusHp = virus.curHp;
         for (int k = 0; k <= 15; k++)
         {
-            Frames.SetMouse(true, new Vector3(960, 540 + 480 * k / 15f, 0));   // up into its line (slowed by the venom)
+            Frames.SetMouse(true, new Vector3(960 + 720 * k / 15f, 540 + 240 * k / 15f, 0));   // forward and up into its line
             Frames.Advance();
         }
         Frames.Run(2f);
