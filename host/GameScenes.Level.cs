@@ -223,10 +223,7 @@ public static partial class GameScenes
         // the gun: a bullet every 0.25 s while the attack state lasts
         p.NormalAttackTF.localPosition = new Vector3(0f, 1f, 1.5f);
         p.NormalAttackTF.gameObject.SetActive(false);
-        SpawnBullet gun = p.NormalAttackTF.gameObject.AddComponent<SpawnBullet>();
-        gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 10000, WaveInterval = 0.25f, SpawnNum = 1 } };
-        gun.SpawnObjs = new[] { (GameObject)Resources.Load(TankBulletPrefab) };
-        gun.isHideByOther = true;
+        Gun(p.NormalAttackTF.gameObject);
 
         // skill 1: a blast over the screen ahead; the special attack (Space): a wider one
         GameObject skill = new GameObject("Skill1");
@@ -397,10 +394,17 @@ public static partial class GameScenes
     {
         plane.flyShoot.SetActive(false);
         plane.flyShoot.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);   // the plane flies turned round (its back to +z)
-        SpawnBullet gun = plane.flyShoot.AddComponent<SpawnBullet>();
+        Gun(plane.flyShoot);
+    }
+
+    // a role's gun: the tank's bullet every 0.25 s while it is shown; the role hides it (isHideByOther), else SpawnBullet
+    // would destroy it while the relive panel shows
+    static void Gun(GameObject go)
+    {
+        SpawnBullet gun = go.AddComponent<SpawnBullet>();
         gun._Spawns = new[] { new SpawnBullet.Spawn { WaveNum = 10000, WaveInterval = 0.25f, SpawnNum = 1 } };
         gun.SpawnObjs = new[] { (GameObject)Resources.Load(TankBulletPrefab) };
-        gun.isHideByOther = true;   // the plane's own gun: the relive panel would destroy it otherwise
+        gun.isHideByOther = true;
     }
 
     static void Body(CapsuleCollider body, float radius)
