@@ -282,7 +282,7 @@ public static partial class GameScenes
         FollowC plane = go.GetComponent<FollowC>();
         plane.id = id;
         plane.existShootBiont = Use(plane.existShootBiont, null);   // found at run time
-        plane.distanceWithHero = 4;
+        plane.distanceWithHero = -4;   // its place: 4 behind the tank, facing the tank's way
         plane.standHightVal = 4;
         plane.reviveAC = new[] { new AudioClip() };
         // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, 0.2 s after each
@@ -393,7 +393,6 @@ public static partial class GameScenes
     static void FlyGun(FollowC plane)
     {
         plane.flyShoot.SetActive(false);
-        plane.flyShoot.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);   // the plane flies turned round (its back to +z)
         Gun(plane.flyShoot);
     }
 

@@ -123,7 +123,11 @@ public class BossTests
         Assert.Equal(FollowC.self.maxHp, FollowC.self.curHp);
         Assert.Equal(15, World.Count(ItemID.GetPayTypeItemId(PayTypeEnum.Diamond)));
         Assert.False(PanelGameRelive.bePanelActive());
-        Frames.Run(3f);        // it flies in again and is steered
+        for (float t = 0f; t < 5f && FollowC.self.curStateType != FollowC.StateEnum.FlyShoot_Attack; t += Frames.Step)
+        {
+            Frames.Advance();      // it flies in again, forward to its place, and is steered
+        }
+        Assert.InRange(FollowC.self.transform.position.z, FlyShootModel.self.targetPos.position.z - 1f, FlyShootModel.self.targetPos.position.z + 1f);
         Frames.Click(GameObject.Find("BtnSkill3"));
         Frames.Run(4f);
         Assert.True(virus.curHp < virus.maxHp);

@@ -169,16 +169,19 @@ public class LevelTests
         Assert.Empty(Frames.Exceptions);
     }
 
-    // the enemies kill the tank: relive refused when short of diamonds, then paid (HP full); killed again,
-    // Back gives the fail panel, which saves the HP and goes back to the tank selection (the first death's free relive,
-    // a lesson, seen before)
+    // the boss (Boss0_0, after the pigs the plane shoots) kills the tank that stands still: relive refused when short of
+    // diamonds, then paid (HP full); killed again, Back gives the fail panel, which saves the HP and goes back to the tank
+    // selection (the first death's free relive, a lesson, seen before)
     [Fact]
     public void DeathRelivesForDiamondsThenFails()
     {
-        World.PlayChapter(Chapter);
+        World.PlayChapter(GameScenes.GTPHWChapter);
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_Dead_UP, -2);
         EnterRoom();
-        Frames.Run(30f);
+        for (float t = 0f; t < 120f && !PanelGameRelive.bePanelActive(); t += 0.5f)
+        {
+            Frames.Run(0.5f);
+        }
         Assert.True(Player.self.isDead);
         Assert.True(PanelGameRelive.bePanelActive());
 
@@ -192,7 +195,10 @@ public class LevelTests
         Assert.Equal(Player.self.maxHp, Player.self.curHp);
         Assert.False(PanelGameRelive.bePanelActive());
 
-        Frames.Run(30f);
+        for (float t = 0f; t < 120f && !PanelGameRelive.bePanelActive(); t += 0.5f)
+        {
+            Frames.Run(0.5f);
+        }
         Assert.True(PanelGameRelive.bePanelActive());
         Frames.Click(GameObject.Find("ReliveBack"));
         Frames.Run(0.5f);
