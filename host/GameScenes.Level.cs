@@ -285,7 +285,7 @@ public static partial class GameScenes
         plane.distanceWithHero = -4;   // its place: 4 behind the tank, facing the tank's way
         plane.standHightVal = 4;
         plane.reviveAC = new[] { new AudioClip() };
-        // it flies in from 10 behind its place over the tank; finds enemies within 20, shoots from 12, 0.2 s after each
+        // it flies in from 10 behind its place; finds enemies within 20, shoots from 12, 0.2 s after each
         // shot (its 1 s clip)
         plane.EnterPosZ = -10f;
         plane.FoundMonsterDis = 20f;
