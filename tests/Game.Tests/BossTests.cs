@@ -140,10 +140,7 @@ public class BossTests
         Frames.Run(2f);
         Assert.True(virus.curHp < virusHp);
         Assert.Equal(virus.curHp * 100 / virus.maxHp + "%", GamePanel.self.bossHp.hpB.text);
-        for (float t = 0f; t < 20f && !Data.self.isGameWin; t += 0.5f)
-        {
-            Frames.Run(0.5f);
-        }
+        World.RunUntil(20f, () => Data.self.isGameWin);
         Assert.True(Data.self.isGameWin);
         Assert.False(virus.gameObject.activeSelf);
         Assert.Equal(0, Data.self.curAttackBossNum);

@@ -178,10 +178,7 @@ public class LevelTests
         World.PlayChapter(GameScenes.GTPHWChapter);
         TeachMgr.self.setTeachTimes(TeachEnum.Teach_Dead_UP, -2);
         EnterRoom();
-        for (float t = 0f; t < 120f && !PanelGameRelive.bePanelActive(); t += 0.5f)
-        {
-            Frames.Run(0.5f);
-        }
+        World.RunUntil(120f, PanelGameRelive.bePanelActive);
         Assert.True(Player.self.isDead);
         Assert.True(PanelGameRelive.bePanelActive());
 
@@ -195,10 +192,7 @@ public class LevelTests
         Assert.Equal(Player.self.maxHp, Player.self.curHp);
         Assert.False(PanelGameRelive.bePanelActive());
 
-        for (float t = 0f; t < 120f && !PanelGameRelive.bePanelActive(); t += 0.5f)
-        {
-            Frames.Run(0.5f);
-        }
+        World.RunUntil(120f, PanelGameRelive.bePanelActive);
         Assert.True(PanelGameRelive.bePanelActive());
         Frames.Click(GameObject.Find("ReliveBack"));
         Frames.Run(0.5f);

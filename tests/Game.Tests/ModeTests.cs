@@ -347,10 +347,7 @@ public class ModeTests
         Assert.Contains(Object.FindObjectsOfType<Coin>(), c => c.transform.position.z > FollowC.self.transform.position.z + 10f);
         Assert.False(Data.self.isGameWin);
 
-        for (float t = 0f; t < 40f && !Data.self.isGameWin; t += 0.5f)
-        {
-            Frames.Run(0.5f);
-        }
+        World.RunUntil(40f, () => Data.self.isGameWin);
         Assert.True(Data.self.isGameWin);
         Frames.Run(3f);
         Assert.True(PanelGameSuccess.bePanelActive());
@@ -429,10 +426,8 @@ public class ModeTests
         Frames.Run(2f);
         Assert.True(FollowC.self.transform.position.z > before.z + 8f);
 
-        for (float t = 0f; t < 20f && !PanelStoryDialog.bePanelActive(); t += 0.5f)
-        {
-            Frames.Run(0.5f);      // the coins, then the boss's wave: it flies back in from the right, high over the plane
-        }
+        // the coins, then the boss's wave: it flies back in from the right, high over the plane
+        World.RunUntil(20f, PanelStoryDialog.bePanelActive);
         Assert.True(boss.gameObject.activeSelf);
         Assert.True(boss.BeFlyInSky);
         Assert.Equal(ObjectBase.StateEnum.SkyMove, boss.curStateType);

@@ -124,6 +124,15 @@ static class World
         Frames.Run(8f);
     }
 
+    // the game run half a second at a time for that long, or until done
+    public static void RunUntil(float seconds, Func<bool> done)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.5f)
+        {
+            Frames.Run(0.5f);
+        }
+    }
+
     // a key held down for that long, or until done
     public static void Hold(KeyCode key, float seconds, Func<bool> done = null)
     {
