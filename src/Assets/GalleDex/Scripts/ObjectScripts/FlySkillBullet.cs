@@ -29,7 +29,7 @@ public class FlySkillBullet : MonoBehaviour
             return;
         }
 
-        myTF.Translate(myTF.forward.normalized * moveSpeed * Tool.deltaTime);
+        myTF.Translate(myTF.forward.normalized * moveSpeed * Tool.deltaTime, Space.World);
     }
 
     void OnTriggerEnter(Collider other)
