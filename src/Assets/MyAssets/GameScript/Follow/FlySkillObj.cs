@@ -156,7 +156,7 @@ public class FlySkillObj : MonoBehaviour
 			speed = moveTrackSpeed;
 		}
 
-		myTF.Translate(myTF.forward.normalized * speed * Tool.deltaTime);
+		myTF.Translate(myTF.forward.normalized * speed * Tool.deltaTime, Space.World);
 	}
 	
 	/// <summary>
