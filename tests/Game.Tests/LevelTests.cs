@@ -66,6 +66,9 @@ public class LevelTests
         Frames.Run(1f);
         Assert.False(missile.gameObject.activeSelf);
         Assert.True(target.curHp <= hp - 300);
+        // the pool's missile, fired again, keeps its damage: 300 and the plane level's 30 once
+        World.RunUntil(5f, () => missile.gameObject.activeSelf);
+        Assert.Equal(330, missile.hurtval);
 
         // 1: the skill's blast; Space: the special attack
         Frames.KeyDown(KeyCode.Alpha1);

@@ -32,9 +32,11 @@ public class FollowCSkillBullet : MonoBehaviour
     private bool isNoTarget;
     public HurtType hurttype;
     public bool isSetDeadLine;                  //游戏结束下半屏线
+    private int baseHurtval;                    //基础伤害值
     void Awake()
     {
         thisTF = transform;
+        baseHurtval = hurtval;
         scale = 0.3f;
     }
 
@@ -96,7 +98,7 @@ public class FollowCSkillBullet : MonoBehaviour
 
             //增加伤害
             int level = GameDataSave.GetLevel(RoleType.T_Plane, FollowC.self.id);
-            hurtval += level * attacksadd;
+            hurtval = baseHurtval + level * attacksadd;
         }
     }
 
