@@ -246,7 +246,7 @@ public static class Tool {
 
         as_distance =Mathf.Abs(tv3.x - target.x);
         as_fov =(Camera.main.fieldOfView * 0.5f)* Mathf.Deg2Rad;
-        length = as_distance * Mathf.Atan(as_fov)*Camera.main.aspect;
+        length = as_distance * Mathf.Tan(as_fov)*Camera.main.aspect;
 
         if (target.z >= Camera.main.transform.position.z-length- distance) {
             if (target.z <=Camera.main.transform.position.z+length+distance) {
