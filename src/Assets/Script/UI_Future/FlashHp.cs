@@ -15,6 +15,7 @@ public class FlashHp : MonoBehaviour {
     }
 
     void OnDisable() {
+        FlashIma.DOKill();
         FlashIma.color = new Color(255, 255, 255, 255);
     }
 
