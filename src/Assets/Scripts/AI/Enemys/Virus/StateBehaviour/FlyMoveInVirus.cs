@@ -43,7 +43,8 @@ public class FlyMoveInVirus : StateMachineBehaviour
 
             target.BeInvincible = false;
             target.SetState(ObjectBase.StateEnum.SkyMove);
-            FollowC.self.SetFlyControl(true);
+            if (FollowC.self)
+                FollowC.self.SetFlyControl(true);
 
             PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_LJAppear);
         }
