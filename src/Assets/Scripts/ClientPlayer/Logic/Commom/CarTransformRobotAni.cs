@@ -51,7 +51,7 @@ public class CarTransformRobotAni : MonoBehaviour
                 if (!transAni.beCreatObj)
                 {
                     spawnObj = transAni.objTF[i].gameObject;
-                    spawnObj.transform.localScale = transAni.initScale;
+                    if (transAni.beScaleAni) spawnObj.transform.localScale = transAni.initScale;
                     int ind = i;
                     if (transAni.aniScaleTM > 0)
                     {
