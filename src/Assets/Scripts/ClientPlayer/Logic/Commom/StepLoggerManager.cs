@@ -122,6 +122,10 @@ public class StepLoggerManager : MonoBehaviour
             catch (Exception e)
             {
                 UnityEngine.Debug.LogError($"get versionCode error:{e.Message}");
+                if (string.IsNullOrEmpty(imei))
+                {
+                    imei = SystemInfo.deviceUniqueIdentifier;
+                }
             }
         }
 
