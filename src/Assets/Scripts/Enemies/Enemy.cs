@@ -526,7 +526,7 @@ public class Enemy : Biont
                 }
             }
         }
-        if (curDebuffType == HurtType.Forzen)
+        if (curDebuffType == HurtType.Forzen && frozen != null)
         {
             frozen.SetTurnInit();
         }
