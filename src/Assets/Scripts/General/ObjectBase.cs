@@ -102,7 +102,7 @@ public class ObjectBase : Biont {
 			deadEvent.gameObject.SetActive(false);
 		}
 		//回收血条
-		if(!Data.self.isDirectStart){
+		if(!Data.self.isDirectStart && myShowHpBar != null){
 			myShowHpBar.SetDispose();
 		}
 		OnDispose ();
