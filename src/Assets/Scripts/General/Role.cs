@@ -33,7 +33,7 @@ public class SetFrozen : MonoBehaviour{
 			if(materialObj[i]){
 				int tempSubMaterialCount = materialObj[i].GetComponent<Renderer>().materials.Length; 
 				if(tempSubMaterialCount>1){
-					materialObj[i].GetComponent<Renderer>().materials[2].SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.5f));
+					materialObj[i].GetComponent<Renderer>().materials[1].SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.5f));
 				}
 			}
 		}
@@ -44,7 +44,7 @@ public class SetFrozen : MonoBehaviour{
 			if(materialObj[i]){
 				int tempSubMaterialCount = materialObj[i].GetComponent<Renderer>().materials.Length; 
 				if(tempSubMaterialCount>1){
-					materialObj[i].GetComponent<Renderer>().materials[2].SetColor("_TintColor", initColor);
+					materialObj[i].GetComponent<Renderer>().materials[1].SetColor("_TintColor", initColor);
 				}
 			}
 		}
