@@ -88,7 +88,10 @@ public class PanelVip_Diamond : MonoBehaviour
 
     public void openPanel(System.Action<bool> callback)
     {
+        gameObject.SetActive(true);
+
         Callback = callback;
+        ShowDetials();
     }
 
     public void exitPanel()
