@@ -85,7 +85,9 @@ public class PanelVip_Gold : MonoBehaviour
 
     public void openPanel(System.Action<bool> callback)
     {
+        gameObject.SetActive(true);
         Callback = callback;
+        ShowDetials();
     }
 
     public void exitPanel()
