@@ -51,7 +51,8 @@ public class SlideEventTrigger : MonoBehaviour
                     {
                         BtnRight();
                     }
-                LastMousePositionX = Input.GetTouch(0).position.x;
+                if (lRslut >= 100 || lRslut <= -100)
+                    LastMousePositionX = Input.GetTouch(0).position.x;
             }
         }
         else
@@ -66,7 +67,8 @@ public class SlideEventTrigger : MonoBehaviour
                 {
                     BtnRight();
                 }
-            LastMousePositionX = Input.mousePosition.x;
+            if (lRslut >= 100 || lRslut <= -100)
+                LastMousePositionX = Input.mousePosition.x;
         }
 
     }
