@@ -88,7 +88,7 @@ public class PanelGiftRole1CJ_new : MonoBehaviour
 
     public void openPanel(bool successpop, System.Action successAction = null)
     {
-        if (beSuccessPop)
+        if (successpop)
         {
             TimeScale.SetPause(true);
         }
