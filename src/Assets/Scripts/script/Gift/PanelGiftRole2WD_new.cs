@@ -88,7 +88,7 @@ public class PanelGiftRole2WD_new : MonoBehaviour
 
     public void openPanel(bool successpop, System.Action successAction = null)
     {
-        if (beSuccessPop)
+        if (successpop)
         {
             TimeScale.SetPause(true);
         }
