@@ -177,7 +177,7 @@ public class PanelSupply : MonoBehaviour
             beSupplyRepair = false;
         }
         BeHasRepairFree = (PlayerPrefs.GetInt("BeHasRepairFree", 0) == 1);
-        if (!BeHasRepairFree)
+        if (beSupplyRepair && !BeHasRepairFree)
         {
             BeHasRepairFree = true;
             beRepairFree = true;
