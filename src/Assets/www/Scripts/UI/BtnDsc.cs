@@ -23,23 +23,26 @@ public class BtnDsc : MonoBehaviour
     {
         if (!isUnregister)
         {
+            Data.self.monthDel -= Refresh;
             Data.self.monthDel += Refresh;
         }
         else
         {
             if (isForGold)
             {
+                Data.self.monthDelForGold -= Refresh;
                 Data.self.monthDelForGold += Refresh;
             }
             else
             {
+                Data.self.monthDelForDiamond -= Refresh;
                 Data.self.monthDelForDiamond += Refresh;
             }
         }
         Refresh();
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         if (!isUnregister)
         {
