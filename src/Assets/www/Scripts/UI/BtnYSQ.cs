@@ -44,6 +44,7 @@ public class BtnYSQ : MonoBehaviour
         }
         else if (state == 2)
         {
+            state = 5;
             SetMove();
         }
         else if (state == 3)
