@@ -23,7 +23,9 @@ public class PanelInAni : MonoBehaviour
         {
             if (aniOverAction != null)
             {
-                aniOverAction();
+                Action action = aniOverAction;
+                aniOverAction = null;
+                action();
             }
         }
     }
