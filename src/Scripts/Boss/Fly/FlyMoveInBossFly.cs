@@ -29,7 +29,8 @@ public class FlyMoveInBossFly : StateMachineBehaviour
             Data.self.beBtnDisable = false;
             target.BeInvincible = false;
             target.SetState(ObjectBase.StateEnum.SkyMove);
-            FollowC.self.SetFlyControl(true);
+            if (FollowC.self)
+                FollowC.self.SetFlyControl(true);
             PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_LJAppear);
         }
 
