@@ -146,7 +146,6 @@ public class Coin : MonoBehaviour, IAttract
         {
             Data.self.RemoveFromAttract(this);
         }
-		Pool.SetReturn(gameObject);
     }
 
 
