@@ -14,6 +14,10 @@ public class HitAni : MonoBehaviour
 	{
 	
 	}
+	void OnDisable ()
+	{
+		beShowAni=false;
+	}
 	AnimatorStateInfo curAnimatorStateInfo;
 	// Update is called once per frame
 	void Update ()
