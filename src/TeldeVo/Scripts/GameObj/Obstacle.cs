@@ -22,8 +22,10 @@ public class Obstacle : ObjectBase
 
 	void OnCollisionEnter(Collision collision)
 	{
-		if (collision.gameObject.layer == Data.self.playerLayer)
+		if (collision.gameObject.layer == Data.self.playerLayer && BeAttack)
 		{
+			BeAttack = false;
+			attackTm = Tool.time + attackCD;
 			AttackBiont(collision);
 		}
 	}
