@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml; //引用Xml相关的程序集
 using UnityEngine;
 
@@ -53,7 +54,7 @@ public class ReadXml : MonoBehaviour
             foreach (XmlElement xe in XNL)
             {
                 weaponConfigue.Damage.Add(int.Parse(xe.GetAttribute("hurt")));
-                weaponConfigue.AttackSpeed.Add(float.Parse(xe.GetAttribute("attack_speed")));
+                weaponConfigue.AttackSpeed.Add(float.Parse(xe.GetAttribute("attack_speed"), CultureInfo.InvariantCulture));
             }
             All_Weapon_Datas.Add(weaponConfigue);
         }
@@ -67,7 +68,7 @@ public class ReadXml : MonoBehaviour
             XE = xml.DocumentElement;
             PlayerSkillConfigue skillConfigue = new PlayerSkillConfigue();
             skillConfigue.costAngle = int.Parse(XE.GetAttribute("costAngle"));
-            skillConfigue.skillCD = float.Parse(XE.GetAttribute("skillCD"));
+            skillConfigue.skillCD = float.Parse(XE.GetAttribute("skillCD"), CultureInfo.InvariantCulture);
             skillConfigue.playerSkillType = int.Parse(XE.GetAttribute("SkillType"));
             XNL = XE.SelectNodes("level");
             foreach (XmlElement xe in XNL)
