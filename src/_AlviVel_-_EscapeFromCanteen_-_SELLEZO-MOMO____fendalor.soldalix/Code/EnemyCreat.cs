@@ -434,7 +434,7 @@ public class EnemyCreat : MonoBehaviour
     {
         if (isCreated && !isClosedDoor)
         {
-            if (EnemyWaves.Length <= 0 || (CurWaveI >= EnemyWaves.Length - 1 && CurBiontCreatI >= EnemyWaves[CurWaveI].Enemys.Length))
+            if (EnemyWaves.Length <= 0 || CurWaveI >= EnemyWaves.Length || (CurWaveI >= EnemyWaves.Length - 1 && CurBiontCreatI >= EnemyWaves[CurWaveI].Enemys.Length))
             {
                 if (biontCreated.Count <= 0)
                 {
