@@ -90,6 +90,7 @@ public class PanelLoading : MonoBehaviour
                 progressNum.text = ((int)(progressImg.fillAmount * 100)).ToString() + "%";
 				yield return null;
 			}
+			yield return null;
 		}
 		ToProgress = 1F;
 		while(DisplayProgress < ToProgress){
