@@ -29,7 +29,7 @@ public class EscapeBossFly : StateMachineBehaviour
             info = target.bossEscapeCameraAni.GetCurrentAnimatorStateInfo(0);
             if (info.normalizedTime < 0.8f)
             {
-                target.myTF.Translate(target.myTF.forward.normalized * 30f * Tool.deltaTime);
+                target.myTF.Translate(target.myTF.forward.normalized * 30f * Tool.deltaTime, Space.World);
             }
             else if (info.normalizedTime >= 1f)
             {
