@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The other bosses of the boss chapters (jobs.md #8a): the start to the main menu, the pool, then the boss chapter as
+// The other bosses of the boss chapters: the start to the main menu, the pool, then the boss chapter as
 // PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel); the tank is driven by the keys a player presses.
 public class BossTests
 {

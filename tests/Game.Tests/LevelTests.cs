@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Playing a level (jobs.md #8-#13): the start to the main menu, the object pool (scene "Data"), then the chapter as
+// Playing a level: the start to the main menu, the object pool (scene "Data"), then the chapter as
 // PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel); the tank is driven by the keys a player presses.
 // Chapter 4 (index 3): no tutorial, trial role or gift pop-up on the way.
 public class LevelTests

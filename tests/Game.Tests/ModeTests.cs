@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The mode jobs (issue 9) from the start as the host runs it: story dialogue, tutorial, trial role, endless and fly mode.
+// The mode jobs from the start as the host runs it: story dialogue, tutorial, trial role, endless and fly mode.
 public class ModeTests
 {
     // the start to the main menu (a second call is the next launch: the save stays)
@@ -46,7 +46,7 @@ public class ModeTests
         return null;
     }
 
-    // #27: chapter 1's opening dialogue pauses the game and advances on tap; the closing one comes before the settlement;
+    // chapter 1's opening dialogue pauses the game and advances on tap; the closing one comes before the settlement;
     // once the chapter is won the opening one is not shown again
     [Fact]
     public void ChapterStartDialogueAdvancesOnTapPausesAndIsShownOnce()
@@ -82,7 +82,7 @@ public class ModeTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // #26: chapter 1 on the first run: the move lesson (the joystick lifted, the finger on it) ends where the path reaches
+    // chapter 1 on the first run: the move lesson (the joystick lifted, the finger on it) ends where the path reaches
     // the first room and brings the attack lesson, which the attack button ends; both are remembered
     [Fact]
     public void FirstRunMoveAndAttackLessonsAreShownOnceAndRemembered()
@@ -109,7 +109,7 @@ public class ModeTests
         Assert.True(TeachMgr.self.CheckTeachOver(TeachEnum.Teach_Move));
     }
 
-    // #26, the first death in chapter 1: the upgrade lesson (free level), back, then the free relive, whose end closes the
+    // the first death in chapter 1: the upgrade lesson (free level), back, then the free relive, whose end closes the
     // lessons (PanelTeach.SetEndTeach left the last one on screen over the game)
     [Fact]
     public void FirstDeathLessonsUpgradeAndReliveForFreeThenClose()
@@ -138,7 +138,7 @@ public class ModeTests
         Assert.Equal(1, PlayerPrefs.GetInt("teachTimes" + ((int)TeachEnum.Teach_Relive_Free + 1)));
     }
 
-    // #28: chapter 2 offers tank 5 for the level; trying it drops it in, it takes no damage, and quitting brings tank 1 back
+    // chapter 2 offers tank 5 for the level; trying it drops it in, it takes no damage, and quitting brings tank 1 back
     [Fact]
     public void TrialTankIsOfferedInChapter2TakesNoDamageAndLeavesAfterTheLevel()
     {
@@ -172,7 +172,7 @@ public class ModeTests
         Assert.Equal(0, Data.self.curPlayerI);
     }
 
-    // #14: the endless goal page (its chapter-map button is hidden; the method is reached): its own Start button
+    // the endless goal page (its chapter-map button is hidden; the method is reached): its own Start button
     // (BtnControlLevelGoalEndLess, clicked by name) starts endless mode for 1 energy;
     // walking on streams roads and brings a wave; cleared, its treasure gives coins; the supply station then repairs for
     // free the first time; the second wave is the boss room: its pigs, then BOSS_lpz, whose death makes it a boss wave

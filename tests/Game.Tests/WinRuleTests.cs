@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The other win rules of a chapter (jobs.md #6 "Win conditions"): hold out until the timer runs out (Limit_Time, chapter
+// The other win rules of a chapter: hold out until the timer runs out (Limit_Time, chapter
 // 12), break the cages (SmashCage, chapter 13), reach the end (Reach_End, chapter 14); each wins the chapter and opens
 // the success panel. The chapter loads as PanelLevelGoal's Start loads it (ChapterMgr.loadGameLevel), as in LevelTests.
 public class WinRuleTests
