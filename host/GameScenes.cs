@@ -29,7 +29,7 @@ public static partial class GameScenes
         Setter("PanelSevenLogin", SetSevenLogin);
         Setter("PanelheartTips", go => go.GetComponent<PanelHeartTips>().HEART_COST_NUM = 5);
         RegisterMenu();
-        RegisterMenu2();
+        RegisterShop();
         RegisterMonth();
         RegisterLevel();
         RegisterModes();

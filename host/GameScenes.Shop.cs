@@ -6,9 +6,9 @@ using UnityEngine.UI;
 
 public static partial class GameScenes
 {
-    static partial void RegisterMenu2();
+    static partial void RegisterShop();
 
-    static partial void RegisterMenu2()
+    static partial void RegisterShop()
     {
         Setter("Shop", SetShop);
         Setter("PanelSelectTank", SetTopBar);
