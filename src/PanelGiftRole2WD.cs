@@ -36,7 +36,7 @@ public class PanelGiftRole2WD : MonoBehaviour
 		if (self == null)
 		{
 			Transform panel = UiMgr.self.GetPanel("PanelGiftRole2WD_30");
-			if ((bool)panel)
+			if (panel)
 			{
 				self = panel.GetComponent<PanelGiftRole2WD>();
 			}
@@ -49,7 +49,7 @@ public class PanelGiftRole2WD : MonoBehaviour
 		if (self == null)
 		{
 			Transform panel = UiMgr.self.GetPanel("PanelGiftRole2WD_30");
-			if ((bool)panel)
+			if (panel)
 			{
 				self = panel.GetComponent<PanelGiftRole2WD>();
 			}

@@ -51,7 +51,7 @@ public class PanelGiftYSQ : MonoBehaviour
 		if (self == null)
 		{
 			Transform panel = UiMgr.self.GetPanel("PanelGifYSQ_20");
-			if ((bool)panel)
+			if (panel)
 			{
 				self = panel.GetComponent<PanelGiftYSQ>();
 			}
@@ -64,7 +64,7 @@ public class PanelGiftYSQ : MonoBehaviour
 		if (self == null)
 		{
 			Transform panel = UiMgr.self.GetPanel("PanelGifYSQ_20");
-			if ((bool)panel)
+			if (panel)
 			{
 				self = panel.GetComponent<PanelGiftYSQ>();
 			}

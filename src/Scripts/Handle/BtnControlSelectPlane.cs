@@ -41,11 +41,11 @@ public class BtnControlSelectPlane : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if ((bool)btnFindTreasure && InitSet.self.BeDisappearLottery)
+		if (btnFindTreasure && InitSet.self.BeDisappearLottery)
 		{
 			btnFindTreasure.gameObject.SetActive(false);
 		}
-		else if ((bool)btnFindTreasure)
+		else if (btnFindTreasure)
 		{
 			btnFindTreasure.gameObject.SetActive(true);
 		}

@@ -39,7 +39,7 @@ public class PanelPlaneUpdate : MonoBehaviour
 		if (self == null)
 		{
 			Transform panel = UiMgr.self.GetPanel("PanelPlaneUpdate");
-			if ((bool)panel)
+			if (panel)
 			{
 				self = panel.GetComponent<PanelPlaneUpdate>();
 			}

@@ -46,7 +46,7 @@ public class PanelSelectPlane : MonoBehaviour
 		if (self == null)
 		{
 			Transform panel = UiMgr.self.GetPanel("PanelSelectPlane");
-			if ((bool)panel)
+			if (panel)
 			{
 				self = panel.GetComponent<PanelSelectPlane>();
 			}

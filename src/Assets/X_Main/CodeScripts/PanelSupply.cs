@@ -81,7 +81,7 @@ public class PanelSupply : MonoBehaviour
         if (self == null)
         {
             Transform panel = UiMgr.self.GetPanel(panelName);
-            if ((bool)panel)
+            if (panel)
             {
                 self = panel.GetComponent<PanelSupply>();
             }
@@ -229,26 +229,26 @@ public class PanelSupply : MonoBehaviour
         {
             if (index == 4)
             {
-                if ((bool)roleLightAni[0])
+                if (roleLightAni[0])
                 {
                     roleLightAni[0].gameObject.SetActive(true);
                 }
             }
             else if (index == 5 || index == 6 || index == 11)
             {
-                if ((bool)roleLightAni[1])
+                if (roleLightAni[1])
                 {
                     roleLightAni[1].gameObject.SetActive(true);
                 }
             }
             else if (index == 1)
             {
-                if ((bool)roleLightAni[2])
+                if (roleLightAni[2])
                 {
                     roleLightAni[2].gameObject.SetActive(true);
                 }
             }
-            else if ((bool)roleLightAni[3])
+            else if (roleLightAni[3])
             {
                 roleLightAni[3].gameObject.SetActive(true);
             }
@@ -284,11 +284,11 @@ public class PanelSupply : MonoBehaviour
         {
             ShowBuyWord.SetActive(true);
             string name = LItemManager.Instance.GetItem(ItemID.GetRoleItemID(buyRoleType, buyRoleI)).name;
-            if ((bool)BuyTX[0])
+            if (BuyTX[0])
             {
                 BuyTX[0].text = name + "，仅需" + buyRolePayItem.priceInRMB + "元哦！";
             }
-            if ((bool)BuyTX[1])
+            if (BuyTX[1])
             {
                 BuyTX[1].text = name + "，超强助战！";
             }
@@ -311,7 +311,7 @@ public class PanelSupply : MonoBehaviour
         }
         for (int k = 0; k < roleLightAni.Length; k++)
         {
-            if ((bool)roleLightAni[k])
+            if (roleLightAni[k])
             {
                 roleLightAni[k].gameObject.SetActive(false);
             }
@@ -360,7 +360,7 @@ public class PanelSupply : MonoBehaviour
                         Player.self = GamePlayers.self.tryGameObj.GetComponent<Player_CarAndRobot>().playerCar;
                         GamePlayers.self.tryGameObj = null;
                         Player.self.myTF.position = position;
-                        if ((bool)GamePanel.self.transformBar)
+                        if (GamePanel.self.transformBar)
                         {
                             GamePanel.self.transformBar.SetTransformBar();
                         }
@@ -371,14 +371,14 @@ public class PanelSupply : MonoBehaviour
                     }
                     Player.self.SetChangeRoleInGameRun();
                     Data.self.curPlayerI = buyRoleI;
-                    if ((bool)GamePanel.self.transformBar)
+                    if (GamePanel.self.transformBar)
                     {
                         GamePanel.self.transformBar.SetTransformBar();
                     }
                     CameraMgr.self.SetFollowTarget(Player.self.transform);
                     FollowC.self.SetPlayerTarget(Player.self);
                     GamePanel.self.GetSkillCD();
-                    if ((bool)Data.self.ChangeRoleAni)
+                    if (Data.self.ChangeRoleAni)
                     {
                         Data.self.objectPool.SetSpawn(Data.self.ChangeRoleAni, Player.self.myTF.position, Quaternion.identity, Player.self.myTF, true);
                     }
@@ -391,7 +391,7 @@ public class PanelSupply : MonoBehaviour
                     FollowC.self.myTF.position = position2;
                     Data.self.curFollowCI = buyRoleI;
                     GamePanel.self.GetSkillCD();
-                    if ((bool)Data.self.ChangeRoleAni)
+                    if (Data.self.ChangeRoleAni)
                     {
                         Data.self.objectPool.SetSpawn(Data.self.ChangeRoleAni, FollowC.self.myTF.position, Quaternion.identity, FollowC.self.myTF, true);
                     }
@@ -415,11 +415,11 @@ public class PanelSupply : MonoBehaviour
             beRepairRoleAni = true;
             repairRoleAni.gameObject.SetActive(true);
             SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_UpLV_Ani);
-            if ((bool)Data.self.RepairAni)
+            if (Data.self.RepairAni)
             {
                 Data.self.objectPool.SetSpawn(Data.self.RepairAni, Player.self.myTF.position, Quaternion.identity, Player.self.myTF, true);
             }
-            if ((bool)Data.self.RepairAni)
+            if (Data.self.RepairAni)
             {
                 Data.self.objectPool.SetSpawn(Data.self.RepairAni, FollowC.self.myTF.position, Quaternion.identity, FollowC.self.myTF, true);
             }
