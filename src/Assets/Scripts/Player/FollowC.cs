@@ -264,7 +264,7 @@ public class FollowC : Biont
 		curStateType = StateEnum.None;
 		if ((int)Data.self._saveFollowC[id].Hp <= 0)
 		{
-			curHp = (int)((float)(int)Data.self._saveFollowC[id].MaxHp * checkCD);
+			curHp = (int)((int)Data.self._saveFollowC[id].MaxHp * checkCD);
 		}
 		else
 		{

@@ -205,24 +205,24 @@ public class PanelSupply : MonoBehaviour
         int index = 0;
         if (beSupplyRepair)
         {
-            float num = (float)Player.self.curHp * 1f / (float)(int)Data.self._savePlayers[Data.self.curPlayerI].MaxHp;
-            float num2 = (float)FollowC.self.curHp * 1f / (float)(int)Data.self._saveFollowC[Data.self.curFollowCI].MaxHp;
-            if (num < num2)
+            float tankHpRate = Player.self.curHp * 1f / (int)Data.self._savePlayers[Data.self.curPlayerI].MaxHp;
+            float planeHpRate = FollowC.self.curHp * 1f / (int)Data.self._saveFollowC[Data.self.curFollowCI].MaxHp;
+            if (tankHpRate < planeHpRate)
             {
                 index = Data.self.curPlayerI;
                 ShowSupplyItem.sprite = SupplyItemIMGs[Data.self.curPlayerI];
             }
             else
             {
-                index = Data.self.curFollowCI + 6;
-                ShowSupplyItem.sprite = SupplyItemIMGs[6 + Data.self.curFollowCI];
+                index = Data.self.curFollowCI + Data.MaxPlayer;
+                ShowSupplyItem.sprite = SupplyItemIMGs[Data.MaxPlayer + Data.self.curFollowCI];
             }
-            float num3 = (num + num2) / 2f;
-            repairCostNum = ((!(num3 < 0.5f)) ? 3000 : 5000);
+            float averageHpRate = (tankHpRate + planeHpRate) / 2f;
+            repairCostNum = ((!(averageHpRate < 0.5f)) ? 3000 : 5000);
         }
         else
         {
-            index = ((buyRoleType != 0) ? 6 : 0) + buyRoleI;
+            index = ((buyRoleType != 0) ? Data.MaxPlayer : 0) + buyRoleI;
             ShowSupplyItem.sprite = SupplyItemIMGs[index];
         }
         if (roleLightAni.Length >= 4)
