@@ -183,16 +183,16 @@ public class PanelEndLessGetTreasure : MonoBehaviour
 		int waveNum = EndLessModeMgr.Instance.waveNum;
 		for (int i = 0; i < this.rewardSuiPians.Length; i++)
 		{
-			int num = waveNum - this.rewardSuiPians[i].endLessWaveBase;
-			if (num % 4 == 0)
+			int wavesFromBase = waveNum - this.rewardSuiPians[i].endLessWaveBase;
+			if (wavesFromBase % 4 == 0)
 			{
-				int num2 = num / 4 + 1;
-				if (num2 > this.rewardSuiPians[i].MaxLV)
+				int suiPianLv = wavesFromBase / 4 + 1;
+				if (suiPianLv > this.rewardSuiPians[i].MaxLV)
 				{
-					num2 = this.rewardSuiPians[i].MaxLV;
+					suiPianLv = this.rewardSuiPians[i].MaxLV;
 				}
 				result.itemEnum = this.rewardSuiPians[i].rewardSuiPianId;
-				result.itemNum = UnityEngine.Random.Range(this.rewardSuiPians[i].GetSuiPianBase + num2 - 1, this.rewardSuiPians[i].GetSuiPianBase + num2);
+				result.itemNum = UnityEngine.Random.Range(this.rewardSuiPians[i].GetSuiPianBase + suiPianLv - 1, this.rewardSuiPians[i].GetSuiPianBase + suiPianLv);
 			}
 		}
 		return result;

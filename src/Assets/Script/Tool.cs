@@ -185,17 +185,17 @@ public static class Tool {
         }
     }
     static Vector3 GetPointOnCurve(Vector3[] gizmoPoints,float t) {
-        int num = gizmoPoints.Length - 3;
-        int num1 = (int)Mathf.Floor(t * (float)num);
-        int num2 = num - 1;
-        if (num2 > num1) {
-            num2 = num1;
+        int segmentNum = gizmoPoints.Length - 3;
+        int tSegment = (int)Mathf.Floor(t * segmentNum);
+        int curSegment = segmentNum - 1;
+        if (curSegment > tSegment) {
+            curSegment = tSegment;
         }
-        float fValue = t * num - num2;
-        Vector3 vector = gizmoPoints[num2];
-        Vector3 vector1 = gizmoPoints[num2 + 1];
-        Vector3 vector2 = gizmoPoints[num2 + 2];
-        Vector3 vector3 = gizmoPoints[num2 + 3];
+        float fValue = t * segmentNum - curSegment;
+        Vector3 vector = gizmoPoints[curSegment];
+        Vector3 vector1 = gizmoPoints[curSegment + 1];
+        Vector3 vector2 = gizmoPoints[curSegment + 2];
+        Vector3 vector3 = gizmoPoints[curSegment + 3];
         return 0.5f * (-vector + 3 * vector1 - 3 * vector2 + vector3) * (fValue * fValue * fValue) + 0.5f * (2 * vector - 5 * vector1 + 4 * vector2 - vector3) * (fValue * fValue) + 0.5f * (-vector + vector2) * fValue + vector1;
     }
 
