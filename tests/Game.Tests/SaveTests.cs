@@ -60,13 +60,17 @@ public class SaveTests
         });
         bool arrived = false;
         lift.Active(() => arrived = true);
-        Frames.Run(1f);
+        Frames.Run(0.5f);
+        ParticleSystem spark = Frames.Create("Spark", null, typeof(ParticleSystem), typeof(DoParticle)).GetComponent<ParticleSystem>();
+        Frames.Run(0.5f);
         float z = lift.transform.position.z;
         Assert.InRange(z, 4f, 6f);
 
         TimeScale.SetPause(true);   // a settlement panel, then a VIP panel over it
         TimeScale.SetPause(true);
-        Frames.Run(1f);
+        Frames.Run(0.1f);
+        Assert.True(spark.IsAlive());   // a paused effect goes on from where it was, not by the time it ran unpaused
+        Frames.Run(0.9f);
         TimeScale.SetPause(false);
         Frames.Run(1f);
         Assert.True(TimeScale.GetCurIsPause());

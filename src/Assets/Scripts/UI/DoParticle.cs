@@ -17,6 +17,8 @@ public class DoParticle : MonoBehaviour {
             float deltaTime = (float)Time.realtimeSinceStartup - lasttime;
             lasttime = Time.realtimeSinceStartup;
             particle.Simulate(deltaTime, true, false);
+        } else {
+            lasttime = Time.realtimeSinceStartup;
         }
     }
 }
